@@ -1,0 +1,9 @@
+namespace SuperMultiMode
+{
+	class TypedefClass1
+	{
+		public TypedefClass1()
+		{
+		}
+	}
+}

@@ -1,0 +1,793 @@
+using System.Drawing.Printing;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using System;
+using System.Management;
+
+namespace SuperMultiMode
+{
+    public partial class SuperMultiInspectionForm : Form
+    {
+        private bool GetInspectionDispData(bool bRegist)
+        {
+            textAbsorbNum.Text = "";
+
+            if (!CheckDoubleRegistError())
+            {
+                return false;
+            }
+            m_SuperMultiData.InspectionHeader.nPipettyType = (int)m_dwPipettyClass;
+            if ((m_dwFunctionMode == SM_REGISTRATION_MODE) || (m_dwFunctionMode == 0x00000000))
+            {
+                m_SuperMultiData.InspectionHeader.nInspectionMode = 0;
+            }
+            else
+            {
+                m_SuperMultiData.InspectionHeader.nInspectionMode = 1;
+            }
+
+            m_SuperMultiData.InspectionHeader.strWorkerName = (string)cmbWorker.SelectedItem;
+            m_SuperMultiData.InspectionHeader.strDate = "";
+            m_SuperMultiData.InspectionHeader.strTemperative = textTemperature.Text;
+            m_SuperMultiData.InspectionHeader.strHumidity = textHumidity.Text;
+            m_SuperMultiData.InspectionHeader.strPipettyNo = textPipettyNo.Text;
+            m_SuperMultiData.InspectionHeader.strUsedChip = (string)cmbChip.SelectedItem;
+            m_SuperMultiData.InspectionHeader.strReagent = (string)cmbReagent.SelectedItem;
+
+            // 初期設定
+            int dVal;
+            int countPipette = 0;
+            int nRegistCount;
+            int nCount = 1;
+            int nAbsorbCount = 0;
+            int nInspectionCount = 0;
+            int nClap = 0;
+            int mixValue = 0;
+            int dispVal;
+            int iAddX, iAddY;
+            double dDispVal;
+            double dMixValue;
+            string strX;
+            string strY;
+            string strDispVal;
+            string strMixValue;
+            int startIdx = 0;
+            int endIdx = GetPaletteMaxNumber() - 1;
+            int mixedclapCount = 0;
+
+            #region SuperMulti動作時の Start/End 番号設定
+            if (!bRegist)
+            {
+                // 開始、終了の番号を指定していない場合はエラー表示
+                if ((this.cmbExeStart.SelectedIndex < 0) && (this.cmbExeEnd.SelectedIndex < 0))
+                {
+                    MessageBox.Show(Properties.Resources.ids_InvalidRunRange1, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                    return false;
+                }
+
+                // 開始、終了のどちらかが入力されていない場合
+                if ((this.cmbExeStart.SelectedIndex < 0) || (this.cmbExeEnd.SelectedIndex < 0))
+                {
+                    startIdx = 0;
+                    endIdx = GetPaletteMaxNumber() - 1;
+
+                    // ※SFパレットの場合は384番に固定
+                    if (m_nPaletteSel == 7) { endIdx = 384; }
+                }
+                else // 開始、終了のどちらも入力されている場合
+                {
+                    // 開始番号の設定
+                    if (this.cmbExeStart.SelectedIndex >= 0)
+                    {
+                        startIdx = this.cmbExeStart.SelectedIndex;
+                    }
+
+                    // 終了番号の設定
+                    if (this.cmbExeEnd.SelectedIndex >= 0)
+                    {
+                        endIdx = this.cmbExeEnd.SelectedIndex;
+                    }
+                }
+
+                // インデックス番号がゼロの場合はデフォルトの値を設定
+                if ((startIdx == 0) || (endIdx == 0))
+                {
+                    startIdx = 0;
+                    endIdx = GetPaletteMaxNumber() - 1;
+
+                    // ※SFパレットの場合は384番に固定
+                    if (m_nPaletteSel == 7) { endIdx = 384; }
+                }
+                else // インデックス番号から配列要素に換算し開始、終了の番号を設定
+                {
+                    startIdx--;
+                    endIdx--;
+                }
+            }
+            #endregion
+
+            // 開始に終了の値より大きな値を指定した場合はエラー表示
+            if (startIdx > endIdx)
+            {
+                MessageBox.Show(Properties.Resources.ids_InvalidRunRange2, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                return false;
+            }
+
+            dVal = (int)(m_dPipettyMaxVal * 10);
+
+            m_SuperMultiData.InspectionHeader.nPaletteSel = m_nPaletteSel;
+
+            if ((m_dwFunctionMode == 0x00000000) || (m_dwFunctionMode == SM_REGISTRATION_MODE))
+            {
+                // マルチ登録・マルチ動作
+                bool bCheckAbsorb = false;
+
+                if ((m_dwFunctionMode == 0x00000000) && CheckMultiAbsorbValue(60))
+                {
+                    bCheckAbsorb = true;
+                }
+                int xMaxSize = GetPaletteMaxXSize() - 1;
+                int yMaxSize = GetPaletteMaxYSize() - 1;
+
+                for (nRegistCount = startIdx; nRegistCount < endIdx + 1; nRegistCount++)
+                {
+                    // データのチェック
+                    strDispVal = (string)(dataGridViewRegist.Rows[nRegistCount]).Cells[3].Value;
+                    if (!double.TryParse(strDispVal, out dDispVal))
+                    {
+                        if ((nClap != 0) && (countPipette != 0))
+                        {
+                            break;
+                        }
+                        MessageBox.Show(Properties.Resources.ids_InvalidDispenseValue, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                        return false;
+                    }
+                    if (dDispVal > m_dPipettyMaxVal)
+                    {
+                        MessageBox.Show(Properties.Resources.ids_OverDispenseValue, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                        return false;
+                    }
+                    if (dDispVal < m_dPipettyMinVal)
+                    {
+                        MessageBox.Show(Properties.Resources.ids_SmallDispenseValue, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                        return false;
+                    }
+
+                    dispVal = (int)(dDispVal * 10);
+                    bool bCheckDisp = false;
+                    strX = "**";
+                    strY = "**";
+
+                    if (m_nPaletteSel == 7)
+                    {
+                        iAddX = -1;
+                        iAddY = -1;
+                        bCheckDisp = true;
+                    }
+                    else
+                    {
+                        strX = (string)(dataGridViewRegist.Rows[nRegistCount]).Cells[2].Value;
+                        strY = (string)(dataGridViewRegist.Rows[nRegistCount]).Cells[1].Value;
+                        iAddX = GetAddressXNumber(strX);
+                        iAddY = GetAddressYNumber(strY);
+                        if ((iAddX >= 0) && (iAddX <= xMaxSize) && (iAddY >= 0) && (iAddY <= yMaxSize))
+                        {
+                            bCheckDisp = true;
+                        }
+                    }
+                    if (!(bCheckDisp && (dDispVal >= m_dPipettyMinVal) && (dDispVal <= m_dPipettyMaxVal)))
+                    {
+                        break;
+                    }
+
+                    bool bCheckMultiAbs = false;
+                    if ((m_dwFunctionMode == SM_REGISTRATION_MODE) || (bCheckAbsorb == false))
+                    {
+                        if ((countPipette + dispVal) > dVal)
+                        {
+                            bCheckMultiAbs = true;
+                        }
+                    }
+                    else
+                    {						// マルチ動作
+                        if (m_dwFunctionMode == 0x00000000)
+                        {
+                            if (mixedclapCount < dispVal)
+                            {
+                                if (!CheckMultiAbsorbValue(dispVal))
+                                {
+                                    Int32 nPipetteNo = nRegistCount + 1;
+                                    string strErrDesc = Properties.Resources.ids_FailAbsorbValueSM;
+                                    strErrDesc += Environment.NewLine;
+                                    string strTemp;
+                                    strTemp = Properties.Resources.ids_PipetteNo + "=" + nPipetteNo.ToString();
+                                    strErrDesc += " (" + strTemp + " , ";
+                                    strTemp = Properties.Resources.ids_AddressY + "=" + strY;
+                                    strErrDesc += strTemp + " , ";
+                                    strTemp = Properties.Resources.ids_AddressX + "=" + strX;
+                                    strErrDesc += strTemp + ")";
+                                    MessageBox.Show(strErrDesc, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                                    m_SuperMultiData.InspectionHeader.nRegistNumber = (int)0;
+                                    m_SuperMultiData.InspectionHeader.nAbsorbNumber = (int)0;
+                                    textAbsorbNum.Text = nAbsorbCount.ToString();
+                                    return false;
+                                }
+                                else
+                                {
+                                    if (mixedclapCount < dispVal)
+                                    {
+                                        mixedclapCount = dispVal;
+                                    }
+                                }
+                            }
+                            if ((countPipette + dispVal) > dVal)
+                            {
+                                bCheckMultiAbs = true;
+                            }
+                            else if (mixedclapCount < (countPipette + dispVal))
+                            {
+                                if (!CheckMultiAbsorbValue((countPipette + dispVal)))
+                                {
+                                    bCheckMultiAbs = true;
+                                }
+                                else if (mixedclapCount < (countPipette + dispVal))
+                                {
+                                    mixedclapCount = (countPipette + dispVal);
+                                }
+                            }
+                        }
+                    }
+
+                    if (bCheckMultiAbs)
+                    {
+                        // 登録数アップ
+                        nAbsorbCount++;
+
+                        m_SuperMultiData.InspectionData[nInspectionCount].nMode = 1;
+                        m_SuperMultiData.InspectionData[nInspectionCount].nValue = countPipette;
+                        m_SuperMultiData.InspectionData[nInspectionCount].nAddressX = nClap;
+                        m_SuperMultiData.InspectionData[nInspectionCount].nAddressY = -1;
+                        m_SuperMultiData.InspectionData[nInspectionCount].nMixingVal = -1;
+                        m_SuperMultiData.InspectionData[nInspectionCount].nSpeed = m_nPipettySpeedSel;
+
+                        countPipette = 0;
+                        nClap = 0;
+                        nInspectionCount = nCount;
+                        nCount++;
+                    }
+                    countPipette = countPipette + dispVal;
+                    nClap++;
+
+                    m_SuperMultiData.InspectionData[nCount].nMode = 0;
+                    m_SuperMultiData.InspectionData[nCount].nValue = dispVal;
+                    m_SuperMultiData.InspectionData[nCount].nAddressX = iAddX;
+                    m_SuperMultiData.InspectionData[nCount].nAddressY = iAddY;
+                    m_SuperMultiData.InspectionData[nCount].nSpeed = m_nPipettySpeedSel;
+                    nCount++;
+                }
+                if (countPipette > 0)
+                {
+                    // ターン数をアップ
+                    nAbsorbCount++;
+
+                    m_SuperMultiData.InspectionData[nInspectionCount].nMode = 1;
+                    m_SuperMultiData.InspectionData[nInspectionCount].nValue = countPipette;
+                    m_SuperMultiData.InspectionData[nInspectionCount].nAddressX = nClap;
+                    m_SuperMultiData.InspectionData[nInspectionCount].nAddressY = -1;
+                    m_SuperMultiData.InspectionData[nInspectionCount].nSpeed = m_nPipettySpeedSel;
+
+                    countPipette = 0;
+                    nClap = 0;
+                }
+            }
+            else if ((m_dwFunctionMode == 0x00010000) || (m_dwFunctionMode == SF_REGISTRATION_MODE))
+            {
+                // シングル
+                int xMaxSize = GetPaletteMaxXSize() - 1;
+                int yMaxSize = GetPaletteMaxYSize() - 1;
+                nCount = 0;
+
+                for (nRegistCount = startIdx; nRegistCount < endIdx + 1; nRegistCount++)
+                {
+                    // データのチェック
+                    strDispVal = (string)(dataGridViewRegist.Rows[nRegistCount]).Cells[3].Value;
+                    strMixValue = (string)(dataGridViewRegist.Rows[nRegistCount]).Cells[4].Value;
+                    if (!double.TryParse(strDispVal, out dDispVal))
+                    {
+                        if (nCount != 0)
+                        {
+                            break;
+                        }
+                        MessageBox.Show(Properties.Resources.ids_InvalidDispenseValue, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                        return false;
+                    }
+
+                    if (dDispVal > m_dPipettyMaxVal)
+                    {
+                        MessageBox.Show(Properties.Resources.ids_OverDispenseValue, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                        return false;
+                    }
+                    if (dDispVal < m_dPipettyMinVal)
+                    {
+                        MessageBox.Show(Properties.Resources.ids_SmallDispenseValue, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                        return false;
+                    }
+
+                    dispVal = (int)(dDispVal * 10);
+                    bool bCheckDisp = false;
+
+                    if (m_nPaletteSel == 7)
+                    {
+                        iAddX = -1;
+                        iAddY = -1;
+                        bCheckDisp = true;
+                    }
+                    else
+                    {
+                        strX = (string)(dataGridViewRegist.Rows[nRegistCount]).Cells[2].Value;
+                        strY = (string)(dataGridViewRegist.Rows[nRegistCount]).Cells[1].Value;
+                        iAddX = GetAddressXNumber(strX);
+                        iAddY = GetAddressYNumber(strY);
+                        if ((iAddX >= 0) && (iAddX <= xMaxSize) && (iAddY >= 0) && (iAddY <= yMaxSize))
+                        {
+                            bCheckDisp = true;
+                        }
+                    }
+                    if (!double.TryParse(strMixValue, out dMixValue))
+                    {
+                        mixValue = 0; // ミキシングOFF
+                    }
+                    if (dMixValue > m_dPipettyMaxVal)
+                    {
+                        MessageBox.Show(Properties.Resources.ids_OverMixingValue, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                        return false;
+                    }
+                    if (dMixValue < 0)
+                    {
+                        MessageBox.Show(Properties.Resources.ids_InvalidMixingValue, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                        return false;
+                    }
+                    mixValue = (int)(dMixValue * 10);
+                    if (mixValue < 0)
+                    {
+                        mixValue = 0;
+                    }
+                    if ((bCheckDisp == true) && (dDispVal >= m_dPipettyMinVal) && (dDispVal <= m_dPipettyMaxVal))
+                    {
+                        // 吸引
+                        nAbsorbCount++;
+                        m_SuperMultiData.InspectionData[nCount].nMode = 1;
+                        m_SuperMultiData.InspectionData[nCount].nValue = dispVal;
+                        m_SuperMultiData.InspectionData[nCount].nAddressX = iAddX;
+                        m_SuperMultiData.InspectionData[nCount].nAddressY = iAddY;
+                        m_SuperMultiData.InspectionData[nCount].nSpeed = this.m_nPipettySpeedSel;
+                        m_SuperMultiData.InspectionData[nCount].nMixingVal = mixValue;
+                        nCount++;
+
+                        // 吐出
+                        m_SuperMultiData.InspectionData[nCount].nMode = 0;
+                        m_SuperMultiData.InspectionData[nCount].nValue = dispVal;
+                        m_SuperMultiData.InspectionData[nCount].nAddressX = iAddX;
+                        m_SuperMultiData.InspectionData[nCount].nAddressY = iAddY;
+                        m_SuperMultiData.InspectionData[nCount].nSpeed = this.m_nPipettySpeedSel;
+                        m_SuperMultiData.InspectionData[nCount].nMixingVal = mixValue;
+                        nCount++;
+                    }
+                }
+            }
+            m_SuperMultiData.InspectionHeader.nRegistNumber = (int)nCount;
+            m_SuperMultiData.InspectionHeader.nAbsorbNumber = (int)nAbsorbCount;
+            textAbsorbNum.Text = nAbsorbCount.ToString();
+
+            return true;
+        }
+
+        private void SetInspectionDispData()
+        {
+            int nCount;
+            int nRegistCount = 0;
+            double dDispVal;
+            double dMixValue;
+
+            #region ピペット区分の設定
+            if (m_dwFunctionMode == SM_REGISTRATION_MODE)
+            {
+                switch (m_dwPipettyClass)
+                {
+                    case 0:
+                        cmbPipetty.SelectedIndex = 0;
+                        m_dPipettyMaxVal = 20.0d;
+                        m_dPipettyMinVal = 0.1d;
+                        break;
+                    case 1:
+                        cmbPipetty.SelectedIndex = 1;
+                        m_dPipettyMaxVal = 250.0d;
+                        m_dPipettyMinVal = 1.0d;
+                        break;
+                    case 2:
+                        cmbPipetty.SelectedIndex = 2;
+                        m_dPipettyMaxVal = 1000.0d;
+                        m_dPipettyMinVal = 5.0d;
+                        break;
+                    default:
+                        cmbPipetty.SelectedIndex = -1;
+                        m_dPipettyMaxVal = 0.0d;
+                        m_dPipettyMinVal = 0.0d;
+                        break;
+                }
+            }
+            #endregion
+
+            /* 96PatrenInspection Init */
+            Pattern96DataInit();
+            dgvRegistDispInit();
+
+            DispDataInit();
+
+            #region 設定値の反映
+            for (nCount = 0; nCount < m_SuperMultiData.InspectionHeader.nRegistNumber; nCount++)
+            {
+                if ((m_dwFunctionMode == 0x00000000) || (m_dwFunctionMode == SM_REGISTRATION_MODE))
+                {
+                    if (m_SuperMultiData.InspectionData[nCount].nMode == 0)
+                    {
+                        dataGridViewRegist.Rows[nRegistCount].Cells[2].Value =
+                            GetAddressXString(m_SuperMultiData.InspectionData[nCount].nAddressX);
+                        dataGridViewRegist.Rows[nRegistCount].Cells[1].Value =
+                            GetAddressYString(m_SuperMultiData.InspectionData[nCount].nAddressY);
+                        dDispVal = (double)((double)m_SuperMultiData.InspectionData[nCount].nValue / 10.0);
+                        dataGridViewRegist.Rows[nRegistCount].Cells[3].Value =
+                            (dDispVal).ToString("#.#");
+                        var row = dataGridViewRegist.Rows[nRegistCount];
+                        var drv = ((System.Data.DataRowView)row.DataBoundItem);
+                        if (drv != null)//追加時の場合がある
+                        {
+                            var dr = drv.Row;
+                            if (dr != null)//追加時の場合がある
+                            {
+                                dr.AcceptChanges();
+                            }
+                        }
+                        System.Windows.Forms.Application.DoEvents();
+
+                        int nDispAddX = m_SuperMultiData.InspectionData[nCount].nAddressX;
+                        int nDispAddY = m_SuperMultiData.InspectionData[nCount].nAddressY;
+                        if (CheckPaletteAddress(nDispAddX, nDispAddY))
+                        {
+                            m_nInspect[nDispAddX, nDispAddY] = (int)PATTERN_STATE.STATE_LOT_INSP;
+                        }
+
+                        m_DispData[nRegistCount].dValue = dDispVal;
+                        m_DispData[nRegistCount].nAddressX = m_SuperMultiData.InspectionData[nCount].nAddressX;
+                        m_DispData[nRegistCount].nAddressY =m_SuperMultiData.InspectionData[nCount].nAddressY;
+                        nRegistCount++;
+                    }
+                }
+                else if ((m_dwFunctionMode == 0x00010000) || (m_dwFunctionMode == SF_REGISTRATION_MODE))
+                {
+                    dataGridViewRegist.Rows[nRegistCount].Cells[2].Value = GetAddressXString(m_SuperMultiData.InspectionData[nCount].nAddressX);
+                    dataGridViewRegist.Rows[nRegistCount].Cells[1].Value = GetAddressYString(m_SuperMultiData.InspectionData[nCount].nAddressY);
+                    dDispVal = (double)((double)m_SuperMultiData.InspectionData[nCount].nValue / 10.0);
+                    if (dDispVal >= 20)
+                    {
+						dataGridViewRegist.Rows[nRegistCount].Cells[3].Value = (dDispVal).ToString("####");
+					}
+                    else
+                    {
+						dataGridViewRegist.Rows[nRegistCount].Cells[3].Value = (dDispVal).ToString("#0.0");
+					}
+                    if (m_SuperMultiData.InspectionData[nCount].nMixingVal > 0)
+                    {
+                        dMixValue = (double)((double)m_SuperMultiData.InspectionData[nCount].nMixingVal / 10.0);
+                        if (dMixValue >= 20)
+                        {
+							dataGridViewRegist.Rows[nRegistCount].Cells[4].Value = (dMixValue).ToString("####");
+						}
+                        else if(dMixValue > 0)
+                        {
+							dataGridViewRegist.Rows[nRegistCount].Cells[4].Value = (dMixValue).ToString("#0.0");
+						}
+                        else
+                        {
+							dataGridViewRegist.Rows[nRegistCount].Cells[4].Value = "";
+                        }
+                    }
+                    else
+                    {
+                        dMixValue = -1;
+                        dataGridViewRegist.Rows[nRegistCount].Cells[4].Value = "";
+                    }
+                    System.Windows.Forms.Application.DoEvents();
+
+                    int nDispAddX = m_SuperMultiData.InspectionData[nCount].nAddressX;
+                    int nDispAddY = m_SuperMultiData.InspectionData[nCount].nAddressY;
+                    if (CheckPaletteAddress(nDispAddX, nDispAddY))
+                    {
+                        m_nInspect[nDispAddX, nDispAddY] = (int)PATTERN_STATE.STATE_LOT_INSP;
+                    }
+
+                    m_DispData[nRegistCount].dValue = dDispVal;
+                    m_DispData[nRegistCount].dMixValue = dMixValue;
+                    m_DispData[nRegistCount].nAddressX = m_SuperMultiData.InspectionData[nCount].nAddressX;
+                    m_DispData[nRegistCount].nAddressY = m_SuperMultiData.InspectionData[nCount].nAddressY;
+                    nRegistCount++;
+                }
+            }
+            #endregion
+
+            if (CheckPaletteAddress(m_DispData[0].nAddressX, m_DispData[0].nAddressY))
+            {
+                m_nInspect[m_DispData[0].nAddressX, m_DispData[0].nAddressY] = (int)PATTERN_STATE.STATE_SELECT_WAIT;
+                m_ptSelected.X = m_DispData[0].nAddressX;
+                m_ptSelected.Y = m_DispData[0].nAddressY;
+            }
+            dGV96PatInspect.Invalidate();
+
+            System.Windows.Forms.Application.DoEvents();
+        }
+
+        private bool CheckPaletteAddress(int nX, int nY)
+        {
+            bool bRtn = false;
+            int nXMax = 11;
+            int nYMax = 7;
+
+            nXMax = 11;
+            nYMax = 7;
+            if (m_nPaletteSel == 1)
+            {
+                nXMax = 11;
+                nYMax = 0;
+            }
+            else if (m_nPaletteSel == 2)
+            {
+                nXMax = 7;
+                nYMax = 0;
+            }
+            else if (m_nPaletteSel == 3)
+            {
+                nXMax = 23;
+                nYMax = 15;
+            }
+            else if (m_nPaletteSel == 4)
+            {
+                nXMax = 5;
+                nYMax = 3;
+            }
+            else if (m_nPaletteSel == 5)
+            {
+                nXMax = 2;
+                nYMax = 1;
+            }
+            else if (m_nPaletteSel == 7)
+            {
+                nXMax = -1;
+                nYMax = -1;
+            }
+            else if (m_nPaletteSel == 6)
+            {
+                nXMax = m_nPaletteX - 1;
+                nYMax = m_nPaletteY - 1;
+            }
+            if (nX >= 0 && nX <= nXMax && nY >= 0 && nY <= nYMax)
+            {
+                bRtn = true;
+            }
+            return bRtn;
+        }
+
+        private void CheckGridData()
+        {
+            // 初期設定
+            int nCount, nAddX, nAddY;
+            double dDispVal;
+            DataGridViewTextBoxCell cell;
+            DataGridViewTextBoxCell retCell;
+            string strAddX;
+            string strAddY;
+            string strDispVal;
+
+            int maxCount = GetPaletteMaxNumber();
+
+            for (nCount = 0; nCount < maxCount; nCount++)
+            {
+                cell = ((DataGridViewTextBoxCell)dataGridViewRegist.Rows[nCount].Cells[2]);
+                retCell = ((DataGridViewTextBoxCell)dataGridViewRegist.Rows[nCount].Cells[1]);
+                strDispVal = (string)dataGridViewRegist.Rows[nCount].Cells[3].Value;
+
+                strAddX = (string)cell.Value;
+                strAddY = (string)retCell.Value;
+                nAddX = GetAddressXNumber(strAddX);
+                nAddY = GetAddressYNumber(strAddY);
+                if (!double.TryParse(strDispVal, out dDispVal))
+                {
+                    if (!CheckPaletteAddress(nAddX, nAddY))
+                    {
+                        break;
+                    }
+
+                    var selctCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[2];
+                    var selretCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[1];
+
+                    if ((cell != selctCell) || (retCell != selretCell))
+                    {
+                        break;
+                    }
+                    m_nInspect[nAddX, nAddY] = (int)PATTERN_STATE.STATE_SELECT_WAIT;
+                    return;
+                }
+                if (CheckPaletteAddress(nAddX, nAddY))
+                {
+                    if (dDispVal >= m_dPipettyMinVal)
+                    {
+                        if (m_nInspect[nAddX, nAddY] == (int)PATTERN_STATE.STATE_UNINSPECT)
+                        {
+                            var selctCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[2];
+                            var selretCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[1];
+                            if ((cell == selctCell) && (retCell == selretCell))
+                            {
+                                m_nInspect[nAddX, nAddY] = (int)PATTERN_STATE.STATE_SELECT_WAIT;
+                            }
+                            else
+                            {
+                                m_nInspect[nAddX, nAddY] = (int)PATTERN_STATE.STATE_LOT_INSP;
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        private void CheckGridDataDel()
+        {
+            // 初期設定
+            int nCount, nAddX, nAddY;
+            double dDispVal;
+            DataGridViewTextBoxCell cell;
+            DataGridViewTextBoxCell retCell;
+            string strAddX;
+            string strAddY;
+            string strDispVal;
+
+            int maxCount = GetPaletteMaxNumber();
+            int maxX = GetPaletteMaxXSize() - 1;
+            int maxY = GetPaletteMaxYSize() - 1;
+
+            for (nCount = 0; nCount < maxCount; nCount++)
+            {
+                cell = ((DataGridViewTextBoxCell)dataGridViewRegist.Rows[nCount].Cells[2]);
+                retCell = ((DataGridViewTextBoxCell)dataGridViewRegist.Rows[nCount].Cells[1]);
+                strDispVal = (string)dataGridViewRegist.Rows[nCount].Cells[3].Value;
+
+                strAddX = (string)cell.Value;
+                strAddY = (string)retCell.Value;
+                nAddX = GetAddressXNumber(strAddX);
+                nAddY = GetAddressYNumber(strAddY);
+                if (!double.TryParse(strDispVal, out dDispVal))
+                {
+                    if ((nAddX < 0) || (nAddX > maxX) || (nAddY < 0) || (nAddY > maxY))
+                    {
+                        break;
+                    }
+
+                    var selctCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[2];
+                    var selretCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[1];
+
+                    break;
+                }
+                if (CheckPaletteAddress(nAddX, nAddY))
+                {
+                    if (dDispVal >= m_dPipettyMinVal)
+                    {
+                        if (m_nInspect[nAddX, nAddY] == (int)PATTERN_STATE.STATE_UNINSPECT)
+                        {
+                            var selctCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[2];
+                            var selretCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[1];
+                            if ((cell == selctCell) && (retCell == selretCell))
+                            {
+                                m_nInspect[nAddX, nAddY] = (int)PATTERN_STATE.STATE_SELECT_WAIT;
+                                m_ptSelected.X = nAddX;
+                                m_ptSelected.Y = nAddY;
+                            }
+                            else
+                            {
+                                m_nInspect[nAddX, nAddY] = (int)PATTERN_STATE.STATE_LOT_INSP;
+                            }
+                        }
+                    }
+                }
+            }
+        }
+        private void ReSetGridData()
+        {
+            // 初期設定
+            int nCount, nAddX, nAddY;
+            double dDispVal;
+            DataGridViewTextBoxCell cell;
+            DataGridViewTextBoxCell retCell;
+            string strAddX;
+            string strAddY;
+            string strDispVal;
+
+            int maxCount = GetPaletteMaxNumber();
+            var selctCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[2];
+            var selretCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[1];
+            for (nCount = 0; nCount < maxCount; nCount++)
+            {
+                cell = ((DataGridViewTextBoxCell)dataGridViewRegist.Rows[nCount].Cells[2]);
+                retCell = ((DataGridViewTextBoxCell)dataGridViewRegist.Rows[nCount].Cells[1]);
+                strDispVal = (string)dataGridViewRegist.Rows[nCount].Cells[3].Value;
+
+                strAddX = (string)cell.Value;
+                strAddY = (string)retCell.Value;
+                nAddX = GetAddressXNumber(strAddX);
+                nAddY = GetAddressYNumber(strAddY);
+                if (!double.TryParse(strDispVal, out dDispVal))
+                {
+                    if (CheckPaletteAddress(nAddX, nAddY))
+                    {
+                        if ((cell == selctCell) && (retCell == selretCell))
+                        {
+                            m_nInspect[nAddX, nAddY] = (int)PATTERN_STATE.STATE_SELECT_WAIT;
+                        }
+                        else
+                        {
+                            m_nInspect[nAddX, nAddY] = (int)PATTERN_STATE.STATE_LOT_INSP;
+                        }
+                    }
+                    continue;
+                }
+                if (CheckPaletteAddress(nAddX, nAddY))
+                {
+                    if (dDispVal >= m_dPipettyMinVal)
+                    {
+                        if (m_nInspect[nAddX, nAddY] == (int)PATTERN_STATE.STATE_UNINSPECT)
+                        {
+                            if ((cell == selctCell) && (retCell == selretCell))
+                            {
+                                m_nInspect[nAddX, nAddY] = (int)PATTERN_STATE.STATE_SELECT_WAIT;
+                            }
+                            else
+                            {
+                                m_nInspect[nAddX, nAddY] = (int)PATTERN_STATE.STATE_LOT_INSP;
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        #region
+
+        public string GetCurrentDate()
+        {
+            DateTime dt = DateTime.Now;
+            // フォーマットを指定して表示
+            string str = dt.ToString("yyyy/MM/dd");
+            return str;
+        }
+
+        public string GetCurrentTime()
+        {
+            DateTime dt = DateTime.Now;
+            // フォーマットを指定して表示
+            string str = dt.ToString("HH:mm:ss");
+            return str;
+        }
+
+        private void PrepareMakeLogFile()
+        {
+            m_bLogSave = false;
+            m_strCurLogFileName = "";
+        }
+
+        private void EndMakeLogFile()
+        {
+            m_bLogSave = true;
+            m_strCurLogFileName = "";
+        }
+
+
+        #endregion
+    }
+}
