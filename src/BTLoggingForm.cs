@@ -963,7 +963,7 @@ namespace SuperMultiMode
                 tableHeader.DefaultVerticalAlignment = Element.ALIGN_MIDDLE;    // initialization
                 tableHeader.Padding = 3;                                        // initialization by pixel
                 tableHeader.Spacing = 0;                                        // initialization by pixel
-                tableHeader.BorderColor = new Color(0, 0, 0);       //  BLACK.
+                tableHeader.BorderColor = new BaseColor(0, 0, 0);       //  BLACK.
 
                 string str2;
 
@@ -1065,7 +1065,7 @@ namespace SuperMultiMode
                 table.DefaultVerticalAlignment = Element.ALIGN_MIDDLE;      // initialization
                 table.Padding = 3;                                          // initialization by pixel
                 table.Spacing = 0;                                          // initialization by pixel
-                table.BorderColor = new Color(0, 0, 0);                     // BLACK.
+                table.BorderColor = new BaseColor(0, 0, 0);                     // BLACK.
 
 
                 cell2 = new Cell(new Phrase("Mode", fntJapaneseMin));

@@ -150,7 +150,7 @@ namespace SuperMultiMode
                 table.DefaultVerticalAlignment = Element.ALIGN_MIDDLE;//縦は真ん中に
                 table.Padding = 3;									// セルの内側の隙間
                 table.Spacing = 0.0f;								// セルとセルの間の隙間
-                table.BorderColor = new iTextSharp.text.Color(0, 0, 0);
+                table.BorderColor = new iTextSharp.text.BaseColor(0, 0, 0);
 
 				string strHead;
 				if (m_dwFunctionMode == 0x00000000)
@@ -273,7 +273,7 @@ namespace SuperMultiMode
 				table1.DefaultVerticalAlignment = Element.ALIGN_MIDDLE;	//縦は真ん中に
 				table1.Padding = 3;										// セルの内側の隙間
 				table1.Spacing = 0.0f;										// セルとセルの間の隙間
-				table1.BorderColor = new iTextSharp.text.Color(0, 0, 0);
+				table1.BorderColor = new iTextSharp.text.BaseColor(0, 0, 0);
 
 				cell = new Cell(new Phrase("order", font));
 				cell.GrayFill = 0.8f;
