@@ -542,6 +542,52 @@ namespace SuperMultiMode
 
 
 
+        private int GetAddressXNumber(string strAddress)
+        {
+            int nNumber;
+
+            //"1".."24" → 0..23
+            if ((int.TryParse(strAddress, out nNumber) == true) && (nNumber >= 1) && (nNumber <= 24))
+            {
+                return nNumber - 1;
+            }
+            return INVALID_ADDRESS;
+        }
+
+        private int GetAddressYNumber(string strAddress)
+        {
+            //"A".."P" → 0..15
+            if ((strAddress == null) || (strAddress.Trim().Length != 1))
+            {
+                return INVALID_ADDRESS;
+            }
+            int nNumber = char.ToUpper(strAddress.Trim()[0]) - 'A';
+            if ((nNumber >= 0) && (nNumber < 16))
+            {
+                return nNumber;
+            }
+            return INVALID_ADDRESS;
+        }
+
+        private string GetAddressXString(int nNumber)
+        {
+            if ((nNumber >= 0) && (nNumber < 24))
+            {
+                return (nNumber + 1).ToString();
+            }
+            return "";
+        }
+
+        private string GetAddressYString(int nNumber)
+        {
+            if ((nNumber >= 0) && (nNumber < 16))
+            {
+                return ((char)('A' + nNumber)).ToString();
+            }
+            return "";
+        }
+
+
         private bool CheckXonReceive()
         {
             bool bRet = false;
@@ -610,6 +656,89 @@ namespace SuperMultiMode
             }
 
             return bRet;
+        }
+
+        /***
+        * 関数名：GetSerialSTXPacket
+        * 機能　：STX～ETXの1パケット(nLengthバイト)をbuffに受信する。
+        *　　　　 先頭にXON/XOFFを受信した場合はbuff[0]に格納してfalseを返す。
+        * 戻り値：true:受信完了　false:タイムアウト/XON/XOFF
+        ***/
+        public bool GetSerialSTXPacket(ref SerialPort SerialPort, ref byte[] buff, int nLength, int nTime)
+        {
+            int nCount = 0;
+            int nTimeOld = System.Environment.TickCount & Int32.MaxValue;
+
+            try
+            {
+                while (nCount < nLength)
+                {
+                    int nRecvNum = SerialPort.BytesToRead;
+                    if (nRecvNum == 0)
+                    {
+                        if ((System.Environment.TickCount & Int32.MaxValue) - nTimeOld >= nTime)
+                        {
+                            return false;
+                        }
+                        System.Threading.Thread.Sleep(1);
+                        continue;
+                    }
+                    if (nCount == 0)
+                    {
+                        SerialPort.Read(buff, 0, 1);
+                        if (buff[0] == STX)
+                        {
+                            nCount = 1;
+                        }
+                        else if ((buff[0] == XON) || (buff[0] == XOFF))
+                        {
+                            return false;
+                        }
+                        continue;
+                    }
+                    nCount += SerialPort.Read(buff, nCount, Math.Min(nRecvNum, nLength - nCount));
+                }
+                return (buff[nLength - 1] == ETX);
+            }
+            catch (TimeoutException)
+            {
+            }
+            catch (InvalidOperationException)
+            {
+            }
+            catch (IOException)
+            {
+            }
+            return false;
+        }
+
+        /***
+        * 関数名：ClearSerialBuffermsec
+        * 機能　：nMsecの間、受信バッファを空にする。
+        * 戻り値：true:正常　false:ポート使用不可
+        ***/
+        public bool ClearSerialBuffermsec(ref SerialPort SerialPort, int nMsec)
+        {
+            try
+            {
+                int nTimeOld = System.Environment.TickCount & Int32.MaxValue;
+                SerialPort.DiscardOutBuffer();
+                SerialPort.DiscardInBuffer();
+                while ((System.Environment.TickCount & Int32.MaxValue) - nTimeOld < nMsec)
+                {
+                    System.Threading.Thread.Sleep(10);
+                    SerialPort.DiscardInBuffer();
+                }
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+            return true;
         }
 
         void MakeLogFileCsv()

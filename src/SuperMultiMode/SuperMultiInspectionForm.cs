@@ -117,6 +117,48 @@ namespace SuperMultiMode
             return flag;
         }
 
+        private bool CheckMultiAbsorbValue(int nValue)
+        {
+            byte[] target = new byte[0x20];
+            byte[] buffer = new byte[0x20];
+            bool flag = false;
+            int num3 = 0;
+            target[num3++] = 2;
+            target[num3++] = 4;
+            target[num3++] = 0;
+            target[num3++] = 0x17;
+            target[num3++] = (byte) (nValue & 0xff);
+            target[num3++] = (byte) ((nValue >> 8) & 0xff);
+            target[num3++] = 3;
+            try
+            {
+                this.m_SMMutex.WaitOne();
+                try
+                {
+                    this.ClearSerialBuffermsec(ref this.m_SerialPort, CLEAR_R_BUFF_TIME3);
+                    this.m_SerialPort.Write(target, 0, num3);
+                    if (this.GetSerialSTXPacket(ref this.m_SerialPort, ref buffer, 6, 0x1f4) && (buffer[3] == 0x17) && (buffer[4] == ACK))
+                    {
+                        flag = true;
+                    }
+                }
+                catch (TimeoutException)
+                {
+                }
+                catch (InvalidOperationException)
+                {
+                }
+                catch (IOException)
+                {
+                }
+                this.m_SMMutex.ReleaseMutex();
+            }
+            catch (AbandonedMutexException)
+            {
+            }
+            return flag;
+        }
+
         private bool SMExhaustProc()
         {
             byte[] target = new byte[0x20];

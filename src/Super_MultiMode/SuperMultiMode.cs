@@ -637,7 +637,7 @@ namespace SuperMultiMode
                         }
                         else if ((rbuff[0] == STX) &&
                                  (rbuff[3] == 0x1e) && // 30
-                                 (rbuff[4] == NAK) &&
+                                 (rbuff[4] == NACK) &&
                                  (rbuff[5] == ETX) &&
                                  (m_bAbortFlag == true))
                         {
@@ -704,7 +704,7 @@ namespace SuperMultiMode
                         }
                         else if ((rbuff[0] == STX) &&
                                  (rbuff[3] == 0x2e) && // 46
-                                 (rbuff[4] == NAK) &&
+                                 (rbuff[4] == NACK) &&
                                  (rbuff[5] == ETX) &&
                                  (m_bAbortFlag == true))
                         {

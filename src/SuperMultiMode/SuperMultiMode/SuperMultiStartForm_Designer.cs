@@ -431,7 +431,7 @@ namespace SuperMultiMode
             // btnWebGARMETRO
             // 
             resources.ApplyResources(this.btnWebGARMETRO, "btnWebGARMETRO");
-            this.btnWebGARMETRO.BackgroundImage = global::SuperMultiMode.Properties.Resources.GARMETRO_Logo;
+            this.btnWebGARMETRO.BackgroundImage = global::SuperMultiMode.Properties.Resources.ICL_Logo;
             this.btnWebGARMETRO.Name = "btnWebGARMETRO";
             this.btnWebGARMETRO.UseVisualStyleBackColor = true;
             this.btnWebGARMETRO.Click += new System.EventHandler(this.btnWebGARMETRO_Click);

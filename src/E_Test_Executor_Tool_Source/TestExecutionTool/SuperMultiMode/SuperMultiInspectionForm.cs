@@ -34,6 +34,7 @@ namespace SuperMultiMode
         private const int NONE_USED = -1;
         private const int REGI_SELECTING = 0;
         private const int REGI_SELECTED = 4;
+        private enum PATTERN_STATE { STATE_UNINSPECT = NONE_USED, STATE_SELECT_WAIT = REGI_SELECTING, STATE_LOT_INSP = REGI_SELECTED }
         private const int EXE_SELECTED = 256;
         private const int EXE_PREPARED = 260;
         private const int EXE_ABSORBED = 264;
@@ -46,11 +47,16 @@ namespace SuperMultiMode
         private const int ANIME_EXHAUST = 2;
         private const int ANIME_ALL_EXHAUST = 3;
         private const int ANIME_MIXING = 5;
+        private enum ANIMATION { Move = ANIME_ABSORB, SingleMoveDisp = ANIME_EXHAUST, SFMoveDisp = ANIME_ALL_EXHAUST, Dual = ANIME_MIXING }
+        private enum ANIMATION_MOVE { Pre = 1, Post = 2 }
+        private enum ANIMATION_END { Movement = 1, Dispensing = 2 }
+        private enum ANIMATION_DUAL { Sip1 = 1, Sip2 = 2, Exhaust = 3 }
         private const int MODE_EXHAUST = 0;
         private const int MODE_ABSORB = 1;
         private const int MODE_SKIP = 240;
         private const int INSPECT_SM = 0;
         private const int INSPECT_SF = 1;
+        private const int PATTERN_FILE_TYPE = 1;
         private const int CLEAR_R_BUFF_TIME = 300;
         private const int CLEAR_R_BUFF_TIME2 = 200;
         private const int CLEAR_R_BUFF_TIME3 = 100;

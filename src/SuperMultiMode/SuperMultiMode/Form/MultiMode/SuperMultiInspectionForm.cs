@@ -3,6 +3,9 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using System;
 using System.Management;
+using System.Globalization;
+using System.IO;
+using System.Text;
 
 namespace SuperMultiMode
 {
@@ -524,6 +527,237 @@ namespace SuperMultiMode
             dGV96PatInspect.Invalidate();
 
             System.Windows.Forms.Application.DoEvents();
+        }
+
+        /// <summary>
+        /// 登録パターンをファイルに保存する（MakeLogFileCsvと同じ列順）
+        /// </summary>
+        private void SaveInspectionPattern()
+        {
+            saveFileDialog1.InitialDirectory = m_DataPathList.GetData(0);
+            if (saveFileDialog1.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
+            try
+            {
+                using (StreamWriter sw = new StreamWriter(saveFileDialog1.FileName, false, Encoding.UTF8))
+                {
+                    //ヘッダ部
+                    sw.WriteLine("Header_start,");
+                    sw.WriteLine("FileType," + PATTERN_FILE_TYPE.ToString());
+                    sw.WriteLine("Mode," + m_SuperMultiData.InspectionHeader.nInspectionMode.ToString());
+                    sw.WriteLine("Pipetty," + m_SuperMultiData.InspectionHeader.nPipettyType.ToString());
+                    sw.WriteLine("Palette," + m_SuperMultiData.InspectionHeader.nPaletteSel.ToString() + "," + m_nPaletteX.ToString() + "," + m_nPaletteY.ToString());
+                    sw.WriteLine("RegistNumber," + m_SuperMultiData.InspectionHeader.nRegistNumber.ToString());
+                    sw.WriteLine("AbsorbNumber," + m_SuperMultiData.InspectionHeader.nAbsorbNumber.ToString());
+                    sw.WriteLine("Header_end,");
+
+                    //データ部（No,吸引/吐出,アドレス(Y),(X),量,撹拌量）
+                    sw.WriteLine("No,Mode,AddressY,AddressX,Value,Mixing");
+                    for (int nCount = 0; nCount < m_SuperMultiData.InspectionHeader.nRegistNumber; nCount++)
+                    {
+                        INSPECTION_DATA data = m_SuperMultiData.InspectionData[nCount];
+                        string strY = "";
+                        string strX = "";
+                        string strMix = "";
+                        if (data.nMode == MODE_EXHAUST)
+                        {
+                            strY = GetAddressYString(data.nAddressY);
+                            strX = GetAddressXString(data.nAddressX);
+                        }
+                        if ((m_SuperMultiData.InspectionHeader.nInspectionMode == INSPECT_SF) && (data.nMixingVal > 0))
+                        {
+                            strMix = (data.nMixingVal / 10.0).ToString("0.0", CultureInfo.InvariantCulture);
+                        }
+                        sw.WriteLine((nCount + 1).ToString() + "," + data.nMode.ToString() + "," + strY + "," + strX + ","
+                            + (data.nValue / 10.0).ToString("0.0", CultureInfo.InvariantCulture) + "," + strMix);
+                    }
+                }
+                m_strPatternFile = saveFileDialog1.FileName;
+            }
+            catch (Exception)
+            {
+                MessageBox.Show(Properties.Resources.ids_FailOpenFile, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// 登録パターンをファイルから読込む（SFは表示行ごとに1データ）
+        /// </summary>
+        private bool LoadInspectionPattern()
+        {
+            openFileDialog1.InitialDirectory = m_DataPathList.GetData(0);
+            if (openFileDialog1.ShowDialog() != DialogResult.OK)
+            {
+                return false;
+            }
+            string[] strLines;
+            try
+            {
+                strLines = File.ReadAllLines(openFileDialog1.FileName, Encoding.UTF8);
+            }
+            catch (Exception)
+            {
+                MessageBox.Show(Properties.Resources.ids_FailOpenFile, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+
+            //ヘッダ部
+            int nFileType = -1;
+            int nMode = -1;
+            int nType = -1;
+            int nLine;
+            for (nLine = 1; (nLine < strLines.Length) && (strLines[nLine] != "Header_end,"); nLine++)
+            {
+                string[] strItem = strLines[nLine].Split(',');
+                int nValue;
+                if ((strItem.Length >= 2) && int.TryParse(strItem[1], out nValue))
+                {
+                    if (strItem[0] == "FileType") nFileType = nValue;
+                    if (strItem[0] == "Mode") nMode = nValue;
+                    if (strItem[0] == "Pipetty") nType = nValue;
+                }
+            }
+
+            string strError = null;
+            bool bRegist = ((m_dwFunctionMode & SM_REGISTRATION_MODE) != 0);
+            int nRunMode = ((m_dwFunctionMode & SF_INSPECTION_MODE) != 0) ? INSPECT_SF : INSPECT_SM;
+            double dMaxVal = m_dPipettyMaxVal;
+            double dMinVal = m_dPipettyMinVal;
+            if ((strLines.Length == 0) || (strLines[0] != "Header_start,") || (nLine >= strLines.Length)
+                || (nFileType != PATTERN_FILE_TYPE) || (nType < 0) || (nType > 2) || ((nMode != INSPECT_SM) && (nMode != INSPECT_SF)))
+            {
+                strError = Properties.Resources.ids_InvalidFile;
+            }
+            else if (nMode != nRunMode)
+            {
+                strError = Properties.Resources.ids_DifferentRunMode;
+            }
+            else if (bRegist)
+            {
+                // 登録モードではファイルのピペット区分を使う
+                dMaxVal = (nType == 0) ? 20.0 : ((nType == 1) ? 250.0 : 1000.0);
+                dMinVal = (nType == 0) ? 0.1 : ((nType == 1) ? 1.0 : 5.0);
+            }
+            else if (nType != m_dwPipettyClass)
+            {
+                strError = Properties.Resources.ids_DifferentType;
+            }
+
+            //データ部
+            INSPECTION_DATA[] data = new INSPECTION_DATA[m_SuperMultiData.InspectionData.Length];
+            int nRegist = 0;
+            int nDispRows = 0;
+            int nAbsorbNumber = 0;
+            int nAbsorbIndex = 0;
+            for (nLine += 2; (strError == null) && (nLine < strLines.Length); nLine++)
+            {
+                if (strLines[nLine].Trim() == "")
+                {
+                    continue;
+                }
+                string[] strItem = strLines[nLine].Split(',');
+                int nOrder;
+                int nRowMode;
+                double dValue;
+                double dMixValue = 0;
+                int nX = INVALID_ADDRESS;
+                int nY = INVALID_ADDRESS;
+                if ((strItem.Length < 6) || (nRegist >= data.Length))
+                {
+                    strError = Properties.Resources.ids_InvalidRunData;
+                    break;
+                }
+                if (!int.TryParse(strItem[1], out nRowMode) || ((nRowMode != MODE_ABSORB) && (nRowMode != MODE_EXHAUST)))
+                {
+                    strError = Properties.Resources.ids_InvalidFileMode;
+                    break;
+                }
+                // SMは吸引から、SFは吸引・吐出の交互
+                if (!int.TryParse(strItem[0], out nOrder) || (nOrder != nRegist + 1)
+                    || ((nRegist == 0) && (nRowMode != MODE_ABSORB))
+                    || ((nMode == INSPECT_SF) && (nRowMode != ((nRegist % 2 == 0) ? MODE_ABSORB : MODE_EXHAUST))))
+                {
+                    strError = Properties.Resources.ids_InvalidFileOrder;
+                    break;
+                }
+                if ((nRowMode == MODE_EXHAUST) && (m_nPaletteSel != PALETTE_NONE))
+                {
+                    nY = GetAddressYNumber(strItem[2]);
+                    if ((nY < 0) || (nY >= GetPaletteMaxYSize()))
+                    {
+                        strError = Properties.Resources.ids_InvalidFileAddressY;
+                        break;
+                    }
+                    nX = GetAddressXNumber(strItem[3]);
+                    if ((nX < 0) || (nX >= GetPaletteMaxXSize()))
+                    {
+                        strError = Properties.Resources.ids_InvalidFileAddressX;
+                        break;
+                    }
+                }
+                if (!double.TryParse(strItem[4], NumberStyles.Float, CultureInfo.InvariantCulture, out dValue) || (dValue < dMinVal) || (dValue > dMaxVal))
+                {
+                    strError = Properties.Resources.ids_InvalidFileVolume;
+                    break;
+                }
+                if ((strItem[5] != "") && (!double.TryParse(strItem[5], NumberStyles.Float, CultureInfo.InvariantCulture, out dMixValue) || (dMixValue < 0) || (dMixValue > dMaxVal)))
+                {
+                    strError = Properties.Resources.ids_InvalidFileMixing;
+                    break;
+                }
+                data[nRegist].nMode = nRowMode;
+                data[nRegist].nValue = (int)Math.Round(dValue * 10);
+                data[nRegist].nAddressX = nX;
+                data[nRegist].nAddressY = nY;
+                data[nRegist].nSpeed = m_nPipettySpeedSel;
+                data[nRegist].nMixingVal = (dMixValue > 0) ? (int)Math.Round(dMixValue * 10) : -1;
+                if (nRowMode == MODE_ABSORB)
+                {
+                    // SMの吸引行は続く吐出数を持つ
+                    nAbsorbNumber++;
+                    nAbsorbIndex = nRegist;
+                    data[nRegist].nAddressX = 0;
+                    data[nRegist].nAddressY = -1;
+                }
+                else
+                {
+                    nDispRows++;
+                    data[nAbsorbIndex].nAddressX += (nMode == INSPECT_SM) ? 1 : 0;
+                }
+                nRegist++;
+            }
+            if ((strError == null) && ((nDispRows == 0) || (nDispRows > Math.Min(dataGridViewRegist.Rows.Count, m_DispData.Length))))
+            {
+                strError = Properties.Resources.ids_InvalidRunData;
+            }
+            if (strError != null)
+            {
+                MessageBox.Show(strError, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                return false;
+            }
+
+            m_SuperMultiData.DataReset();
+            m_SuperMultiData.InspectionHeader.nPipettyType = nType;
+            m_SuperMultiData.InspectionHeader.nInspectionMode = nMode;
+            m_SuperMultiData.InspectionHeader.nPaletteSel = m_nPaletteSel;
+            m_SuperMultiData.InspectionHeader.nAbsorbNumber = nAbsorbNumber;
+            int nCount = 0;
+            for (int i = 0; i < nRegist; i++)
+            {
+                if ((nMode == INSPECT_SM) || (data[i].nMode == MODE_EXHAUST))
+                {
+                    m_SuperMultiData.InspectionData[nCount++] = data[i];
+                }
+            }
+            m_SuperMultiData.InspectionHeader.nRegistNumber = nCount;
+            if (bRegist)
+            {
+                cmbPipetty.SelectedIndex = nType;
+            }
+            m_strPatternFile = openFileDialog1.FileName;
+            return true;
         }
 
         private bool CheckPaletteAddress(int nX, int nY)

@@ -1039,6 +1039,41 @@ namespace SuperMultiMode
             return bRetVal;
         }
 
+        private bool WaitSerialReceiveSM(ref System.IO.Ports.SerialPort SerialPort, int nBytes, int nTime)
+        {
+            int nTimeOld, nTimeNow;
+            int nBytesOld, nBytesNow;
+
+            nTimeOld = System.Environment.TickCount & Int32.MaxValue;
+            nTimeNow = System.Environment.TickCount & Int32.MaxValue;
+            nBytesOld = 0;
+            nBytesNow = 0;
+            try
+            {
+                while (nTimeNow - nTimeOld < nTime)
+                {
+                    nBytesNow = SerialPort.BytesToRead;
+                    if (nBytesNow >= nBytes)
+                    {
+                        return true;
+                    }
+
+                    System.Threading.Thread.Sleep(20);
+                    nTimeNow = System.Environment.TickCount & Int32.MaxValue;
+
+                    if (nBytesNow != nBytesOld)
+                    {
+                        nBytesOld = nBytesNow;
+                        nTimeOld = nTimeNow;
+                    }
+                }
+            }
+            catch (InvalidOperationException)
+            {
+            }
+            return false;
+        }
+
         private int GetPaletteMaxNumber()
         {
             int nMax=96;
