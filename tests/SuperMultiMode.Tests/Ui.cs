@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SuperMultiMode.Tests
+{
+    /// <summary>
+    /// Runs a test's forms on an STA thread in a fresh working directory; a timer answers every message box
+    /// (its text is kept in Messages) and fills the file dialogs given to Answer().
+    /// </summary>
+    public static class Ui
+    {
+        public static readonly List<string> Messages = new List<string>();
+        private static readonly Queue<Tuple<FileDialog, string>> s_Files = new Queue<Tuple<FileDialog, string>>();
+        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        public static string Dir { get; private set; }
+
+        public static void Run(Action body)
+        {
+            Dir = Path.Combine(Path.GetTempPath(), "smm-" + Path.GetRandomFileName());
+            Directory.CreateDirectory(Dir);
+            Directory.SetCurrentDirectory(Dir);
+            Messages.Clear();
+            s_Files.Clear();
+            Exception error = null;
+            var thread = new Thread(() =>
+            {
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                timer.Tick += (s, e) => Answer();
+                timer.Start();
+                try { body(); }
+                catch (Exception ex) { error = ex; }
+                timer.Stop();
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList()) form.Dispose();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (error != null) ExceptionDispatchInfo.Capture(error is TargetInvocationException && error.InnerException != null ? error.InnerException : error).Throw();
+        }
+
+        /// <summary>The next time this file dialog is shown, it chooses strPath.</summary>
+        public static void Answer(FileDialog dialog, string strPath)
+        {
+            s_Files.Enqueue(Tuple.Create(dialog, strPath));
+        }
+
+        private static void Answer()
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (form.GetType().Name == "MessageBoxForm" && form.Visible)
+                {
+                    Messages.Add((string)form.GetType().GetField("msgbox_text", Any).GetValue(form));
+                    form.DialogResult = DialogResult.OK;
+                }
+            }
+            if (s_Files.Count > 0)
+            {
+                var file = s_Files.Peek();
+                var combo = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(file.Item1);
+                if (combo != null && combo.Visible)
+                {
+                    s_Files.Dequeue();
+                    combo.Text = file.Item2;
+                    ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(file.Item1)).PerformClick();
+                }
+            }
+        }
+
+        /// <summary>Lets the UI thread work for nMsec milliseconds.</summary>
+        public static void Pump(int nMsec)
+        {
+            int nEnd = Environment.TickCount + nMsec;
+            while (Environment.TickCount < nEnd)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>Pumps until the condition holds or nMsec pass.</summary>
+        public static bool Until(Func<bool> condition, int nMsec)
+        {
+            int nEnd = Environment.TickCount + nMsec;
+            while (!condition())
+            {
+                if (Environment.TickCount > nEnd) return false;
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return true;
+        }
+
+        public static object Call(object target, string strMethod, params object[] args)
+        {
+            var method = target.GetType().GetMethods(Any).First(m => m.Name == strMethod && m.GetParameters().Length == args.Length);
+            return method.Invoke(target, args);
+        }
+
+        /// <summary>A button handler, as a click calls it.</summary>
+        public static void Click(object form, string strHandler)
+        {
+            Call(form, strHandler, form, EventArgs.Empty);
+        }
+
+        public static T Get<T>(object target, string strField)
+        {
+            return (T)target.GetType().GetField(strField, Any).GetValue(target);
+        }
+    }
+}
