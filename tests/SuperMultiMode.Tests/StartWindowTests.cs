@@ -72,13 +72,13 @@ namespace SuperMultiMode.Tests
                 string strPattern = Path.Combine(Ui.Dir, "patterns");
                 string strLog = Path.Combine(Ui.Dir, "logs");
                 var dialog = Ui.Get<PathSettingForm>(form, "m_PathSettingFrm");
-                dialog.Shown += (s, e) =>
+                Ui.WhenShown(dialog, () =>
                 {
                     var texts = Ui.Get<TextBox[]>(dialog, "m_textPath");
                     texts[0].Text = strPattern;
                     texts[1].Text = strLog;
                     Ui.Click(dialog, "btnOK_Click");
-                };
+                });
                 Ui.Click(form, "btnPathSetting_Click");
                 Assert.True(Directory.Exists(strPattern));
                 Assert.True(Directory.Exists(strLog));

@@ -28,6 +28,8 @@ namespace SuperMultiMode.Tests
             Dir = Path.Combine(Path.GetTempPath(), "smm-" + Path.GetRandomFileName());
             Directory.CreateDirectory(Dir);
             Directory.SetCurrentDirectory(Dir);
+            string strData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "pipetty ProNavi");
+            if (Directory.Exists(strData)) Directory.Delete(strData, true);
             Messages.Clear();
             s_Files.Clear();
             Exception error = null;
@@ -74,6 +76,12 @@ namespace SuperMultiMode.Tests
                     ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(file.Item1)).PerformClick();
                 }
             }
+        }
+
+        /// <summary>Runs body each time the form is shown (a dialog's Shown event comes only the first time).</summary>
+        public static void WhenShown(Form form, Action body)
+        {
+            form.VisibleChanged += (s, e) => { if (form.Visible) form.BeginInvoke(body); };
         }
 
         /// <summary>Lets the UI thread work for nMsec milliseconds.</summary>

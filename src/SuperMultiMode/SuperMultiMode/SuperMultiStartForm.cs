@@ -448,6 +448,7 @@ namespace SuperMultiMode
                 {
                     MessageBox.Show(Properties.Resources.ids_FailGetPipettyInfo, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     m_serialPort.Close();
+                    return;
                 }
 
                 if (GetFlashData(1) == true)
