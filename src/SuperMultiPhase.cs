@@ -459,7 +459,7 @@ namespace SuperMultiMode
                 {
                     this.m_bPrepareMakeLogFile = true;
                     this.m_bDisconnct = true; // Disconnectボタンの押下でスレッド終了させたくない
-                    this.m_bSMExeThreadLoop = false;  // 排出関連の待ちを終わらせるため
+                    this.m_bSFExeThreadLoop = false;  // 排出関連の待ちを終わらせるため
                     iRet = false;
                     return;
                 }
@@ -489,7 +489,7 @@ namespace SuperMultiMode
                             iRet = false;
                             this.m_bPrepareMakeLogFile = true;
                             this.m_bDisconnct = true; // Disconnectボタンの押下でスレッド終了させたくない
-                            this.m_bSMExeThreadLoop = false;  // 排出関連の待ちを終わらせるため
+                            this.m_bSFExeThreadLoop = false;  // 排出関連の待ちを終わらせるため
                             return;
                         }
                         if (!iRet)

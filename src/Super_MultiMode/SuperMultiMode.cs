@@ -709,7 +709,7 @@ namespace SuperMultiMode
                                  (m_bAbortFlag == true))
                         {
                             bments = true;
-                            m_uPptSMStatus = 0;
+                            m_uPptSFStatus = 0;
                         }
                     }
                     catch (TimeoutException)

@@ -121,6 +121,7 @@ class Pipetty
             byte b = Next();
             if (b == ENQ)
             {
+                Console.WriteLine("enq");
                 Send(new[] { ACK });
             }
             else if (b == ESC)

@@ -47,6 +47,7 @@ namespace SuperMultiMode.Tests
 
         public void Dispose()
         {
+            File.WriteAllLines(Path.Combine(Ui.Dir, "pipetty.log"), Lines);
             m_Process.StandardInput.Close();
             if (!m_Process.WaitForExit(5000)) m_Process.Kill();
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -23,6 +24,27 @@ namespace SuperMultiMode.Tests
 
         public static string Dir { get; private set; }
 
+        // One UI thread for every test, as the program has: WinForms on Mono posts a BackgroundWorker's
+        // completion to the first UI thread it saw.
+        private static readonly BlockingCollection<Action> s_Work = new BlockingCollection<Action>();
+        private static readonly Thread s_Thread = StartUiThread();
+
+        private static Thread StartUiThread()
+        {
+            var thread = new Thread(() =>
+            {
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                timer.Tick += (s, e) => Answer();
+                timer.Start();
+                foreach (Action work in s_Work.GetConsumingEnumerable()) work();
+            });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            return thread;
+        }
+        private static Exception s_Error;
+
         public static void Run(Action body)
         {
             Dir = Path.Combine(Path.GetTempPath(), "smm-" + Path.GetRandomFileName());
@@ -33,19 +55,17 @@ namespace SuperMultiMode.Tests
             Messages.Clear();
             s_Files.Clear();
             Exception error = null;
-            var thread = new Thread(() =>
+            s_Error = null;
+            var done = new ManualResetEvent(false);
+            s_Work.Add(() =>
             {
-                var timer = new System.Windows.Forms.Timer { Interval = 50 };
-                timer.Tick += (s, e) => Answer();
-                timer.Start();
                 try { body(); }
                 catch (Exception ex) { error = ex; }
-                timer.Stop();
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList()) form.Dispose();
+                done.Set();
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+            done.WaitOne();
+            error = s_Error ?? error;
             if (error != null) ExceptionDispatchInfo.Capture(error is TargetInvocationException && error.InnerException != null ? error.InnerException : error).Throw();
         }
 
@@ -81,7 +101,10 @@ namespace SuperMultiMode.Tests
         /// <summary>Runs body each time the form is shown (a dialog's Shown event comes only the first time).</summary>
         public static void WhenShown(Form form, Action body)
         {
-            form.VisibleChanged += (s, e) => { if (form.Visible) form.BeginInvoke(body); };
+            form.VisibleChanged += (s, e) =>
+            {
+                if (form.Visible) form.BeginInvoke((Action)(() => { try { body(); } catch (Exception ex) { s_Error = s_Error ?? ex; } }));
+            };
         }
 
         /// <summary>Lets the UI thread work for nMsec milliseconds.</summary>

@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace SuperMultiMode.Tests
+{
+    /// <summary>Jobs 14 and 15: logging the pipette's operations, from the start window.</summary>
+    public class LoggingTests
+    {
+        private static void Logging(string strHandler, Action<BTLoggingForm> body)
+        {
+            var start = ConnectionTests.OpenConnected();
+            var form = Ui.Get<BTLoggingForm>(start, "m_BTLoggingFrm");
+            Ui.WhenShown(form, () =>
+            {
+                try { body(form); }
+                finally { form.Close(); }
+            });
+            Ui.Click(start, strHandler);
+            start.Close();
+        }
+
+        [Fact]
+        public void SingleModeListsEachOperationInOrderAndAcksIt()
+        {
+            Ui.Run(() =>
+            {
+                using (var pipette = new Pipette("--port", "COM7", "--model", "1"))
+                {
+                    string[][] rows = null;
+                    Logging("btnLoggingMode_Click", form =>
+                    {
+                        Assert.Equal(Properties.Resources.ids_TitleLogingForm_Single, form.Text);
+                        pipette.Type("absorb 120");
+                        pipette.Type("dispense 50");
+                        pipette.Type("dispense 12.5");
+                        var grid = Ui.Get<DataGridView>(form, "dataGridViewLogging");
+                        Assert.True(Ui.Until(() => grid.Rows.Count >= 3 && grid.Rows[2].Cells[1].Value != null, 20000));
+                        rows = Enumerable.Range(0, 3).Select(i => new[] { (string)grid.Rows[i].Cells[0].Value, (string)grid.Rows[i].Cells[1].Value }).ToArray();
+                    });
+                    Assert.Equal(new[] { Properties.Resources.ids_LogAbsorb, "120" }, rows[0]);
+                    Assert.Equal(new[] { Properties.Resources.ids_LogDispense, "50" }, rows[1]);
+                    Assert.Equal(new[] { Properties.Resources.ids_LogDispense, "12.5" }, rows[2]);
+                    Assert.Equal(new[] { "cmd 78-01-00-06", "cmd 78-02-00-06", "cmd 78-03-00-06" }, pipette.Commands(0x78));
+                    Assert.Equal(new[] { "cmd 58-53" }, pipette.Commands(0x58));
+                    Assert.NotEmpty(pipette.Commands(0x59));
+                    string strLogDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "pipetty ProNavi", "log");
+                    Assert.Single(Directory.GetFiles(strLogDir, "LOG_*.pdf"));
+                }
+            });
+        }
+
+        [Fact]
+        public void MultiModeStartsMultiLoggingAndTitlesTheForm()
+        {
+            Ui.Run(() =>
+            {
+                using (var pipette = new Pipette("--port", "COM7", "--model", "1"))
+                {
+                    string strTitle = null;
+                    Logging("btnLoggingSMMode_Click", form => strTitle = form.Text);
+                    Assert.Equal(Properties.Resources.ids_TitleLoggingForm_Multi, strTitle);
+                    Assert.Equal(new[] { "cmd 58-4D" }, pipette.Commands(0x58));
+                }
+            });
+        }
+    }
+}
