@@ -20,6 +20,7 @@ namespace SuperMultiMode.Tests
     {
         public static readonly List<string> Messages = new List<string>();
         private static readonly Queue<Tuple<FileDialog, string>> s_Files = new Queue<Tuple<FileDialog, string>>();
+        private static readonly Queue<Tuple<Type, Action<Form>>> s_Opens = new Queue<Tuple<Type, Action<Form>>>();
         private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
         public static string Dir { get; private set; }
@@ -54,6 +55,7 @@ namespace SuperMultiMode.Tests
             if (Directory.Exists(strData)) Directory.Delete(strData, true);
             Messages.Clear();
             s_Files.Clear();
+            s_Opens.Clear();
             Exception error = null;
             s_Error = null;
             var done = new ManualResetEvent(false);
@@ -85,6 +87,16 @@ namespace SuperMultiMode.Tests
                     form.DialogResult = DialogResult.OK;
                 }
             }
+            if (s_Opens.Count > 0)
+            {
+                var open = s_Opens.Peek();
+                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType() == open.Item1 && f.Visible);
+                if (form != null)
+                {
+                    s_Opens.Dequeue();
+                    form.BeginInvoke((Action)(() => { try { open.Item2(form); } catch (Exception ex) { s_Error = s_Error ?? ex; } }));
+                }
+            }
             if (s_Files.Count > 0)
             {
                 var file = s_Files.Peek();
@@ -105,6 +117,12 @@ namespace SuperMultiMode.Tests
             {
                 if (form.Visible) form.BeginInvoke((Action)(() => { try { body(); } catch (Exception ex) { s_Error = s_Error ?? ex; } }));
             };
+        }
+
+        /// <summary>Runs body on the next form of type T that opens (forms a handler creates itself).</summary>
+        public static void WhenOpen<T>(Action<T> body) where T : Form
+        {
+            s_Opens.Enqueue(Tuple.Create(typeof(T), (Action<Form>)(f => body((T)f))));
         }
 
         /// <summary>Lets the UI thread work for nMsec milliseconds.</summary>
