@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -109,25 +110,40 @@ namespace SuperMultiMode.Tests
         }
 
         [Fact]
-        public void PatternWithAWellOutsideThePlateIsRefusedAndTheGridKept()
+        public void FaultyPatternFilesAreRefusedAndTheGridKept()
         {
             Ui.Run(() =>
             {
-                string strFile = Path.Combine(Ui.Dir, "bad.csv");
-                File.WriteAllLines(strFile, new[] {
-                    "Header_start,", "FileType,1", "Mode,0", "Pipetty,0", "Palette,0,12,8", "RegistNumber,2", "AbsorbNumber,1", "Header_end,",
-                    "No,Mode,AddressY,AddressX,Value,Mixing", "1,1,,,5.0,", "2,0,A,13,5.0,",
-                });
+                string[] header = { "Header_start,", "FileType,1", "Mode,0", "Pipetty,0", "Palette,0,12,8", "Header_end,", "No,Mode,AddressY,AddressX,Value,Mixing" };
+                var files = new[]
+                {
+                    header.Concat(new[] { "1,1,,,5.0,", "2,0,A,13,5.0," }),                 // outside the 12x8 plate
+                    header.Concat(new[] { "1,1,,,5.0,", "2,0,Q,1,5.0," }),                  // no such row
+                    header.Concat(new[] { "1,1,,,25.0,", "2,0,A,1,25.0," }),                // over the 20 uL pipette
+                    header.Concat(new[] { "1,1,,,5.0,", "3,0,A,1,5.0," }),                  // order skips
+                    header.Concat(new[] { "1,1,,,5.0,", "2,7,A,1,5.0," }),                  // no such mode
+                    header.Select(l => l == "Mode,0" ? "Mode,1" : l),                          // a single-forward file
+                    header.Take(5),                                                            // no header end
+                    header,                                                                    // no entries
+                };
                 Properties.Settings.Default.m_nLastPalette = 0;
                 Registration("btnPatRegiSMMode_Click", form =>
                 {
                     var grid = Grid(form);
                     Enter(grid, 0, "D", "4", "2");
-                    Ui.Answer(Ui.Get<OpenFileDialog>(form, "openFileDialog1"), strFile);
-                    Ui.Click(form, "btnPatternSelect_Click");
-                    Assert.Equal(new[] { "D", "4", "2" }, Row(grid, 0));
+                    for (int i = 0; i < files.Length; i++)
+                    {
+                        string strFile = Path.Combine(Ui.Dir, "bad" + i + ".csv");
+                        File.WriteAllLines(strFile, files[i]);
+                        Ui.Answer(Ui.Get<OpenFileDialog>(form, "openFileDialog1"), strFile);
+                        Ui.Click(form, "btnPatternSelect_Click");
+                        Assert.Equal(new[] { "D", "4", "2" }, Row(grid, 0));
+                    }
                 });
-                Assert.Equal(new[] { Properties.Resources.ids_InvalidFileAddressX }, Ui.Messages.ToArray());
+                Assert.Equal(new[] {
+                    Properties.Resources.ids_InvalidFileAddressX, Properties.Resources.ids_InvalidFileAddressY, Properties.Resources.ids_InvalidFileVolume,
+                    Properties.Resources.ids_InvalidFileOrder, Properties.Resources.ids_InvalidFileMode, Properties.Resources.ids_DifferentRunMode,
+                    Properties.Resources.ids_InvalidFile, Properties.Resources.ids_InvalidRunData }, Ui.Messages.ToArray());
             });
         }
     }

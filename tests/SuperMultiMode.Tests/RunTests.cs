@@ -140,5 +140,19 @@ namespace SuperMultiMode.Tests
                 }
             });
         }
+
+        [Fact]
+        public void RunRefusesAPatternOfAnotherPipetteClass()
+        {
+            Ui.Run(() =>
+            {
+                using (var pipette = new Pipette("--port", "COM7", "--model", "2"))
+                {
+                    Run("btnInspection_Click", Pattern(0, "1,1,,,10.0,", "2,0,A,1,10.0,"), form =>
+                        Assert.True(string.IsNullOrEmpty((string)Ui.Get<DataGridView>(form, "dataGridViewRegist").Rows[0].Cells[3].Value)));
+                    Assert.Equal(new[] { Properties.Resources.ids_DifferentType }, Ui.Messages.ToArray());
+                }
+            });
+        }
     }
 }

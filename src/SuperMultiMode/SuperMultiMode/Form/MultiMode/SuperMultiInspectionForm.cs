@@ -664,7 +664,12 @@ namespace SuperMultiMode
                 double dMixValue = 0;
                 int nX = INVALID_ADDRESS;
                 int nY = INVALID_ADDRESS;
-                if ((strItem.Length < 6) || (nRegist >= data.Length))
+                if (strItem.Length < 6)
+                {
+                    strError = Properties.Resources.ids_InvalidFile;
+                    break;
+                }
+                if (nRegist >= data.Length)
                 {
                     strError = Properties.Resources.ids_InvalidRunData;
                     break;
