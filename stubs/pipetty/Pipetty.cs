@@ -58,7 +58,11 @@ class Pipetty
         var hold = new FileStream(strPort, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);   // keeps the pty up while the program closes and reopens it
         s_Port = new FileStream(strDevice, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1);
         s_PortOut = new FileStream(strDevice, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
-        File.AppendAllText("Win32_PnPEntity.txt", "Name=Standard Serial over Bluetooth link (" + strPort + ")\tDeviceID=BTHENUM\\{00001101-0000-1000-8000-00805F9B34FB}_LOCALMFG&0002\\7&1A2B3C4D&0&" + strMac + "_C00000000\n");
+        var entities = new List<string>();
+        if (File.Exists("Win32_PnPEntity.txt")) entities.AddRange(File.ReadAllLines("Win32_PnPEntity.txt"));
+        entities.RemoveAll(l => l.Contains("(" + strPort + ")"));
+        entities.Add("Name=Standard Serial over Bluetooth link (" + strPort + ")\tDeviceID=BTHENUM\\{00001101-0000-1000-8000-00805F9B34FB}_LOCALMFG&0002\\7&1A2B3C4D&0&" + strMac + "_C00000000");
+        File.WriteAllLines("Win32_PnPEntity.txt", entities.ToArray());
 
         new Thread(Serve) { IsBackground = true }.Start();
         new Thread(Resend) { IsBackground = true }.Start();

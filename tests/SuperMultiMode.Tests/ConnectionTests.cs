@@ -120,7 +120,7 @@ namespace SuperMultiMode.Tests
                     });
                     Ui.Click(form, "btnPipettyValue_Click");
                     Assert.Equal(new[] { Properties.Resources.ids_InvalidVolume }, Ui.Messages.ToArray());
-                    Assert.Empty(pipette.Lines.Where(l => l.StartsWith("esc W")));
+                    Assert.DoesNotContain(pipette.Lines, l => l.StartsWith("esc W"));
 
                     strVolume = "12.5";
                     Ui.Click(form, "btnPipettyValue_Click");

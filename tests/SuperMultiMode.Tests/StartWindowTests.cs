@@ -42,6 +42,33 @@ namespace SuperMultiMode.Tests
         }
 
         [Fact]
+        public void ASecondInstanceIsRefused()
+        {
+            Ui.Run(() =>
+            {
+                // the first instance holds the program's mutex
+                var held = new System.Threading.ManualResetEvent(false);
+                var done = new System.Threading.ManualResetEvent(false);
+                var first = new System.Threading.Thread(() =>
+                {
+                    string strProduct = ((System.Reflection.AssemblyProductAttribute)System.Attribute.GetCustomAttribute(typeof(SuperMultiStartForm).Assembly, typeof(System.Reflection.AssemblyProductAttribute))).Product;
+                    var mutex = new System.Threading.Mutex(false, strProduct);
+                    mutex.WaitOne();
+                    held.Set();
+                    done.WaitOne();
+                    mutex.ReleaseMutex();
+                });
+                first.Start();
+                held.WaitOne();
+                var main = typeof(SuperMultiStartForm).Assembly.GetType("SuperMultiMode.Program").GetMethod("Main", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+                main.Invoke(null, new object[] { new string[0] });
+                done.Set();
+                first.Join();
+                Assert.Equal(new[] { Properties.Resources.ids_StartError }, Ui.Messages.ToArray());
+            });
+        }
+
+        [Fact]
         public void ReSearchListsBluetoothPortsWithMacAndId()
         {
             Ui.Run(() =>
@@ -51,7 +78,9 @@ namespace SuperMultiMode.Tests
                     "Name=Standard Serial over Bluetooth link (COM8)\tDeviceID=BTHENUM\\{00001101-0000-1000-8000-00805F9B34FB}_LOCALMFG&0002\\7&1A2B3C4D&0&0011223344AA_C00000000",
                     "Name=USB Serial Port (COM3)\tDeviceID=USB\\VID_0403&PID_6001\\A1B2C3",
                 });
+                Properties.Settings.Default.m_strLastPort = "COM8";
                 var form = Open();
+                Assert.Equal("COM8", Ui.Get<ComboBox>(form, "cmbSerialPort").SelectedItem);
                 form.m_PipettyBTList.AddRegist("00 11 22 33 44 AA ", "P-0815");
                 Ui.Click(form, "btnReSearch_Click");
 
