@@ -662,7 +662,7 @@ namespace SuperMultiMode
         * 関数名：GetSerialSTXPacket
         * 機能　：STX～ETXの1パケット(nLengthバイト)をbuffに受信する。
         *　　　　 先頭にXON/XOFFを受信した場合はbuff[0]に格納してfalseを返す。
-        * 戻り値：true:受信完了　false:タイムアウト/XON/XOFF
+        * 戻り値：true:受信完了　false:タイムアウト(buffはクリア)/XON/XOFF
         ***/
         public bool GetSerialSTXPacket(ref SerialPort SerialPort, ref byte[] buff, int nLength, int nTime)
         {
@@ -678,6 +678,7 @@ namespace SuperMultiMode
                     {
                         if ((System.Environment.TickCount & Int32.MaxValue) - nTimeOld >= nTime)
                         {
+                            Array.Clear(buff, 0, nLength);      // 前回の応答で処理しないように
                             return false;
                         }
                         System.Threading.Thread.Sleep(1);
