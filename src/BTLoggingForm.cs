@@ -1084,7 +1084,7 @@ namespace SuperMultiMode
                 cell2.GrayFill = 0.8f;
                 table.AddCell(cell2);
 
-                for (i = 0; i < m_nLoggingNo; i++)
+                for (i = 0; i < dataGridViewLogging.Rows.Count; i++)
                 {
                     str = (string)dataGridViewLogging.Rows[i].Cells[0].Value;
                     cell2 = new Cell(new Phrase(str, fntJapaneseMin));

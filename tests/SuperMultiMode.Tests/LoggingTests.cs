@@ -33,11 +33,14 @@ namespace SuperMultiMode.Tests
                     Logging("btnLoggingMode_Click", form =>
                     {
                         Assert.Equal(Properties.Resources.ids_TitleLogingForm_Single, form.Text);
-                        pipette.Type("absorb 120");
-                        pipette.Type("dispense 50");
-                        pipette.Type("dispense 12.5");
+                        // one operation at a time, as a person works the pipette
                         var grid = Ui.Get<DataGridView>(form, "dataGridViewLogging");
-                        Assert.True(Ui.Until(() => grid.Rows.Count >= 3 && grid.Rows[2].Cells[1].Value != null, 20000));
+                        string[] operations = { "absorb 120", "dispense 50", "dispense 12.5" };
+                        for (int n = 0; n < operations.Length; n++)
+                        {
+                            pipette.Type(operations[n]);
+                            Assert.True(Ui.Until(() => grid.Rows.Count > n && grid.Rows[n].Cells[1].Value != null, 20000));
+                        }
                         rows = Enumerable.Range(0, 3).Select(i => new[] { (string)grid.Rows[i].Cells[0].Value, (string)grid.Rows[i].Cells[1].Value }).ToArray();
                     });
                     Assert.Equal(new[] { Properties.Resources.ids_LogAbsorb, "120" }, rows[0]);
