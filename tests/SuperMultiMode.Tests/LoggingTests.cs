@@ -49,8 +49,7 @@ namespace SuperMultiMode.Tests
                     Assert.Equal(new[] { "cmd 78-01-00-06", "cmd 78-02-00-06", "cmd 78-03-00-06" }, pipette.Commands(0x78));
                     Assert.Equal(new[] { "cmd 58-53" }, pipette.Commands(0x58));
                     Assert.NotEmpty(pipette.Commands(0x59));
-                    string strLogDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "pipetty ProNavi", "log");
-                    Assert.Single(Directory.GetFiles(strLogDir, "LOG_*.pdf"));
+                    Assert.Single(Directory.GetFiles(Ui.LogDir, "LOG_*.pdf"));
                 }
             });
         }

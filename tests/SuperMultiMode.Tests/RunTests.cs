@@ -65,8 +65,7 @@ namespace SuperMultiMode.Tests
                     Assert.Equal(0x110, nInspect[0, 0]);
                     Assert.Equal(0x110, nInspect[1, 0]);
                     Assert.Equal(0x110, nInspect[0, 1]);
-                    string strLogDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "pipetty ProNavi", "log");
-                    Assert.Single(Directory.GetFiles(strLogDir, "SM_*.pdf"));
+                    Assert.Single(Directory.GetFiles(Ui.LogDir, "SM_*.pdf"));
                 }
             });
         }
@@ -92,8 +91,7 @@ namespace SuperMultiMode.Tests
                     Assert.Single(pipette.Commands(0x2F));
                     Assert.True(bButtonsBack);
                     Assert.Empty(Ui.Messages);
-                    string strLogDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "pipetty ProNavi", "log");
-                    Assert.Single(Directory.GetFiles(strLogDir, "SF_*.pdf"));
+                    Assert.Single(Directory.GetFiles(Ui.LogDir, "SF_*.pdf"));
                 }
             });
         }

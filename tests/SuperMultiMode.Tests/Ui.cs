@@ -25,6 +25,12 @@ namespace SuperMultiMode.Tests
 
         public static string Dir { get; private set; }
 
+        /// <summary>The program's default log folder (path list entry 1).</summary>
+        public static string LogDir
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "pipetty ProNavi", "log"); }
+        }
+
         // One UI thread for every test, as the program has: WinForms on Mono posts a BackgroundWorker's
         // completion to the first UI thread it saw.
         private static readonly BlockingCollection<Action> s_Work = new BlockingCollection<Action>();
