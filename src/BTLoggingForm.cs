@@ -940,10 +940,12 @@ namespace SuperMultiMode
         private void MakeLoggingFile(string strLogFile)
         {
             Document doc = new Document(PageSize.A4);
+            FileStream fs = null;
 
             try
             {
-                PdfWriter.GetInstance(doc, new FileStream(strLogFile, FileMode.Create));
+                fs = new FileStream(strLogFile, FileMode.Create);
+                PdfWriter.GetInstance(doc, fs);
 
                 BaseFont bfJapaneseMin = BaseFont.CreateFont("HeiseiMin-W3", "UniJIS-UCS2-HW-H", false);
                 Font fntJapaneseMin = new Font(bfJapaneseMin, 10);
@@ -1115,6 +1117,7 @@ namespace SuperMultiMode
             {
                 // Close.
                 doc.Close();
+                if (fs != null) fs.Close();
             }
         }
 

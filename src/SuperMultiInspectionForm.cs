@@ -125,6 +125,7 @@ namespace SuperMultiMode
 
             // iTextSharp
             Document doc = new Document(PageSize.A4);
+            FileStream fs = null;
 
             string strTitle;
 
@@ -132,7 +133,8 @@ namespace SuperMultiMode
             {
                 strDataPath += "\\";
 				strDataPath += strFile;
-                PdfWriter pdf = PdfWriter.GetInstance(doc, new FileStream(strDataPath, FileMode.Create));
+                fs = new FileStream(strDataPath, FileMode.Create);
+                PdfWriter pdf = PdfWriter.GetInstance(doc, fs);
 
 				BaseFont baseFont = BaseFont.CreateFont("HeiseiMin-W3", "UniJIS-UCS2-HW-H", false);
 				BaseFont baseFont2 = BaseFont.CreateFont("HeiseiKakuGo-W5", "UniJIS-UCS2-HW-H", false);
@@ -488,6 +490,7 @@ namespace SuperMultiMode
             finally
             {
                 doc.Close();
+                if (fs != null) fs.Close();
             }
 
         }

@@ -49,7 +49,8 @@ namespace SuperMultiMode.Tests
                     Assert.Equal(new[] { "cmd 78-01-00-06", "cmd 78-02-00-06", "cmd 78-03-00-06" }, pipette.Commands(0x78));
                     Assert.Equal(new[] { "cmd 58-53" }, pipette.Commands(0x58));
                     Assert.NotEmpty(pipette.Commands(0x59));
-                    Assert.Single(Directory.GetFiles(Ui.LogDir, "LOG_*.pdf"));
+                    Assert.Empty(Ui.Messages);
+                    Assert.NotEqual(0, new FileInfo(Assert.Single(Directory.GetFiles(Ui.LogDir, "LOG_*.pdf"))).Length);
                 }
             });
         }
