@@ -321,6 +321,7 @@ namespace SuperMultiMode
             // 
             // bkgWorkerLogger
             // 
+            this.bkgWorkerLogger.WorkerReportsProgress = true;
             this.bkgWorkerLogger.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bkgWorkerLogger_DoWork);
             this.bkgWorkerLogger.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(this.bkgWorkerLogger_ProgressChanged);
             this.bkgWorkerLogger.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bkgWorkerLogger_RunWorkerCompleted);

@@ -630,7 +630,7 @@ namespace SuperMultiMode
                             m_LogData[m_nLoggingNo].strDate = m_SuperMultiInspectionFrm.GetCurrentDate();
                             m_LogData[m_nLoggingNo].strTime = m_SuperMultiInspectionFrm.GetCurrentTime();
                             m_nLoggingNo++;
-                            m_nLoggingNo = m_nLoggingNo & 0x3FFF;
+                            m_nLoggingNo = m_nLoggingNo % MAX_LOG;
                             bFlg = true;
                         }
                         else
@@ -638,8 +638,7 @@ namespace SuperMultiMode
                             bFlg = false;
                         }
 
-                        Invalidate();
-                        Application.DoEvents();
+                        bkgWorkerLogger.ReportProgress(0);
 
                         if (bFlg)
                         {
@@ -660,7 +659,7 @@ namespace SuperMultiMode
                             catch (TimeoutException)
                             {
                                 m_strToolStrip1Text = Properties.Resources.ids_PipettyBusy;
-                                toolStripStatusLabel1.Invalidate();
+                                bkgWorkerLogger.ReportProgress(0);
 
                                 DialogResult dlgResult;
                                 dlgResult = MessageBox.Show(Properties.Resources.ids_CutOff_r, Properties.Resources.ids_AplTitle,
@@ -683,6 +682,7 @@ namespace SuperMultiMode
 
         private void bkgWorkerLogger_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
+            Invalidate();
         }
 
         private void bkgWorkerLogger_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -730,7 +730,10 @@ namespace SuperMultiMode
                                                 MessageBoxButtons.RetryCancel, MessageBoxIcon.Error);
                     if (dlgResult == DialogResult.Retry)
                     {
-                        m_SuperMultiInspectionFrm.ReConnectionBT(ref m_SerialPort, true);
+                        if (m_SuperMultiInspectionFrm.ReConnectionBT(ref m_SerialPort, true))
+                        {
+                            return LogSingleModeStart();
+                        }
                     }
                     else
                     {
@@ -796,7 +799,10 @@ namespace SuperMultiMode
                                                 MessageBoxButtons.RetryCancel, MessageBoxIcon.Error);
                     if (dlgResult == DialogResult.Retry)
                     {
-                        m_SuperMultiInspectionFrm.ReConnectionBT(ref m_SerialPort, true);
+                        if (m_SuperMultiInspectionFrm.ReConnectionBT(ref m_SerialPort, true))
+                        {
+                            return LogMultiModeStart();
+                        }
                     }
                     else
                     {
@@ -881,12 +887,29 @@ namespace SuperMultiMode
 
         private void btnStart_Click(object sender, EventArgs e)
         {
+            StopLogger();
             LogSingleModeStart();
+            m_bLoggingLoop = true;
+            bkgWorkerLogger.RunWorkerAsync();
         }
 
         private void btnMultiStart_Click(object sender, EventArgs e)
         {
+            StopLogger();
             LogMultiModeStart();
+            m_bLoggingLoop = true;
+            bkgWorkerLogger.RunWorkerAsync();
+        }
+
+        // Ends the logger worker, so that the start command's reply is read by LogSingle/MultiModeStart.
+        private void StopLogger()
+        {
+            m_bLoggingLoop = false;
+            while (bkgWorkerLogger.IsBusy)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(1);
+            }
         }
 
         private void btnEnd_Click(object sender, EventArgs e)

@@ -572,7 +572,7 @@ namespace SuperMultiMode
 				// ポートオープンなら次の処理.
 				if ( m_SerialPort.IsOpen == true ) {
 					strGetSPId = GetPipettyNo();					// COMの先のピペッティIDを取得
-					if ( strGetSPId != strSPId ) {						// 登録ピペットIDと読込IDの差異判定
+					if ( strGetSPId != "" && strGetSPId != strSPId ) {	// 登録ピペットIDと読込IDの差異判定
 						if ( m_PipettyBTList.AddRegist(strMac, strGetSPId) ) {
 							m_PipettyBTList.SaveData();					// ファイル保存
 						}
@@ -638,10 +638,13 @@ namespace SuperMultiMode
 							if ( nPipety >= 0 ) {
 								sSource = m_PipettyBTList.GetData(1, nPipety);
 							}
-							else {
+							else if ( sMac.Length >= 17 ) {
 								sSource = sMac.Substring(9, 2);
 								sSource += sMac.Substring(12, 2);
 								sSource += sMac.Substring(15, 2);
+							}
+							else {
+								sSource = sMac;
 							}
 							cmbSetPipettyId1.Items.Add(sSource);
 						}
@@ -680,10 +683,13 @@ namespace SuperMultiMode
 			strSub += @"\Device Parameters";
 
 			rg = Registry.LocalMachine.OpenSubKey(strSub);
-			Byte[] ret = (byte[])rg.GetValue("BDAddress");
+			Byte[] ret = null;
+			if ( rg != null ) {
+				ret = rg.GetValue("BDAddress") as byte[];
+				rg.Close();
+			}
 
-			string res = BitConverter.ToString(ret);
-			rg.Close();
+			string res = ( ret != null ) ? BitConverter.ToString(ret) : "";
 
 			if ( res.Length >= 16 ) {
 				int j = 15;
@@ -776,6 +782,9 @@ namespace SuperMultiMode
 				}
 			}
 			catch ( TimeoutException ) {
+				szBuff = "";
+			}
+			catch ( System.IO.IOException ) {
 				szBuff = "";
 			}
 			return szBuff;

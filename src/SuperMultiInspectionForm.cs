@@ -747,7 +747,7 @@ namespace SuperMultiMode
 
         void MakeLogFileCsv()
         {
-            StreamWriter sw;
+            StreamWriter sw = null;
 
             int i;
             string strBuf;
@@ -956,6 +956,10 @@ namespace SuperMultiMode
 								case 0x07:
 									strBuf += "H";
 									break;
+								case 0x08: case 0x09: case 0x0a: case 0x0b:
+								case 0x0c: case 0x0d: case 0x0e: case 0x0f:
+									strBuf += GetAddressYString(m_SuperMultiData.InspectionData[i].nAddressY);
+									break;
 								default:
 									strBuf += m_SuperMultiData.InspectionData[i].nAddressY.ToString();
 									break;
@@ -1037,6 +1041,7 @@ namespace SuperMultiMode
             }
             catch (System.Exception exc)
             {
+                if (sw != null) sw.Close();
                 strBuf = "Fail to save file.[" + strFile + "] (";
                 strBuf += exc.ToString();
                 strBuf += ")";

@@ -195,6 +195,7 @@ namespace SuperMultiMode
                         }
                         catch (AbandonedMutexException)
                         {
+                            this.m_SMMutex.ReleaseMutex();
                             iRet = false;
                         }
                     }
@@ -518,7 +519,7 @@ namespace SuperMultiMode
                             {
                                 this.m_SerialPort.Write(writebuff, 0, i);
                             }
-                            catch (TimeoutException)
+                            catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is InvalidOperationException)
                             {
                                 this.m_strToolStrip1Text = Resources.ids_PipettyBusy;
                                 this.m_uPptSMStatus = 0x0003F000;
@@ -600,6 +601,7 @@ namespace SuperMultiMode
                         }
                         catch (AbandonedMutexException)
                         {
+                            this.m_SMMutex.ReleaseMutex();
                             iRet = false;
                         }
                     }
@@ -790,7 +792,7 @@ namespace SuperMultiMode
                                 break;
                             default:
                                 // PipettyのErrorによる中断
-                                if ((this.m_uPptSFStatus & 0xff00) == 0x0B00)
+                                if ((uiFunc & 0xff00) == 0x0B00)
                                 {
                                     this.m_uPptSFStatus = 0x00000000;
                                 }

@@ -103,7 +103,7 @@ namespace SuperMultiMode
                         }
                     }
                 }
-                catch (TimeoutException)
+                catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is InvalidOperationException)
                 {
                     this.m_uPptSMStatus = uint.MaxValue;
                     flag = false;
@@ -112,6 +112,7 @@ namespace SuperMultiMode
             }
             catch (AbandonedMutexException)
             {
+                this.m_SMMutex.ReleaseMutex();
                 flag = false;
             }
             return flag;
@@ -155,6 +156,7 @@ namespace SuperMultiMode
             }
             catch (AbandonedMutexException)
             {
+                this.m_SMMutex.ReleaseMutex();
             }
             return flag;
         }
@@ -176,7 +178,7 @@ namespace SuperMultiMode
                 this.m_strToolStrip1Text = Properties.Resources.ids_WaitDispenseCommand;
                 ushort nValue = (ushort) this.m_SuperMultiData.InspectionData[this.m_nExeNum].nValue;
                 ushort num2;
-                if (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == 0)
+                if ((this.m_nExeNum > 0) && (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == 0))
                 {
                     num2 = (ushort) ((this.m_nStartOffs + this.m_nExeDispNum) + 1);
                 }
@@ -232,7 +234,7 @@ namespace SuperMultiMode
                                     }
                                 }
                                 this.dGV96PatInspect.Invalidate();
-                                if (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == 0)
+                                if ((this.m_nExeNum > 0) && (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == 0))
                                 {
                                     this.m_nExeDispNum++;
                                 }
@@ -257,7 +259,7 @@ namespace SuperMultiMode
                             }
                         }
                     }
-                    catch (TimeoutException)
+                    catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is InvalidOperationException)
                     {
                         this.m_uPptSMStatus = uint.MaxValue;
                     }
@@ -265,6 +267,7 @@ namespace SuperMultiMode
                 }
                 catch (AbandonedMutexException)
                 {
+                    this.m_SMMutex.ReleaseMutex();
                     this.m_uPptSMStatus = uint.MaxValue;
                 }
             }
@@ -490,6 +493,7 @@ namespace SuperMultiMode
                             this.dGV96PatInspect.Invalidate();
                             this.dataGridViewRegist.Invalidate();
                             Application.DoEvents();
+                            break;
                         }
                         if ((((buffer[0] == 2) && (buffer[3] == 0x21)) && ((buffer[4] == ((byte) (this.m_nSFIdCount & 0xff))) && (buffer[5] == 0x15))) && (buffer[6] == 3))
                         {
@@ -544,7 +548,7 @@ namespace SuperMultiMode
                         }
                     }
                 }
-                catch (TimeoutException)
+                catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is InvalidOperationException)
                 {
                     this.m_uPptSMStatus = uint.MaxValue;
                     flag = false;
@@ -553,6 +557,7 @@ namespace SuperMultiMode
             }
             catch (AbandonedMutexException)
             {
+                this.m_SMMutex.ReleaseMutex();
                 this.m_uPptSMStatus = uint.MaxValue;
                 flag = false;
             }
@@ -631,7 +636,7 @@ namespace SuperMultiMode
                         }
                     }
                 }
-                catch (TimeoutException)
+                catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is InvalidOperationException)
                 {
                     this.m_uPptSMStatus = uint.MaxValue;
                     flag = false;
@@ -640,6 +645,7 @@ namespace SuperMultiMode
             }
             catch (AbandonedMutexException)
             {
+                this.m_SMMutex.ReleaseMutex();
                 this.m_uPptSMStatus = uint.MaxValue;
                 flag = false;
             }
@@ -721,7 +727,7 @@ namespace SuperMultiMode
                         }
                     }
                 }
-                catch (TimeoutException)
+                catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is InvalidOperationException)
                 {
                     this.m_uPptSMStatus = uint.MaxValue;
                     flag = false;
@@ -730,6 +736,7 @@ namespace SuperMultiMode
             }
             catch (AbandonedMutexException)
             {
+                this.m_SMMutex.ReleaseMutex();
                 this.m_uPptSMStatus = uint.MaxValue;
                 flag = false;
             }

@@ -463,7 +463,7 @@ namespace SuperMultiMode
                             m_nPipettySpeedPps = rbuff[4] + (rbuff[5] << 8);
                         }
                     }
-                    catch (TimeoutException)
+                    catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is InvalidOperationException)
                     {
                         m_nPipettySpeedSel = -1;
                         m_nPipettySpeedPps = -1;
@@ -472,6 +472,7 @@ namespace SuperMultiMode
                 }
                 catch (AbandonedMutexException)
                 {
+                    m_SMMutex.ReleaseMutex();
                     m_nPipettySpeedSel = -1;
                     m_nPipettySpeedPps = -1;
                 }
@@ -515,7 +516,7 @@ namespace SuperMultiMode
                             bments = true;
                         }
                     }
-                    catch (TimeoutException)
+                    catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is InvalidOperationException)
                     {
                         bments = false;
                     }
@@ -523,6 +524,7 @@ namespace SuperMultiMode
                 }
                 catch (AbandonedMutexException)
                 {
+                    m_SMMutex.ReleaseMutex();
                     bments = false;
                 }
                 if (bments == false)
@@ -555,7 +557,7 @@ namespace SuperMultiMode
                             bments = true;
                         }
                     }
-                    catch (TimeoutException)
+                    catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is InvalidOperationException)
                     {
                         bments = false;
                     }
@@ -563,6 +565,7 @@ namespace SuperMultiMode
                 }
                 catch (AbandonedMutexException)
                 {
+                    m_SMMutex.ReleaseMutex();
                     bments = false;
                 }
                 if (bments == false)
@@ -656,6 +659,7 @@ namespace SuperMultiMode
                 }
                 catch (AbandonedMutexException)
                 {
+                    m_SMMutex.ReleaseMutex();
                     bments = false;
                 }
                 if (bments == false)
@@ -712,7 +716,7 @@ namespace SuperMultiMode
                             m_uPptSFStatus = 0;
                         }
                     }
-                    catch (TimeoutException)
+                    catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is InvalidOperationException)
                     {
                         bments = false;
                     }
@@ -720,6 +724,7 @@ namespace SuperMultiMode
                 }
                 catch (AbandonedMutexException)
                 {
+                    m_SMMutex.ReleaseMutex();
                     bments = false;
                 }
                 if (bments == false)

@@ -87,6 +87,11 @@ namespace SuperMultiMode.Tests
         {
             Ui.Run(() =>
             {
+                // Bluetooth ports whose address can't be read are listed with the placeholder
+                File.WriteAllLines("Win32_PnPEntity.txt", new[] {
+                    "Name=Bluetooth Serial Port (COM9)\tDeviceID=BTMUSB\\DEV_0001\\5&2F3E4D5C&0&1",
+                    "Name=Standard Serial over Bluetooth link (COM10)\tDeviceID=BTH\\MS_BTHPAN",
+                });
                 using (var pipette = new Pipette("--port", "COM7", "--mac", "AABBCCDDEEFF", "--no", "P-0777"))
                 {
                     var start = new SuperMultiStartForm();
@@ -97,7 +102,7 @@ namespace SuperMultiMode.Tests
                         Ui.Click(form, "btnSerachPipetty_Click");
                         listed = Ui.Get<ListBox>(form, "listBoxPipetty").Items.Cast<object>().Select(o => o.ToString()).ToArray();
                     });
-                    Assert.Equal(new[] { "P-0777 : AA BB CC DD EE FF " }, listed);
+                    Assert.Equal(new[] { "**** : ****", "**** : ****", "P-0777 : AA BB CC DD EE FF " }, listed);
                     Assert.Equal("P-0777", start.m_PipettyBTList.GetData(1, start.m_PipettyBTList.Search(0, "AA BB CC DD EE FF ")));
                     Assert.Single(pipette.Commands(0x4E));
                     start.Close();

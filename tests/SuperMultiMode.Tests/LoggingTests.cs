@@ -63,9 +63,15 @@ namespace SuperMultiMode.Tests
                 using (var pipette = new Pipette("--port", "COM7", "--model", "1"))
                 {
                     string strTitle = null;
-                    Logging("btnLoggingSMMode_Click", form => strTitle = form.Text);
+                    Logging("btnLoggingSMMode_Click", form =>
+                    {
+                        strTitle = form.Text;
+                        // the form's own Start switches the pipette to single-mode logging while the logger runs
+                        Ui.Click(form, "btnStart_Click");
+                    });
                     Assert.Equal(Properties.Resources.ids_TitleLoggingForm_Multi, strTitle);
-                    Assert.Equal(new[] { "cmd 58-4D" }, pipette.Commands(0x58));
+                    Assert.Equal(new[] { "cmd 58-4D", "cmd 58-53" }, pipette.Commands(0x58));
+                    Assert.Empty(Ui.Messages);
                 }
             });
         }

@@ -125,15 +125,24 @@ namespace SuperMultiMode.Tests
             {
                 using (var pipette = new Pipette("--port", "COM7", "--model", "1"))
                 {
-                    string strPattern = Pattern(0, "1,1,,,10.0,", "2,0,A,1,10.0,");
+                    string strPattern = Pattern(0, "1,1,,,40.0,", "2,0,A,1,10.0,", "3,0,A,2,10.0,", "4,0,A,3,10.0,", "5,0,A,4,10.0,");
                     bool bOpen = false;
                     Run("btnInspection_Click", strPattern, form =>
                     {
                         Ui.Click(form, "btnReConnection_Click");
                         bOpen = Ui.Get<System.IO.Ports.SerialPort>(form, "m_SerialPort").IsOpen;
+                        // while a run polls the pipette, reconnection waits for the poll thread and the run goes on
+                        Ui.Click(form, "btnExecute_Click");
+                        for (int n = 1; n <= 3; n++)
+                        {
+                            Assert.True(Ui.Until(() => pipette.Commands(0x12).Length >= n, 30000));
+                            Ui.Click(form, "btnReConnection_Click");
+                        }
+                        Assert.True(Ui.Until(() => !Running(form), 60000));
                     });
                     Assert.True(bOpen);
-                    Assert.Contains("enq", pipette.Lines);
+                    Assert.Equal(4, pipette.Lines.Count(l => l == "enq"));
+                    Assert.Equal(4, pipette.Commands(0x12).Length);
                     Assert.Empty(Ui.Messages);
                 }
             });

@@ -77,6 +77,8 @@ namespace SuperMultiMode.Tests
                     "Name=Standard Serial over Bluetooth link (COM7)\tDeviceID=BTHENUM\\{00001101-0000-1000-8000-00805F9B34FB}_LOCALMFG&0002\\7&1A2B3C4D&0&001122334455_C00000000",
                     "Name=Standard Serial over Bluetooth link (COM8)\tDeviceID=BTHENUM\\{00001101-0000-1000-8000-00805F9B34FB}_LOCALMFG&0002\\7&1A2B3C4D&0&0011223344AA_C00000000",
                     "Name=USB Serial Port (COM3)\tDeviceID=USB\\VID_0403&PID_6001\\A1B2C3",
+                    // a Bluetooth adapter whose address is not in the registry keeps the placeholder
+                    "Name=Bluetooth Serial Port (COM9)\tDeviceID=BTMUSB\\DEV_0001\\5&2F3E4D5C&0&1",
                 });
                 Properties.Settings.Default.m_strLastPort = "COM8";
                 var form = Open();
@@ -85,9 +87,9 @@ namespace SuperMultiMode.Tests
                 Ui.Click(form, "btnReSearch_Click");
 
                 var cmbPort = Ui.Get<ComboBox>(form, "cmbSerialPort");
-                Assert.Equal(new object[] { "COM7", "COM8" }, cmbPort.Items.Cast());
-                Assert.Equal(new object[] { "00 11 22 33 44 55 ", "00 11 22 33 44 AA " }, Ui.Get<ComboBox>(form, "cmbSetMacAddress1").Items.Cast());
-                Assert.Equal(new object[] { "334455", "P-0815" }, Ui.Get<ComboBox>(form, "cmbSetPipettyId1").Items.Cast());
+                Assert.Equal(new object[] { "COM7", "COM8", "COM9" }, cmbPort.Items.Cast());
+                Assert.Equal(new object[] { "00 11 22 33 44 55 ", "00 11 22 33 44 AA ", "****" }, Ui.Get<ComboBox>(form, "cmbSetMacAddress1").Items.Cast());
+                Assert.Equal(new object[] { "334455", "P-0815", "****" }, Ui.Get<ComboBox>(form, "cmbSetPipettyId1").Items.Cast());
                 form.Close();
             });
         }

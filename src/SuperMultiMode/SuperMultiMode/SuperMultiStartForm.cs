@@ -467,6 +467,7 @@ namespace SuperMultiMode
                 {
                     MessageBox.Show(Properties.Resources.ids_FailGetPipettyInfo, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     m_serialPort.Close();
+                    btnClose_Click(sender, e);
                 }
 
             }
@@ -1069,6 +1070,10 @@ namespace SuperMultiMode
             {
                 bResult = false;
             }
+            catch (System.IO.IOException)
+            {
+                bResult = false;
+            }
 
             return bResult;
         }
@@ -1273,6 +1278,10 @@ namespace SuperMultiMode
                 }
             }
             catch (System.TimeoutException)
+            {
+                strCode = "";
+            }
+            catch (System.IO.IOException)
             {
                 strCode = "";
             }
@@ -1585,9 +1594,13 @@ namespace SuperMultiMode
             strRegistryKey += "\\Device Parameters";
 
             rkey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(strRegistryKey);
-            byte[] bAddress = (byte[])rkey.GetValue("BDAddress");
-            string strTemp = BitConverter.ToString(bAddress);
-            rkey.Close();
+            byte[] bAddress = null;
+            if (rkey != null)
+            {
+                bAddress = rkey.GetValue("BDAddress") as byte[];
+                rkey.Close();
+            }
+            string strTemp = (bAddress != null) ? BitConverter.ToString(bAddress) : "";
             if (strTemp.Length >= 16)
             {
                 int n = 15;

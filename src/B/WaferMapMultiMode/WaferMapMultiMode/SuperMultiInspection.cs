@@ -264,6 +264,7 @@ namespace SuperMultiMode
                     m_SMMutex.ReleaseMutex();
                 }
                 catch (AbandonedMutexException ed) {
+                    m_SMMutex.ReleaseMutex();
                     bflg = false;
                 }
 
@@ -311,6 +312,7 @@ namespace SuperMultiMode
                     m_SMMutex.ReleaseMutex();
                 }
                 catch (AbandonedMutexException ed) {
+                    m_SMMutex.ReleaseMutex();
                     bflg = false;
                 }
 

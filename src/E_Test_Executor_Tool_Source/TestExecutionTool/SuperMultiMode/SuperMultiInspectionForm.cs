@@ -528,7 +528,7 @@ namespace SuperMultiMode
                 label8.Enabled = true;
                 cmbChip.Enabled = true;
                 label12.Enabled = true;
-                cmbPipetty.Enabled = true;
+                cmbPipetty.Enabled = false;
                 groupTestInput2.Enabled = true;
 
                 btnReConnection.Enabled = true;

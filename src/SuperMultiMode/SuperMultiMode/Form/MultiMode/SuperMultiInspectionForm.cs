@@ -75,7 +75,7 @@ namespace SuperMultiMode
                     endIdx = GetPaletteMaxNumber() - 1;
 
                     // ※SFパレットの場合は384番に固定
-                    if (m_nPaletteSel == 7) { endIdx = 384; }
+                    if (m_nPaletteSel == 7) { endIdx = 384 - 1; }
                 }
                 else // 開始、終了のどちらも入力されている場合
                 {
@@ -99,7 +99,7 @@ namespace SuperMultiMode
                     endIdx = GetPaletteMaxNumber() - 1;
 
                     // ※SFパレットの場合は384番に固定
-                    if (m_nPaletteSel == 7) { endIdx = 384; }
+                    if (m_nPaletteSel == 7) { endIdx = 384 - 1; }
                 }
                 else // インデックス番号から配列要素に換算し開始、終了の番号を設定
                 {

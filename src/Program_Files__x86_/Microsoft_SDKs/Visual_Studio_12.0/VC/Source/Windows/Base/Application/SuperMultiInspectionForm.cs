@@ -910,11 +910,11 @@ namespace SuperMultiMode
                 if (m_dwFunctionMode == 0x0000 || m_dwFunctionMode == 0x10000) // 装置動作の時
                 {
                     // 装置動作用スレッドの処理を停止させる。
-                    while (m_bReconnectReqLoop == false)
+                    while ((m_bReconnectReqLoop == true) && backgroundSMWorker.IsBusy)
                     {
                         Application.DoEvents();
                         System.Threading.Thread.Sleep(1);
-                        if (m_bReconnectRes == false)
+                        if (m_bReconnectRes == true)
                         {
                             m_bReconnectReqLoop = false;
                         }
