@@ -562,7 +562,13 @@ namespace SuperMultiMode
             sendData[nSndCount++] = (byte)0x4c;
             sendData[nSndCount++] = (byte)0x03;
 
-            m_SMMutex.WaitOne();
+            try
+            {
+                m_SMMutex.WaitOne();
+            }
+            catch (System.Threading.AbandonedMutexException)     // 放棄されたミューテックスも取得済み
+            {
+            }
 
             try
             {
