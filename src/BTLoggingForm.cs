@@ -264,15 +264,15 @@ namespace SuperMultiMode
             // Pipetty class.
             switch (m_dwPipettyClass)
             {
-                case (uint)0:
+                case 0:
                     cmbPipetty.SelectedIndex = 0;
                     break;
 
-                case (uint)1:
+                case 1:
                     cmbPipetty.SelectedIndex = 1;
                     break;
 
-                case (uint)2:
+                case 2:
                     cmbPipetty.SelectedIndex = 2;
                     break;
             }
@@ -399,22 +399,22 @@ namespace SuperMultiMode
                     string strValue;
                     string strSpeed;
                     string strTime;
-                    string strBicow;
+                    string strBikou;
 
                     double fValue;
                     byte byMode;
-                    byte byFun;
+                    byte bySpeed;
 
                     byMode = (byte)(m_LogData[i].byLogMode & 0xF0);
-                    byFun = (byte)(m_LogData[i].byLogMode & 0x07);
+                    bySpeed = (byte)(m_LogData[i].byLogMode & 0x07);
 
                     strFunction = "";
                     strValue = "";
                     strSpeed = "";
                     strTime = "";
-                    strBicow = "";
+                    strBikou = "";
 
-                    switch (byFun)
+                    switch (bySpeed)
                     {
                         case 0:
                             strSpeed = "Lo";
@@ -438,7 +438,7 @@ namespace SuperMultiMode
                     {
                         case 0x10:  //  DISPENSEALL_SET_VALUE = 0x10,
                             strFunction = Properties.Resources.ids_LogSetValue;
-                            fValue = (double)m_LogData[i].wLogValue;
+                            fValue = m_LogData[i].wLogValue;
                             fValue /= 10;
                             if (fValue < 20.0)
                             {
@@ -452,7 +452,7 @@ namespace SuperMultiMode
                             break;
                         case 0x20:  //  ABSORB_SET_VALUE = 0x20,
                             strFunction = Properties.Resources.ids_LogSetValue;
-                            fValue = (double)m_LogData[i].wLogValue;
+                            fValue = m_LogData[i].wLogValue;
                             fValue /= 10;
                             if (fValue < 20.0)
                             {
@@ -471,7 +471,7 @@ namespace SuperMultiMode
                             break;
                         case 0x80:  //  DISPENSE_OPERATION = 0x80,
                             strFunction = Properties.Resources.ids_LogDispense;
-                            fValue = (double)m_LogData[i].wLogValue;
+                            fValue = m_LogData[i].wLogValue;
                             fValue /= 10;
                             if (fValue < 20.0)
                             {
@@ -484,7 +484,7 @@ namespace SuperMultiMode
                             break;
                         case 0x90:  //  ABSORB_OPERATION = 0x90,
                             strFunction = Properties.Resources.ids_LogAbsorb;
-                            fValue = (double)m_LogData[i].wLogValue;
+                            fValue = m_LogData[i].wLogValue;
                             fValue /= 10;
                             if (fValue < 20.0)
                             {
@@ -513,7 +513,7 @@ namespace SuperMultiMode
 
                     if ("" != strFunction)
                     {
-                        dataGridViewLogging.Rows[i].Cells[0].Value = strFunction + strBicow;
+                        dataGridViewLogging.Rows[i].Cells[0].Value = strFunction + strBikou;
                         dataGridViewLogging.Rows[i].Cells[1].Value = strValue;
                         dataGridViewLogging.Rows[i].Cells[2].Value = strSpeed;
                         dataGridViewLogging.Rows[i].Cells[3].Value = strTime;
@@ -598,7 +598,7 @@ namespace SuperMultiMode
             while (m_bLoggingLoop)
             {
                 ushort wTempVal;
-                int wRecLength;
+                int nSendLength;
                 bool bFlg;
 
                 int nRemainBytes = 0;
@@ -611,12 +611,12 @@ namespace SuperMultiMode
                     m_bLoggingLoop = false;
                     break;
                 }
-                if (nRemainBytes >= LOGGER_THREAD_INTERVAL)
+                if (nRemainBytes >= 10)
                 {
-                    m_SuperMultiInspectionFrm.GetSerialSTXPacket(ref m_SerialPort, ref byRecBuffer, LOGGER_THREAD_INTERVAL, 500);
-                    if ((byRecBuffer[0] == 0x02) && (byRecBuffer[3] == 0x78) && (byRecBuffer[9] == 0x03))
+                    m_SuperMultiInspectionFrm.GetSerialSTXPacket(ref m_SerialPort, ref byRecBuffer, 10, 500);
+                    if ((byRecBuffer[0] == STX) && (byRecBuffer[3] == 0x78) && (byRecBuffer[9] == ETX))
                     {
-                        wTempVal = (ushort)(byRecBuffer[4] + ((ushort)byRecBuffer[5] << 8));
+                        wTempVal = (ushort)(byRecBuffer[4] + (byRecBuffer[5] << 8));
                         m_LogData[m_nLoggingNo].wLogID = (ushort)(wTempVal & 0x3FFF);
                         m_LogData[m_nLoggingNo].wLogBat = (ushort)(wTempVal & 0xC000);
                         m_LogData[m_nLoggingNo].wLogBat = (ushort)(m_LogData[m_nLoggingNo].wLogBat >> 14);
@@ -624,7 +624,7 @@ namespace SuperMultiMode
                         wTempVal = (ushort)(wTempVal & 0x3FFF);
 
                         m_LogData[m_nLoggingNo].byLogMode = byRecBuffer[6];
-                        m_LogData[m_nLoggingNo].wLogValue = (ushort)(byRecBuffer[7] + (((ushort)byRecBuffer[8]) << 8));
+                        m_LogData[m_nLoggingNo].wLogValue = (ushort)(byRecBuffer[7] + (byRecBuffer[8] << 8));
                         if (0 != (m_LogData[m_nLoggingNo].byLogMode & 0xF0))
                         {
                             m_LogData[m_nLoggingNo].strDate = m_SuperMultiInspectionFrm.GetCurrentDate();
@@ -642,19 +642,19 @@ namespace SuperMultiMode
 
                         if (bFlg)
                         {
-                            wRecLength = 0;
-                            bySendBuffer[wRecLength++] = 0x02;
-                            bySendBuffer[wRecLength++] = 0x05;
-                            bySendBuffer[wRecLength++] = 0x00;
-                            bySendBuffer[wRecLength++] = 0x78;
-                            bySendBuffer[wRecLength++] = (byte)(wTempVal & 0xFF);
-                            bySendBuffer[wRecLength++] = (byte)((wTempVal >> 8) & 0xFF);
-                            bySendBuffer[wRecLength++] = 0x06;
-                            bySendBuffer[wRecLength++] = 0x03;
+                            nSendLength = 0;
+                            bySendBuffer[nSendLength++] = STX;
+                            bySendBuffer[nSendLength++] = 0x05;
+                            bySendBuffer[nSendLength++] = 0x00;
+                            bySendBuffer[nSendLength++] = 0x78;
+                            bySendBuffer[nSendLength++] = (byte)(wTempVal & 0xFF);
+                            bySendBuffer[nSendLength++] = (byte)((wTempVal >> 8) & 0xFF);
+                            bySendBuffer[nSendLength++] = ACK;
+                            bySendBuffer[nSendLength++] = ETX;
 
                             try
                             {
-                                m_SerialPort.Write(bySendBuffer, 0, wRecLength);
+                                m_SerialPort.Write(bySendBuffer, 0, nSendLength);
                             }
                             catch (TimeoutException)
                             {
@@ -697,18 +697,18 @@ namespace SuperMultiMode
             {
                 byte[] bySendBuffer = new byte[32];
                 byte[] byRecBuffer = new byte[32];
-                int wRecLength = 0;
-                bySendBuffer[wRecLength++] = 0x02;
-                bySendBuffer[wRecLength++] = 0x03;
-                bySendBuffer[wRecLength++] = 0x00;
-                bySendBuffer[wRecLength++] = 0x58;
-                bySendBuffer[wRecLength++] = 0x53;
-                bySendBuffer[wRecLength++] = 0x03;
+                int nSendLength = 0;
+                bySendBuffer[nSendLength++] = STX;
+                bySendBuffer[nSendLength++] = 0x03;
+                bySendBuffer[nSendLength++] = 0x00;
+                bySendBuffer[nSendLength++] = 0x58;
+                bySendBuffer[nSendLength++] = 0x53;
+                bySendBuffer[nSendLength++] = ETX;
 
                 try
                 {
                     m_SuperMultiInspectionFrm.ClearSerialBuffermsec(ref m_SerialPort, 200);
-                    m_SerialPort.Write(bySendBuffer, 0, wRecLength);
+                    m_SerialPort.Write(bySendBuffer, 0, nSendLength);
                     bRet = true;
                 }
                 catch (TimeoutException)
@@ -743,7 +743,7 @@ namespace SuperMultiMode
                 }
 
                 m_SuperMultiInspectionFrm.GetSerialSTXPacket(ref m_SerialPort, ref byRecBuffer, 6, 500);
-                if ((byRecBuffer[0] == 0x02) && (byRecBuffer[3] == 0x58) && (byRecBuffer[4] == 0x06) && (byRecBuffer[5] == 0x03))
+                if ((byRecBuffer[0] == STX) && (byRecBuffer[3] == 0x58) && (byRecBuffer[4] == ACK) && (byRecBuffer[5] == ETX))
                 {
                     bRet = true;
                 }
@@ -766,18 +766,18 @@ namespace SuperMultiMode
             {
                 byte[] bySendBuffer = new byte[32];
                 byte[] byRecBuffer = new byte[32];
-                int wRecLength = 0;
-                bySendBuffer[wRecLength++] = 0x02;
-                bySendBuffer[wRecLength++] = 0x03;
-                bySendBuffer[wRecLength++] = 0x00;
-                bySendBuffer[wRecLength++] = 0x58;
-                bySendBuffer[wRecLength++] = 0x4D;
-                bySendBuffer[wRecLength++] = 0x03;
+                int nSendLength = 0;
+                bySendBuffer[nSendLength++] = STX;
+                bySendBuffer[nSendLength++] = 0x03;
+                bySendBuffer[nSendLength++] = 0x00;
+                bySendBuffer[nSendLength++] = 0x58;
+                bySendBuffer[nSendLength++] = 0x4D;
+                bySendBuffer[nSendLength++] = ETX;
 
                 try
                 {
                     m_SuperMultiInspectionFrm.ClearSerialBuffermsec(ref m_SerialPort, 200);
-                    m_SerialPort.Write(bySendBuffer, 0, wRecLength);
+                    m_SerialPort.Write(bySendBuffer, 0, nSendLength);
                     bRet = true;
                 }
                 catch (TimeoutException)
@@ -812,7 +812,7 @@ namespace SuperMultiMode
                 }
 
                 m_SuperMultiInspectionFrm.GetSerialSTXPacket(ref m_SerialPort, ref byRecBuffer, 6, 500);
-                if ((byRecBuffer[0] == 0x02) && (byRecBuffer[3] == 0x58) && (byRecBuffer[4] == 0x06) && (byRecBuffer[5] == 0x03))
+                if ((byRecBuffer[0] == STX) && (byRecBuffer[3] == 0x58) && (byRecBuffer[4] == ACK) && (byRecBuffer[5] == ETX))
                 {
                     bRet = true;
                 }
@@ -832,17 +832,17 @@ namespace SuperMultiMode
             bool bRet = false;
             byte[] bySendBuffer = new byte[32];
             byte[] byRecBuffer = new byte[32];
-            int wRecLength = 0;
-            bySendBuffer[wRecLength++] = 0x02;
-            bySendBuffer[wRecLength++] = 0x02;
-            bySendBuffer[wRecLength++] = 0x00;
-            bySendBuffer[wRecLength++] = 0x59;
-            bySendBuffer[wRecLength++] = 0x03;
+            int nSendLength = 0;
+            bySendBuffer[nSendLength++] = STX;
+            bySendBuffer[nSendLength++] = 0x02;
+            bySendBuffer[nSendLength++] = 0x00;
+            bySendBuffer[nSendLength++] = 0x59;
+            bySendBuffer[nSendLength++] = ETX;
 
             try
             {
                 m_SuperMultiInspectionFrm.ClearSerialBuffermsec(ref m_SerialPort, 200);
-                m_SerialPort.Write(bySendBuffer, 0, wRecLength);
+                m_SerialPort.Write(bySendBuffer, 0, nSendLength);
                 bRet = true;
             }
             catch (TimeoutException)
@@ -865,7 +865,7 @@ namespace SuperMultiMode
             }
 
             m_SuperMultiInspectionFrm.GetSerialSTXPacket(ref m_SerialPort, ref byRecBuffer, 6, 500);
-            if ((byRecBuffer[0] == 0x02) && (byRecBuffer[3] == 0x59) && (byRecBuffer[4] == 0x06) && (byRecBuffer[5] == 0x03))
+            if ((byRecBuffer[0] == STX) && (byRecBuffer[3] == 0x59) && (byRecBuffer[4] == ACK) && (byRecBuffer[5] == ETX))
             {
                 bRet = true;
 
@@ -933,7 +933,7 @@ namespace SuperMultiMode
             int nFileNo = 1;
             string strFileNo;
             bool bFlg = true;
-            string strDataPath = (string)m_DataPathList.GetData(1) + "\\";
+            string strDataPath = m_DataPathList.GetData(1) + "\\";
             string strLogFileName = "";
             while (bFlg)
             {
@@ -982,8 +982,8 @@ namespace SuperMultiMode
 
                 Table tableHeader = new Table(2);
                 tableHeader.Width = 100;
-                float[] footerwidths = new float[2] { 0.5f, 0.5f };
-                tableHeader.Widths = footerwidths;
+                float[] headerwidths = new float[2] { 0.5f, 0.5f };
+                tableHeader.Widths = headerwidths;
                 tableHeader.DefaultHorizontalAlignment = Element.ALIGN_LEFT;    // initialization
                 tableHeader.DefaultVerticalAlignment = Element.ALIGN_MIDDLE;    // initialization
                 tableHeader.Padding = 3;                                        // initialization by pixel
