@@ -66,7 +66,7 @@ namespace SuperMultiMode {
             textVolume.Text = dPipettyVolume.ToString();
         }
 
-        public void SetFlushBuff(ref byte[] byFlashBuff) {
+        public void SetFlashBuff(ref byte[] byFlashBuff) {
             m_byFlashBuff = byFlashBuff;
         }
 

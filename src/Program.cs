@@ -13,7 +13,7 @@ namespace SuperMultiMode
 				// Command line parameters
 
 				// Set the display of language.
-				Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(@args[0], false);
+				Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(args[0], false);
 			} else {
 				// Set the display of language.
 				String strDisplayLanguage = Thread.CurrentThread.CurrentUICulture.Name;

@@ -371,7 +371,6 @@ namespace SuperMultiMode
 		{
 			for (int i = 0; i < 2; i++) {
 				SaveFile(m_RegistArray[i], m_strFilePath[i]);
-				SaveFile(m_RegistArray[i], m_strFilePath[i]);
 			}
 
 			return (true);

@@ -58,22 +58,22 @@ namespace SuperMultiMode {
             int nH, nW;
             nH = Screen.GetBounds(this).Height;
             nW = Screen.GetBounds(this).Width;
-            Size sizeNow = this.ClientSize;
-            Size sizeTake = this.Size;
-            if (sizeTake.Width > nW || sizeTake.Height > nH) {
-                int nBorder = sizeTake.Width - sizeNow.Width;
-                if (sizeTake.Width > nW) {
-                    sizeNow.Width = nW - nBorder;
+            Size sizeClient = this.ClientSize;
+            Size sizeWindow = this.Size;
+            if (sizeWindow.Width > nW || sizeWindow.Height > nH) {
+                int nBorder = sizeWindow.Width - sizeClient.Width;
+                if (sizeWindow.Width > nW) {
+                    sizeClient.Width = nW - nBorder;
                 } else {
-                    sizeNow.Width = sizeTake.Width;
+                    sizeClient.Width = sizeWindow.Width;
                 }
-                nBorder = sizeTake.Height - sizeNow.Height;
-                if (sizeTake.Height > nH) {
-                    sizeNow.Height = nH - nBorder;
+                nBorder = sizeWindow.Height - sizeClient.Height;
+                if (sizeWindow.Height > nH) {
+                    sizeClient.Height = nH - nBorder;
                 } else {
-                    sizeNow.Height = sizeTake.Height;
+                    sizeClient.Height = sizeWindow.Height;
                 }
-                this.SetDesktopBounds(0, 0, sizeNow.Width, sizeNow.Height);
+                this.SetDesktopBounds(0, 0, sizeClient.Width, sizeClient.Height);
             }
         }
 

@@ -177,9 +177,9 @@ namespace SuperMultiMode
             {
                 int screenHeight, screenWidth;
 
-                var workingArea = Screen.GetBounds(this);
+                var screenBounds = Screen.GetBounds(this);
 
-                screenHeight = workingArea.Height;
+                screenHeight = screenBounds.Height;
                 screenWidth = Screen.GetBounds(this).Width;
 
                 Size clientSize = this.ClientSize;
@@ -261,8 +261,6 @@ namespace SuperMultiMode
         ***/
         private void btnReSearch_Click(object sender, EventArgs e)
         {
-            string[] ports;
-
             btnReSearch.Enabled = false;
             cmbSerialPort.Items.Clear();
             cmbSetPipettyId1.Items.Clear();
@@ -330,12 +328,9 @@ namespace SuperMultiMode
             }
 
             cmbSerialPortAll.Items.Clear();
-            int n = 0;
-            foreach (string port in ports = System.IO.Ports.SerialPort.GetPortNames())
+            foreach (string port in System.IO.Ports.SerialPort.GetPortNames())
             {
-                string strPort = port;
-                cmbSerialPortAll.Items.Add(strPort);
-                n++;
+                cmbSerialPortAll.Items.Add(port);
             }
 
             btnReSearch.Enabled = true;
@@ -1207,7 +1202,7 @@ namespace SuperMultiMode
             m_PipettyVolSettingFrm.SetSerialPort(ref m_serialPort);
 
             m_PipettyVolSettingFrm.SetPipettyVolume(m_dPipettyMaxVal, dPipettyMin, dPipettyDiv);
-            m_PipettyVolSettingFrm.SetFlushBuff(ref m_byFlashBuff);
+            m_PipettyVolSettingFrm.SetFlashBuff(ref m_byFlashBuff);
             m_PipettyVolSettingFrm.ShowDialog();
 
             if (m_PipettyVolSettingFrm.m_bWritten == true)
@@ -1575,7 +1570,7 @@ namespace SuperMultiMode
             if ( m_byFlashBuff[8] != 0xff && m_byFlashBuff[9] != 0xff)
             {
                 nTmp = (ushort)(m_byFlashBuff[8] + (ushort)(m_byFlashBuff[9] << 8));
-                dMaxVal = (double)nTmp;
+                dMaxVal = nTmp;
                 dMaxVal = dMaxVal / 10;
                 if (dPipetMaxVal >= dMaxVal)
                 {
