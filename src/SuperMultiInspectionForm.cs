@@ -1,1053 +1,673 @@
 using System;
-using System.Drawing;
-using System.Windows.Forms;
+using System.ComponentModel;
 using System.Data;
-
+using System.Drawing;
 using System.IO;
-using System.Diagnostics;
-using System.Management;
-using System.Net.NetworkInformation;
 using System.IO.Ports;
-using System.Text;
-
-//pdf-IText
+using System.Management;
+using System.Threading;
+using System.Windows.Forms;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using iTextSharp.text.xml;
 
 namespace SuperMultiMode
-{//PCP対応:ForwardModeを追加
-    public partial class SuperMultiInspectionForm : Form
+{
+    public partial class SuperMultiInspectionForm : System.Windows.Forms.Form
     {
-        // 検査情報ヘッダ情報
-        public struct INSPECTION_HEADER
+        public const byte STX = 2;
+        public const byte ETX = 3;
+        public const byte ENQ = 5;
+        public const byte ACK = 6;
+        public const byte LF = 10;
+        public const byte CR = 13;
+        public const byte DC1 = 17;
+        public const byte DC2 = 18;
+        public const byte DC3 = 19;
+        public const byte DC4 = 20;
+        public const byte ESC = 27;
+        public const byte NACK = 21;
+        public const byte XON = 17;
+        public const byte XOFF = 19;
+
+        private const int MAX_DISPENSE_NUMBER = 450;
+        private const int NONE_PALETTE = -2;
+        private const int NONE_USED = -1;
+        private const int REGI_SELECTING = 0;
+        private const int REGI_SELECTED = 4;
+        private enum PATTERN_STATE { STATE_UNINSPECT = NONE_USED, STATE_SELECT_WAIT = REGI_SELECTING, STATE_LOT_INSP = REGI_SELECTED }
+        private const int EXE_SELECTED = 256;
+        private const int EXE_PREPARED = 260;
+        private const int EXE_ABSORBED = 264;
+        private const int EXE_EXHAUST = 268;
+        private const int EXE_END = 272;
+        private const int EXE_COMPLETE = 256;
+        private const int EXE_ALERT = 496;
+        private const int ANIME_NONE = 0;
+        private const int ANIME_ABSORB = 1;
+        private const int ANIME_EXHAUST = 2;
+        private const int ANIME_ALL_EXHAUST = 3;
+        private const int ANIME_MIXING = 5;
+        private enum ANIMATION { Move = ANIME_ABSORB, SingleMoveDisp = ANIME_EXHAUST, SFMoveDisp = ANIME_ALL_EXHAUST, Dual = ANIME_MIXING }
+        private enum ANIMATION_MOVE { Pre = 1, Post = 2 }
+        private enum ANIMATION_END { Movement = 1, Dispensing = 2 }
+        private enum ANIMATION_DUAL { Sip1 = 1, Sip2 = 2, Exhaust = 3 }
+        private const int MODE_EXHAUST = 0;
+        private const int MODE_ABSORB = 1;
+        private const int MODE_SKIP = 240;
+        private const int INSPECT_SM = 0;
+        private const int INSPECT_SF = 1;
+        private const int PATTERN_FILE_TYPE = 1;
+        private const int CLEAR_R_BUFF_TIME = 300;
+        private const int CLEAR_R_BUFF_TIME2 = 200;
+        private const int CLEAR_R_BUFF_TIME3 = 100;
+        private const int PALETTE96_12_8 = 0;
+        private const int PALETTE12_12_1 = 1;
+        private const int PALETTE8_8_1 = 2;
+        private const int PALETTE384_24_16 = 3;
+        private const int PALETTE24_6_4 = 4;
+        private const int PALETTE6_3_2 = 5;
+        private const int PALETTE_FREE = 6;
+        private const int PALETTE_NONE = 7;
+        private const double INVALID_DATA = -1.0;
+        private const int INVALID_ADDRESS = -1;
+        private const int VALID_ADDRESS = 0;
+
+        public const uint SM_INSPECTION_MODE = 0;
+        public const uint SM_REGISTRATION_MODE = 0x00000100;
+        public const uint SF_INSPECTION_MODE = 0x00010000;
+        public const uint SF_REGISTRATION_MODE = 0x00010100;
+        public const uint SUPER_MULTI_MODE = 0;
+        public const uint SINGLE_FORWARD_MODE = 1;
+        public const uint PIPETTY_20 = 0;
+        public const uint PIPETTY_250 = 1;
+        public const uint PIPETTY_1000 = 2;
+
+        private const uint P_SM_IDLE = 0x00000000;
+        private const uint P_SM_REQ = 0x00000001;
+        private const uint P_SM_START = 0x00010000;
+        private const uint P_SM_ABSORB_REQ = 0x00010001;
+        private const uint P_SM_ABSORB_WAIT = 0x00020000;
+        private const uint P_SM_ABSORB_BUSY = 0x00020010;
+        private const uint P_SM_EXHAUST_WAIT = 0x00030000;
+        private const uint P_SM_EXHAUST_BUSY = 0x00030010;
+        private const uint P_SM_BUSY = 0x0003F000;
+        private const uint P_SM_EXHAUST_END = 0x00040000;
+        private const uint P_SM_HOME = 0x00050000;
+        private const uint P_SM_EXIT_REQ = 0x00060001;
+        private const uint P_SM_EXHAUST_CMD_WAIT = 0x00070000;
+        private const uint P_SM_REST_EXHAUST_WAIT = 0x00080000;
+        private const uint P_SM_END_BUSY = 0x00090000;
+        private const uint P_SM_RE_START = 0x000A0000;
+        private const uint P_NOT_SM_MODE = 0x00100000;
+        private const uint P_SM_INVALID = 0xFFFFFFFF;
+
+        private const uint P_SF_IDLE = 0x00000000;
+        private const uint P_SF_REQ = 0x00000001;
+        private const uint P_SF_START = 0x00010000;
+        private const uint P_SF_ABSORB_REQ = 0x00010001;
+        private const uint P_SF_ABSORB_CMD_WAIT = 0x00020000;
+        private const uint P_SF_ABSORB_WAIT = 0x00020010;
+        private const uint P_SF_ABSORB_BUSY = 0x00020020;
+        private const uint P_SF_EXHAUST_PERMIT = 0x00020030;
+        private const uint P_SF_EXHAUST_WAIT = 0x00030000;
+        private const uint P_SF_EXHAUST_BUSY = 0x00030010;
+        private const uint P_SF_BUSY = 0x0003F000;
+        private const uint P_SF_EXHAUST_END = 0x00040000;
+        private const uint P_SF_MIXING_REQ = 0x00041001;
+        private const uint P_SF_MIXING_CMD_WAIT = 0x00041010;
+        private const uint P_SF_MIXING_WAIT = 0x00041020;
+        private const uint P_SF_MIXING_BUSY = 0x00041100;
+        private const uint P_SF_MIXING_END = 0x00041110;
+        private const uint P_SF_HOME = 0x00050000;
+        private const uint P_SF_EXIT_REQ = 0x00060001;
+        private const uint P_SF_PRE_ABORT = 0x00070000;
+        private const uint P_SF_ABORT = 0x00070010;
+        private const uint P_NOT_SF_MODE = 0x00100000;
+        private const uint P_SF_INVALID = 0xFFFFFFFF;
+
+        private const int CHECK_THREAD_INTERVAL = 10;
+        private const int EXEC_THREAD_INTERVAL = 600;
+        private const int ANIMATION_THREAD_INTERVAL = 800;
+        private const int XOFF_TIMEOUT = 10000;
+        private const int CTSOFF_TIMEOUT = 10000;
+
+        private int m_nAnimeType;
+        private int m_nAnimePhase;
+        private bool m_bAnimationStart;
+        private bool m_bAnimationEnd;
+        private bool m_bAnimationLoop;
+        private bool m_bAnimationRefresh;
+        private DataGridViewCellStyle m_defaultCellStyle;
+        private DataGridViewCellStyle m_absorbeCellStyle;
+        private string m_strCurLogFileName;
+        private bool m_bPrepareMakeLogFile;
+        private bool m_bEndMakeLogFile;
+        private int m_nPaletteSel;
+        private bool m_bReconnectReq;
+        private bool m_bReconnectRes;
+        private bool m_bReconnectReqLoop;
+        private bool m_bReconnectResLoop;
+        private SUPERMULTI_DATA m_SuperMultiData;
+        private SerialPort m_SerialPort;
+        public uint m_dwFunctionMode;
+        public uint m_dwPipettyClass;
+        private double m_dPipettyMaxVal;
+        private double m_dPipettyMinVal;
+        private int m_nPipettySpeedSel;
+        private int m_nPipettySpeedPps;
+        private volatile bool m_bSMThreadLoop;
+        private volatile bool m_bSMExeThreadLoop;
+        private volatile uint m_uPptSMStatus;
+        private volatile bool m_bSFThreadLoop;
+        private volatile bool m_bSFExeThreadLoop;
+        private volatile uint m_uPptSFStatus;
+        private bool m_bMessageFlag;
+        private string m_strToolStrip1Text;
+        private int m_nExeDispNum;
+        private int m_nExeDispNumBk;
+        private bool m_bAbortFlag;
+        private int m_nBatLevel;
+        private int m_nSFIdCount;
+        public int m_nStartOffs;
+        public ushort m_uPptFunction;
+        private int m_nVBatCheckCount;
+        private bool m_bDisconnct;
+        private REGIST_LIST m_WorkerList;
+        private REGIST_LIST m_ReagentList;
+        private REGIST_LIST m_ChipList;
+        private REGIST_LIST m_DataPathList;
+        private string m_strPipettyNo;
+        private string m_strCulture;
+
+        private System.ComponentModel.IContainer components;
+        private System.Windows.Forms.DataGridView dGV96PatInspect;
+        private System.Windows.Forms.GroupBox groupTestInput1;
+        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.TextBox textReagent;
+        private System.Windows.Forms.Label label9;
+        private System.Windows.Forms.TextBox textChip;
+        private System.Windows.Forms.Label label8;
+        private System.Windows.Forms.TextBox textPipettyNo;
+        private System.Windows.Forms.Label label7;
+        private System.Windows.Forms.TextBox textWorker;
+        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.TextBox textDate;
+        private System.Windows.Forms.Button btnStop;
+        private System.Windows.Forms.Button btnExecute;
+        private System.Windows.Forms.Button btnEnd;
+        private System.Windows.Forms.Button btnPatternSelect;
+        private System.Windows.Forms.Button btnDelete;
+        private System.Windows.Forms.ComboBox cmbPipetty;
+        private System.Windows.Forms.Label label12;
+        private System.Windows.Forms.DataGridView dataGridViewRegist;
+        private System.Windows.Forms.Label lblRange;
+        private System.Windows.Forms.ComboBox cmbExeStart;
+        private System.Windows.Forms.Label lblRange2;
+        private System.Windows.Forms.ComboBox cmbExeEnd;
+        private System.Windows.Forms.Button btnPatternRegist;
+        private System.Windows.Forms.Label lblConnect;
+        private System.Windows.Forms.ProgressBar prgrsBat1;
+        private System.Windows.Forms.Label lblBat;
+        private System.Windows.Forms.ProgressBar prgrsBat3;
+        private System.Windows.Forms.ProgressBar prgrsBat2;
+        private System.Windows.Forms.Label lblPort;
+        private System.Windows.Forms.Label lblAbsorbNum;
+        private System.Windows.Forms.Label lblAbsorbNum2;
+        private System.Windows.Forms.TextBox textAbsorbNum;
+        private System.ComponentModel.BackgroundWorker backgroundSMWorker;
+        private System.Windows.Forms.OpenFileDialog openFileDialog1;
+        private System.Windows.Forms.SaveFileDialog saveFileDialog1;
+        private System.ComponentModel.BackgroundWorker backgroundSMExeWorker;
+        private System.Windows.Forms.Timer timerChecker;
+        private System.Windows.Forms.Label label10;
+        private System.Windows.Forms.ComboBox cmbInspectionMode;
+        private System.Windows.Forms.ComboBox cmbChip;
+        private System.Windows.Forms.ComboBox cmbReagent;
+        private System.Windows.Forms.ComboBox cmbWorker;
+        private System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
+        private System.Windows.Forms.ToolStripMenuItem coToolStripMenuItem_Copy;
+        private System.Windows.Forms.ToolStripMenuItem coToolStripMenuItem_Paste;
+        private System.Windows.Forms.Button btnSaveLog;
+        private System.Windows.Forms.Timer timerAnimation;
+        private System.ComponentModel.BackgroundWorker backgroundAnimationWorker;
+        private System.Windows.Forms.DataGridViewImageColumn dataGridViewImageColumn1;
+        private System.Windows.Forms.DataGridViewImageColumn dataGridViewImageColumn2;
+        private System.Windows.Forms.DataGridViewImageColumn dataGridViewImageColumn3;
+        private System.Windows.Forms.DataGridViewImageColumn dataGridViewImageColumn4;
+        private System.Windows.Forms.DataGridViewImageColumn dataGridViewImageColumn5;
+        private System.Windows.Forms.DataGridViewImageColumn dataGridViewImageColumn6;
+        private System.Windows.Forms.DataGridViewImageColumn dataGridViewImageColumn7;
+        private System.Windows.Forms.DataGridViewImageColumn dataGridViewImageColumn8;
+        private System.Windows.Forms.DataGridViewImageColumn dataGridViewImageColumn9;
+        private System.Windows.Forms.DataGridViewImageColumn dataGridViewImageColumn10;
+        private System.Windows.Forms.DataGridViewImageColumn dataGridViewImageColumn11;
+        private System.Windows.Forms.DataGridViewImageColumn dataGridViewImageColumn12;
+        private System.Windows.Forms.GroupBox groupTestInput2;
+        private System.Windows.Forms.Label lblBikou;
+        private System.Windows.Forms.TextBox textBikou;
+        private System.Windows.Forms.PictureBox pictureBox1;
+        private System.Windows.Forms.Label label5;
+        private System.Windows.Forms.TextBox textHumidity;
+        private System.Windows.Forms.Label label6;
+        private System.Windows.Forms.Label label4;
+        private System.Windows.Forms.TextBox textTemperature;
+        private System.Windows.Forms.Label label3;
+        private System.Windows.Forms.GroupBox groupBoxInspect;
+        private System.Windows.Forms.DataGridViewTextBoxColumn ColNumber;
+        private System.Windows.Forms.DataGridViewTextBoxColumn ColAddressY;
+        private System.Windows.Forms.DataGridViewTextBoxColumn ColAddressX;
+        private System.Windows.Forms.DataGridViewTextBoxColumn ColValue;
+        private System.Windows.Forms.DataGridViewTextBoxColumn ColMixing;
+        private System.Windows.Forms.Button btnReConnection;
+        private System.Windows.Forms.DataGridViewTextBoxColumn ColTitle;
+        private System.Windows.Forms.DataGridViewImageColumn ColX1;
+        private System.Windows.Forms.DataGridViewImageColumn ColX2;
+        private System.Windows.Forms.DataGridViewImageColumn ColX3;
+        private System.Windows.Forms.DataGridViewImageColumn ColX4;
+        private System.Windows.Forms.DataGridViewImageColumn ColX5;
+        private System.Windows.Forms.DataGridViewImageColumn ColX6;
+        private System.Windows.Forms.DataGridViewImageColumn ColX7;
+        private System.Windows.Forms.DataGridViewImageColumn ColX8;
+        private System.Windows.Forms.DataGridViewImageColumn ColX9;
+        private System.Windows.Forms.DataGridViewImageColumn ColX10;
+        private System.Windows.Forms.DataGridViewImageColumn ColX11;
+        private System.Windows.Forms.DataGridViewImageColumn ColX12;
+        private System.Windows.Forms.DataGridViewImageColumn ColX13;
+        private System.Windows.Forms.DataGridViewImageColumn ColX14;
+        private System.Windows.Forms.DataGridViewImageColumn ColX15;
+        private System.Windows.Forms.DataGridViewImageColumn ColX16;
+        private System.Windows.Forms.DataGridViewImageColumn ColX17;
+        private System.Windows.Forms.DataGridViewImageColumn ColX18;
+        private System.Windows.Forms.DataGridViewImageColumn ColX19;
+        private System.Windows.Forms.DataGridViewImageColumn ColX20;
+        private System.Windows.Forms.DataGridViewImageColumn ColX21;
+        private System.Windows.Forms.DataGridViewImageColumn ColX22;
+        private System.Windows.Forms.DataGridViewImageColumn ColX23;
+        private System.Windows.Forms.DataGridViewImageColumn ColX24;
+        private System.Windows.Forms.Label labelStatus;
+
+        private int m_nAbsorbExeNum;
+        private int m_nExeNum;
+        private bool m_bAbsorbWait;
+        private bool m_bXoffMode;
+        private int m_nXoffStartTime;
+        private bool m_bCtsOff;
+        private int m_nCtsOffStartTime;
+        private int[,] m_nInspect = new int[24, 16];
+        private System.Drawing.Image m_ImgWhite = global::SuperMultiMode.Properties.Resources.CBT_White;
+        private System.Drawing.Image m_ImgGray = global::SuperMultiMode.Properties.Resources.CBT_Gray;
+        private System.Drawing.Image m_ImgBlue = global::SuperMultiMode.Properties.Resources.CBT_Blue;
+        private System.Drawing.Image m_ImgGreen = global::SuperMultiMode.Properties.Resources.CBT_Green;
+        private System.Drawing.Image m_ImgRed = global::SuperMultiMode.Properties.Resources.CBT_Red;
+        private System.Drawing.Image m_ImgYellow = global::SuperMultiMode.Properties.Resources.CBT_Yellow;
+        private System.Drawing.Image m_ImgViolet = global::SuperMultiMode.Properties.Resources.CBT_Violet;
+        private System.Drawing.Image m_ImgBlue2 = global::SuperMultiMode.Properties.Resources.CBT_Blue2;
+        private System.Drawing.Image m_ImgGreen2 = global::SuperMultiMode.Properties.Resources.CBT_Green2;
+        private System.Drawing.Image m_ImgOrange = global::SuperMultiMode.Properties.Resources.CBT_Orange;
+        private System.Drawing.Image m_ImgAnime_A1 = global::SuperMultiMode.Properties.Resources.pipetteA_1;
+        private System.Drawing.Image m_ImgAnime_A2 = global::SuperMultiMode.Properties.Resources.pipetteA_2;
+        private System.Drawing.Image m_ImgAnime_A3 = global::SuperMultiMode.Properties.Resources.pipetteA_3;
+        private System.Drawing.Image m_ImgAnime_B1 = global::SuperMultiMode.Properties.Resources.pipetteB_1;
+        private System.Drawing.Image m_ImgAnime_B2 = global::SuperMultiMode.Properties.Resources.pipetteB_2;
+        private System.Drawing.Image m_ImgAnime_B3 = global::SuperMultiMode.Properties.Resources.pipetteB_3;
+        private bool m_bLogSave = true;
+        private int m_nPaletteX = 12;
+        private int m_nPaletteY = 8;
+        private System.Threading.Mutex m_SMMutex = new System.Threading.Mutex(false, "Pipetty_SMMode_Mutex");
+        private MessageForm m_MessageFrm = new MessageForm();
+        private string m_strValidateCk = "";
+        private string m_strValidateMixCk = "";
+        private PATTERN_DATA[] m_DispData = new PATTERN_DATA[384];
+        private int m_nOldSelectRow = NONE_USED;
+        private string m_strPatternFile = "";
+        private System.Drawing.Point m_ptSelected = new System.Drawing.Point(NONE_USED, NONE_USED);
+        private int m_nAbsorbStart = NONE_USED;
+        private int m_nAbsorbEnd = NONE_USED;
+
+        public SuperMultiInspectionForm()
         {
-            public int nFileType;	                /* ファイル形式				*/
-            public int nPipettyType;	            /* 使用ピペットまたはマウント	*/
-            public int nInspectionMode;	            /* 検査モード				*/
-            public string strWorkerName;            /* 作業者名				    */
-            public string strDate;	                /* 日付						*/
-            public string strTime;	                /* 時刻						*/
-            public string strTemperative;           /* 温度                     */
-            public string strHumidity;              /* 湿度                     */
-            public string strPipettyNo;             /* ピペットNo               */
-            public string strUsedChip;              /* 使用チップ               */
-            public string strReagent;               /* 試薬                     */
-            public string strNote;                  /* 備考                     */
-            public int nRegistNumber;               //登録数
-            public int nExhaustNumber;              //排出登録数
-            public int nAbsorbNumber;               //吸引登録数
-            public int nPaletteSel;                 //使用パレット
+            InitializeComponent();
+
+            m_uPptSMStatus = P_SM_IDLE;
+            m_bSMThreadLoop = false;
+            m_bSMExeThreadLoop = false;
+            m_uPptSFStatus = P_SF_IDLE;
+            m_bSFThreadLoop = false;
+            m_bSFExeThreadLoop = false;
+            m_strToolStrip1Text = "";
+            m_strPatternFile = "";
+            m_nExeDispNum = NONE_USED;
+            m_nExeDispNumBk = NONE_USED;
+
+            m_nStartOffs = 0;
+            m_bAbortFlag = false;
+            m_bMessageFlag = false;
+
+            m_nBatLevel = 3;
+            m_nSFIdCount = 0;
+            m_bDisconnct = false;
+
+            m_nAnimeType = ANIME_NONE;
+            m_nAnimePhase = 0;
+            m_bAnimationStart = false;
+            m_bAnimationEnd = false;
+            m_bAnimationRefresh = false;
+
+            m_SuperMultiData.Init();
+
+            DispDataInit();
+            m_bLogSave = true;
+
+            m_strCurLogFileName = "";
+            m_bPrepareMakeLogFile = false;
+            m_bEndMakeLogFile = false;
         }
 
-        // 検査データ
-        public struct INSPECTION_DATA
+        public void SetSerialPort(ref SerialPort SerialPort)
         {
-            public int nMode;       /* モード				*/
-            public int nValue;	    /* 吐出/吸引量			*/
-            public int nAddressX;	/* X軸アドレス			*/
-            public int nAddressY;	/* Y軸アドレス			*/
-            public int nSpeed;      /* 速度					*/
-            public int nMixingVal;  /* 撹拌量				*/
-            public string strTime;	/* 経過時間				*/
+            m_SerialPort = SerialPort;
+            m_bDisconnct = false;
+        }
+        public void SetFunctionMode( uint dwFunction )
+        {
+            m_dwFunctionMode = dwFunction;
+        }
+        public void SetPipettyClass(uint dwPipettyClass)
+        {
+            m_dwPipettyClass = dwPipettyClass;
+        }
+        public void SetPipettyMaxValue( double dPipettyMaxVal)
+        {
+            m_dPipettyMaxVal = dPipettyMaxVal;
+        }
+        public void SetDataList(ref REGIST_LIST WorkerList, ref REGIST_LIST ReagentList, ref REGIST_LIST ChipList)
+        {
+            m_WorkerList = WorkerList;
+            m_ReagentList = ReagentList;
+            m_ChipList = ChipList;
+        }
+        public void SetPathList(REGIST_LIST DataPathList)
+        {
+            m_DataPathList = DataPathList;
+        }
+        public void SetPipettyNo(string strPipettyNo)
+        {
+            m_strPipettyNo = strPipettyNo;
         }
 
-        //各チップのパレットデータ格納構造体
-        public struct PATTERN_DATA
+        public void SetPaletteSel(int nPaletteSel, int nPaletteX, int nPaletteY)
         {
-            public double dValue;   //吐出量
-            public double dMixValue;//撹拌量
-            public int nAddressX;   //X軸アドレス
-            public int nAddressY;   //Y軸アドレス
+            m_nPaletteSel = nPaletteSel;
+            m_nPaletteX = nPaletteX;
+            m_nPaletteY = nPaletteY;
         }
 
-        // SUPERチップ検査終了報告構造体
-        public struct SUPERMULTI_DATA
+        private void SuperMultiInspectionForn_Load(object sender, EventArgs e)
         {
-            public INSPECTION_HEADER InspectionHeader;  //検査情報ヘッダ
-            public INSPECTION_DATA[] InspectionData;    //検査データ
+            int     row,    line;
+            string  strId;
 
-            public void Init()
+            strId = global::SuperMultiMode.Properties.Resources.ids_AplTitle;
+            strId += "    ";
+            timerChecker.Enabled = false;
+            if (m_dwFunctionMode == SM_REGISTRATION_MODE)
             {
-                //検査データ
-                InspectionData = new INSPECTION_DATA[1024];
-
-                DataReset();
+                strId += global::SuperMultiMode.Properties.Resources.ids_TitleSuperMultiForm_SMRegist;
             }
-            public void DataReset()
+            else if( m_dwFunctionMode == SF_REGISTRATION_MODE )
             {
-                //検査情報ヘッダ情報
-                InspectionHeader.nRegistNumber = 0;
-                InspectionHeader.nExhaustNumber = 0;
-                InspectionHeader.nAbsorbNumber = 0;
-                //検査データ
-                for (int i = 0; i < 1024; i++)
+                strId += global::SuperMultiMode.Properties.Resources.ids_TitleSuperMultiForm_SFRegist;
+            }
+            else if( m_dwFunctionMode == SM_INSPECTION_MODE )
+            {
+                strId += global::SuperMultiMode.Properties.Resources.ids_TitleSuperMultiForm_SMExecute;
+            }
+            else if( m_dwFunctionMode == SF_INSPECTION_MODE)
+            {
+                strId += global::SuperMultiMode.Properties.Resources.ids_TitleSuperMultiForm_SFExecute;
+            }
+            else
+            {
+                strId = "";
+            }
+
+            this.Text = strId;
+            m_strPatternFile = "";
+
+            //対象者のコンボボックスに登録されたデータを反映する。
+            line = m_WorkerList.GetRegistNum();
+            cmbWorker.Items.Clear();
+            for(row=0; row<line; row++)
+            {
+                cmbWorker.Items.Add(m_WorkerList.GetData(row));
+            }
+
+            //試薬データのコンボボックスに登録されたデータを反映する。
+            line = m_ReagentList.GetRegistNum();
+            cmbReagent.Items.Clear();
+            for (row = 0; row < line; row++)
+            {
+                cmbReagent.Items.Add(m_ReagentList.GetData(row));
+            }
+
+            //Chipのコンボボックスに登録されたデータを反映する。
+            line = m_ChipList.GetRegistNum();
+            cmbChip.Items.Clear();
+            for (row = 0; row < line; row++)
+            {
+                cmbChip.Items.Add(m_ChipList.GetData(row));
+            }
+
+            switch(m_dwFunctionMode)
+            {
+            case SM_INSPECTION_MODE:
+            case SF_INSPECTION_MODE:
+                switch (m_dwPipettyClass)
                 {
-                    InspectionData[i].nMode = -1;
-                    InspectionData[i].nValue = -1;
-                    InspectionData[i].nAddressX = -1;
-                    InspectionData[i].nAddressY = -1;
-                    InspectionData[i].nSpeed = -1;
-                    InspectionData[i].nMixingVal = -1;
-                    InspectionData[i].strTime = "";
-                }
-            }
-        }
-
-//PCP
-        void MakeLogFile2()
-        {
-            // ログファイル作成
-            string strDataPath;
-            string strFile;
-            string strFull;
-
-            DateTime now = System.DateTime.Now;
-            string strDate = now.ToString("yyyyMMdd_HHmmss");
-
-            strDataPath = m_DataPathList.GetData(1);
-
-            if (m_dwFunctionMode == 0x00000000)
-            {
-				strFile = "SM_";
-				strFile += strDate;
-				strFile += ".pdf";
-            }
-			else
-            {
-				strFile = "SF_";
-				strFile += strDate;
-				strFile += ".pdf";
-            }
-			m_strCurLogFileName = strFile;
-
-			m_bLogSave = true;
-
-            // iTextSharp
-            Document doc = new Document(PageSize.A4);
-            FileStream fs = null;
-
-            string strTitle;
-
-            try
-            {
-                strDataPath += "\\";
-				strDataPath += strFile;
-                fs = new FileStream(strDataPath, FileMode.Create);
-                PdfWriter pdf = PdfWriter.GetInstance(doc, fs);
-
-				BaseFont baseFont = BaseFont.CreateFont("HeiseiMin-W3", "UniJIS-UCS2-HW-H", false);
-				BaseFont baseFont2 = BaseFont.CreateFont("HeiseiKakuGo-W5", "UniJIS-UCS2-HW-H", false);
-
-				iTextSharp.text.Font font = new iTextSharp.text.Font(baseFont, 10);
-                iTextSharp.text.Font font2 = new iTextSharp.text.Font(baseFont2, 12);
-
-                doc.Open();
-
-                // Table を作成します。 2列
-                Table table = new Table(2);
-                table.Width = 100f;									// テーブル全体の幅をdocampメンバの横幅に対して100％指定
-                table.Widths = new float[] { 0.5f, 0.5f };			// 横方向幅を列比率で設定（列数は宣言時に設定した数）
-                table.DefaultHorizontalAlignment = Element.ALIGN_LEFT;//デフォルトが左寄せ
-                table.DefaultVerticalAlignment = Element.ALIGN_MIDDLE;//縦は真ん中に
-                table.Padding = 3;									// セルの内側の隙間
-                table.Spacing = 0.0f;								// セルとセルの間の隙間
-                table.BorderColor = new iTextSharp.text.BaseColor(0, 0, 0);
-
-				string strHead;
-				if (m_dwFunctionMode == 0x00000000)
-				{
-					strHead = Properties.Resources.ids_LogTitleSuperMultiMode;
-				}
-				else
-				{
-					strHead = Properties.Resources.ids_LogTitleSingleFowardMode;
-				}
-                Cell cell = new Cell(new Phrase(strHead, font2));
-                cell.Colspan = 2;
-                table.AddCell(cell);
-
-                strTitle = Properties.Resources.ids_LogTitlePipettyNo;
-                strTitle += m_SuperMultiData.InspectionHeader.strPipettyNo;
-                cell = new Cell(new Phrase(strTitle, font2));
-                table.AddCell(cell);
-
-                strTitle = Properties.Resources.ids_LogTitleDate;
-                strTitle += m_SuperMultiData.InspectionHeader.strDate;
-                cell = new Cell(new Phrase(strTitle, font2));
-                table.AddCell(cell);
-
-                strTitle = Properties.Resources.ids_LogTitleReagent;
-                strTitle += m_SuperMultiData.InspectionHeader.strReagent;
-                cell = new Cell(new Phrase(strTitle, font2));
-                table.AddCell(cell);
-
-                strTitle = Properties.Resources.ids_LogTitleValue;
-                switch (m_SuperMultiData.InspectionHeader.nPipettyType)
-                {
-                    case 0:
-                        strTitle += "20";
-                        break;
-                    case 1:
-                        strTitle += "250";
-                        break;
-                    case 2:
-                        strTitle += "1000";
-                        break;
-                    default:
-                        strTitle += m_SuperMultiData.InspectionHeader.nPipettyType.ToString();
-                        break;
-                }
-                strTitle += Properties.Resources.ids_UnitofValue;
-                cell = new Cell(new Phrase(strTitle, font2));
-                table.AddCell(cell);
-
-                strTitle = Properties.Resources.ids_LogTitleWorker;
-                strTitle += m_SuperMultiData.InspectionHeader.strWorkerName;
-                cell = new Cell(new Phrase(strTitle, font2));
-                table.AddCell(cell);
-
-                strTitle = Properties.Resources.ids_LogTitleTip;
-                strTitle += m_SuperMultiData.InspectionHeader.strUsedChip;
-                cell = new Cell(new Phrase(strTitle, font2));
-                table.AddCell(cell);
-
-
-                m_SuperMultiData.InspectionHeader.strTemperative = textTemperature.Text;
-                m_SuperMultiData.InspectionHeader.strHumidity = textHumidity.Text;
-
-                strTitle = Properties.Resources.ids_LogTitleTemperature;
-                strTitle += m_SuperMultiData.InspectionHeader.strTemperative;
-                strTitle += Properties.Resources.ids_LogTitleTemperatureUnit;
-                cell = new Cell(new Phrase(strTitle, font2));
-                table.AddCell(cell);
-
-                strTitle = Properties.Resources.ids_LogTitleHumidity;
-                strTitle += m_SuperMultiData.InspectionHeader.strHumidity;
-                strTitle += " %";
-                cell = new Cell(new Phrase(strTitle, font2));
-                table.AddCell(cell);
-
-				string cStr = textBikou.Text;
-				cStr = cStr.Replace("\r\n", "\n");
-				cStr = cStr.Replace('\r', '\n');
-				cStr = cStr.TrimEnd(new char[] { '\n' });
-
-				string[] strSubStr1 = cStr.Split(new char[] { '\n' });
-
-                strTitle = Properties.Resources.ids_LogTitleRemarks;
-                strTitle += strSubStr1[0];
-                cell = new Cell(new Phrase(strTitle, font2));
-                cell.Colspan = 2;
-                table.AddCell(cell);
-
-                int max = strSubStr1.Length;
-                for(int i = 1; i < max;i++)
-                {
-                    strTitle = "            ";
-                    strTitle += strSubStr1[i];
-                    cell = new Cell(new Phrase(strTitle, font2));
-                    cell.Colspan = 2;
-                    table.AddCell(cell);
-                }
-
-                doc.Add(table);
-
-                doc.Add(new Paragraph(" ", font));
-                doc.Add(new Paragraph(" ", font));
-
-
-				Table table1;
-
-				if (m_dwFunctionMode == 0x00000000)
-				{
-					table1 = new Table(7);
-					table1.Width = 100f;									// テーブル全体の幅をdocampメンバの横幅に対して100％指定
-					table1.Widths = new float[] { 0.1f, 0.15f, 0.1f, 0.1f, 0.25f, 0.1f, 0.2f };			// 横方向幅を列比率で設定（列数は宣言時に設定した数）
-				}
-				else
-				{
-					table1 = new Table(8);
-					table1.Width = 100f;									// テーブル全体の幅をdocampメンバの横幅に対して100％指定
-					table1.Widths = new float[] { 0.08f, 0.16f, 0.08f, 0.08f, 0.18f, 0.18f, 0.08f, 0.16f };			// 横方向幅を列比率で設定（列数は宣言時に設定した数）
-				}
-				table1.DefaultHorizontalAlignment = Element.ALIGN_CENTER;	//デフォルトが中央
-				table1.DefaultVerticalAlignment = Element.ALIGN_MIDDLE;	//縦は真ん中に
-				table1.Padding = 3;										// セルの内側の隙間
-				table1.Spacing = 0.0f;										// セルとセルの間の隙間
-				table1.BorderColor = new iTextSharp.text.BaseColor(0, 0, 0);
-
-				cell = new Cell(new Phrase("order", font));
-				cell.GrayFill = 0.8f;
-				table1.AddCell(cell);
-
-				cell = new Cell(new Phrase(Properties.Resources.ids_LogTitleOperation, font));
-				cell.GrayFill = 0.8f;
-				table1.AddCell(cell);
-
-				cell = new Cell(new Phrase("[Y]", font));
-				cell.GrayFill = 0.8f;
-				table1.AddCell(cell);
-
-				cell = new Cell(new Phrase("[X]", font));
-				cell.GrayFill = 0.8f;
-				table1.AddCell(cell);
-
-				cell = new Cell(new Phrase("Volume", font));
-				cell.GrayFill = 0.8f;
-				table1.AddCell(cell);
-				if (m_dwFunctionMode == 0x00010000)
-				{
-					cell = new Cell(new Phrase("Mixing", font));
-					cell.GrayFill = 0.8f;
-					table1.AddCell(cell);
-				}
-
-				cell = new Cell(new Phrase("Speed", font));
-				cell.GrayFill = 0.8f;
-				table1.AddCell(cell);
-
-				cell = new Cell(new Phrase("Time", font));
-				cell.GrayFill = 0.8f;
-				table1.AddCell(cell);
-
-                for (int i = 0; i < m_SuperMultiData.InspectionHeader.nRegistNumber; i++)
-				{
-					strTitle = m_SuperMultiData.InspectionData[i].strTime;
-					if (string.IsNullOrEmpty(strTitle))
-                        break;
-
-					int nWork = i + 1;
-					strTitle = nWork.ToString();
-
-                    cell = new Cell(new Phrase(strTitle, font));
-                    table1.AddCell(cell);
-
-                    switch (m_SuperMultiData.InspectionData[i].nMode)
-					{
-						case 0:
-							strTitle = Properties.Resources.ids_LogDispense;
-							break;
-						case 1:
-							strTitle = Properties.Resources.ids_LogAbsorb;
-							break;
-						case 0xF0:
-							strTitle = "";
-							break;
-						default:
-							strTitle = m_SuperMultiData.InspectionData[i].nMode.ToString();
-							break;
-					}
-
-                    cell = new Cell(new Phrase(strTitle, font));
-                    table1.AddCell(cell);
-
-					if (m_SuperMultiData.InspectionData[i].nMode == 0)
-					{
-						if (m_nPaletteSel == 7)
-						{
-							strTitle = "**";
-						}
-						else
-						{
-							switch (m_SuperMultiData.InspectionData[i].nAddressY)
-							{
-								case 0x00:
-									strTitle = "A";
-									break;
-								case 0x01:
-									strTitle = "B";
-									break;
-								case 0x02:
-									strTitle = "C";
-									break;
-								case 0x03:
-									strTitle = "D";
-									break;
-								case 0x04:
-									strTitle = "E";
-									break;
-								case 0x05:
-									strTitle = "F";
-									break;
-								case 0x06:
-									strTitle = "G";
-									break;
-								case 0x07:
-									strTitle = "H";
-									break;
-								case 0x08:
-									strTitle = "I";
-									break;
-								case 0x09:
-									strTitle = "J";
-									break;
-								case 0x0a:
-									strTitle = "K";
-									break;
-								case 0x0b:
-									strTitle = "L";
-									break;
-								case 0x0c:
-									strTitle = "M";
-									break;
-								case 0x0d:
-									strTitle = "N";
-									break;
-								case 0x0e:
-									strTitle = "O";
-									break;
-								case 0x0f:
-									strTitle = "P";
-									break;
-								default:
-									strTitle = m_SuperMultiData.InspectionData[i].nAddressY.ToString();
-									break;
-							}
-						}
-
-                        cell = new Cell(new Phrase(strTitle, font));
-                        table1.AddCell(cell);
-
-						if (m_nPaletteSel == 7)
-						{
-							strTitle = "**";
-						}
-						else
-						{
-							nWork = m_SuperMultiData.InspectionData[i].nAddressX + 1;
-							strTitle = nWork.ToString();
-						}
-
-                        cell = new Cell(new Phrase(strTitle, font));
-                        table1.AddCell(cell);
-
-					}
-					else
-					{
-						strTitle = "-";
-                        cell = new Cell(new Phrase(strTitle, font));
-                        table1.AddCell(cell);
-
-                        cell = new Cell(new Phrase(strTitle, font));
-                        table1.AddCell(cell);
-					}
-
-					double val = m_SuperMultiData.InspectionData[i].nValue;
-					val /= 10.0;
-					strTitle = val.ToString("###0.0");
-
-                    cell = new Cell(new Phrase(strTitle, font));
-                    table1.AddCell(cell);
-
-					if (m_dwFunctionMode == 0x00010000)
-					{
-						val = m_SuperMultiData.InspectionData[i].nMixingVal;
-						val /= 10.0;
-						strTitle = val.ToString("###0.0");
-						cell = new Cell(new Phrase(strTitle, font));
-						table1.AddCell(cell);
-					}
-
-					switch (m_SuperMultiData.InspectionData[i].nSpeed)
-					{
-						case 0:
-							strTitle = "Lo";
-							break;
-						case 1:
-							strTitle = "2";
-							break;
-						case 2:
-							strTitle = "3";
-							break;
-						case 3:
-							strTitle = "4";
-							break;
-						case 4:
-							strTitle = "Hi";
-							break;
-						default:
-							strTitle = m_SuperMultiData.InspectionData[i].nSpeed.ToString();
-							break;
-					}
-
-                    cell = new Cell(new Phrase(strTitle, font));
-                    table1.AddCell(cell);
-
-					strTitle = m_SuperMultiData.InspectionData[i].strTime;
-                    cell = new Cell(new Phrase(strTitle, font));
-                    table1.AddCell(cell);
-                }
-
-                doc.Add(table1);
-
-            }
-            catch (Exception e)
-            {
-				Debug.WriteLine("---\r\n" + e.Message + "\r\n" + e.StackTrace);
-                MessageBox.Show(e.Message, Properties.Resources.ids_Error);													//メッセージボックスを表示する
-            }
-            finally
-            {
-                doc.Close();
-                if (fs != null) fs.Close();
-            }
-
-        }
-
-
-
-        //ダブル登録チェック
-        bool CheckDoubleRegistError()
-        {
-			bool bRet = true;				//戻り値
-
-			Pattern96DataInit();
-
-			//Forwardモードではチェックしない
-			if (m_nPaletteSel == 7)
-			{
-				return true;
-			}
-
-			int max = GetPaletteMaxNumber();
-
-			for (int i = 0; i < max; i++)
-			{
-				string strY = (string)dataGridViewRegist.Rows[i].Cells[2].Value;
-				string strYNum = (string)dataGridViewRegist.Rows[i].Cells[1].Value;
-				int x = GetAddressXNumber(strY);
-				int y = GetAddressYNumber(strYNum);
-
-				if ((x < 0) || (y < 0))
-				{
-					break;
-				}
-
-				if (m_nInspect[x, y] == -1)
-				{
-					m_nInspect[x, y] = 4;
-				}
-				else
-				{
-					string strMessage = Properties.Resources.ids_DoubleRegistration;
-					strMessage += strYNum;
-					strMessage += ",";
-					strMessage += strY;
-					strMessage += "]";
-					MessageBox.Show(strMessage, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
-					bRet = false;
-				}
-
-			}
-			return bRet;
-        }
-
-
-
-        private int GetAddressXNumber(string strAddress)
-        {
-            int nNumber;
-
-            //"1".."24" → 0..23
-            if ((int.TryParse(strAddress, out nNumber) == true) && (nNumber >= 1) && (nNumber <= 24))
-            {
-                return nNumber - 1;
-            }
-            return INVALID_ADDRESS;
-        }
-
-        private int GetAddressYNumber(string strAddress)
-        {
-            //"A".."P" → 0..15
-            if ((strAddress == null) || (strAddress.Trim().Length != 1))
-            {
-                return INVALID_ADDRESS;
-            }
-            int nNumber = char.ToUpper(strAddress.Trim()[0]) - 'A';
-            if ((nNumber >= 0) && (nNumber < 16))
-            {
-                return nNumber;
-            }
-            return INVALID_ADDRESS;
-        }
-
-        private string GetAddressXString(int nNumber)
-        {
-            if ((nNumber >= 0) && (nNumber < 24))
-            {
-                return (nNumber + 1).ToString();
-            }
-            return "";
-        }
-
-        private string GetAddressYString(int nNumber)
-        {
-            if ((nNumber >= 0) && (nNumber < 16))
-            {
-                return ((char)('A' + nNumber)).ToString();
-            }
-            return "";
-        }
-
-
-        private bool CheckXonReceive()
-        {
-            bool bRet = false;
-            int nRecvNum = 0;
-
-            byte[] bufSend = new byte[4];
-            try
-            {
-                nRecvNum = m_SerialPort.BytesToRead;
-            }
-            catch (InvalidOperationException)
-            {
-                nRecvNum = 0;
-            }
-            while (nRecvNum > 0)
-            {
-                m_SerialPort.Read(bufSend, 0, 1);
-                if (bufSend[0] == (byte)0x11)
-                {
-                    bRet = true;
+                case PIPETTY_20:
+                    cmbPipetty.SelectedIndex = 0;
+                    m_dPipettyMinVal = 0.1;
+                    break;
+                case PIPETTY_250:
+                    cmbPipetty.SelectedIndex = 1;
+                    m_dPipettyMinVal = 1.0;
+                    break;
+                case PIPETTY_1000:
+                    cmbPipetty.SelectedIndex = 2;
+                    m_dPipettyMinVal = 5.0;
                     break;
                 }
-                try
+                lblRange.Enabled = true;
+                lblRange.Visible = true;
+                lblRange2.Enabled = true;
+                lblRange2.Visible = true;
+                cmbExeStart.Enabled = true;
+                cmbExeStart.Visible = true;
+                cmbExeEnd.Enabled = true;
+                cmbExeEnd.Visible = true;
+                lblAbsorbNum.Enabled = true;
+                lblAbsorbNum.Visible = true;
+                btnExecute.Enabled = true;
+                btnExecute.Visible = true;
+                textAbsorbNum.Enabled = true;
+                textAbsorbNum.Visible = true;
+                lblAbsorbNum2.Enabled = true;
+                lblAbsorbNum2.Visible = true;
+                btnStop.Enabled = true;
+                btnStop.Visible = true;
+
+                cmbPipetty.Enabled = false;
+                cmbExeStart.SelectedIndex = 0;
+                cmbExeEnd.SelectedIndex = NONE_USED;
+
+                btnPatternRegist.Enabled = true;
+                btnPatternSelect.Enabled = true;
+                btnDelete.Enabled = true;
+                btnEnd.Enabled = true;
+                btnStop.Enabled = false;
+
+                lblBat.Enabled = true;
+                lblBat.Visible = true;
+                prgrsBat1.Enabled = true;
+                prgrsBat1.Visible = true;
+                prgrsBat2.Enabled = true;
+                prgrsBat2.Visible = true;
+                prgrsBat3.Enabled = true;
+                prgrsBat3.Visible = true;
+
+                groupTestInput1.Enabled = true;
+
+                label7.Enabled = true;
+                textPipettyNo.Enabled = true;
+                label1.Enabled = true;
+                textDate.Enabled = true;
+                label9.Enabled = true;
+                cmbReagent.Enabled = true;
+                label2.Enabled = true;
+                cmbWorker.Enabled = true;
+                label8.Enabled = true;
+                cmbChip.Enabled = true;
+                label12.Enabled = true;
+                cmbPipetty.Enabled = false;
+                groupTestInput2.Enabled = true;
+
+                btnReConnection.Enabled = true;
+                btnReConnection.Visible = true;
+
+                labelStatus.Text = global::SuperMultiMode.Properties.Resources.ids_SelectExecutePattern;
+
+                textAbsorbNum.Text = "";
+                textDate.Text = GetCurrentDate();
+                if (false == timerChecker.Enabled)
                 {
-                    nRecvNum = m_SerialPort.BytesToRead;
+                    timerChecker.Enabled = true;
                 }
-                catch (InvalidOperationException)
+                break;
+            case SM_REGISTRATION_MODE: case SF_REGISTRATION_MODE:
+                lblRange.Enabled = false;
+                lblRange.Visible = false;
+                lblRange2.Enabled = false;
+                lblRange2.Visible = false;
+                cmbExeStart.Enabled = false;
+                cmbExeStart.Visible = false;
+                cmbExeEnd.Enabled = false;
+                cmbExeEnd.Visible = false;
+                lblAbsorbNum.Enabled = false;
+                lblAbsorbNum.Visible = false;
+                btnExecute.Enabled = false;
+                btnExecute.Visible = false;
+                textAbsorbNum.Enabled = false;
+                textAbsorbNum.Visible = false;
+                lblAbsorbNum2.Enabled = false;
+                lblAbsorbNum2.Visible = false;
+                btnStop.Enabled = false;
+                btnStop.Visible = false;
+
+                cmbPipetty.Enabled = true;
+                cmbPipetty.SelectedIndex = NONE_USED;
+
+                m_dPipettyMaxVal = 0.0;
+                m_dPipettyMinVal = 0.0;
+
+                btnPatternRegist.Enabled = true;
+                btnPatternSelect.Enabled = true;
+                btnDelete.Enabled = true;
+                btnEnd.Enabled = true;
+                btnStop.Enabled = false;
+
+                lblBat.Enabled = false;
+                lblBat.Visible = false;
+                prgrsBat1.Enabled = false;
+                prgrsBat1.Visible = false;
+                prgrsBat2.Enabled = false;
+                prgrsBat2.Visible = false;
+                prgrsBat3.Enabled = false;
+                prgrsBat3.Visible = false;
+
+                label7.Enabled = false;
+                textPipettyNo.Enabled = false;
+                label1.Enabled = false;
+                textDate.Enabled = false;
+                label9.Enabled = false;
+                cmbReagent.Enabled = false;
+                label2.Enabled = false;
+                cmbWorker.Enabled = false;
+                label8.Enabled = false;
+                cmbChip.Enabled = false;
+                label12.Enabled = true;
+                cmbPipetty.Enabled = true;
+                groupTestInput2.Enabled = false;
+
+                btnReConnection.Enabled = false;
+                btnReConnection.Visible = false;
+
+                labelStatus.Text = global::SuperMultiMode.Properties.Resources.ids_SetExecutePattern;
+                break;
+            }
+
+            textPipettyNo.Text = m_strPipettyNo;
+
+            string strPath = Application.StartupPath;
+            strPath += "\\iTextAsian.dll";
+            if (File.Exists(strPath))
+            {
+                BaseFont.AddToResourceSearch(strPath);
+            }
+
+            textTemperature.Text = "";
+            textHumidity.Text = "";
+            textBikou.Text = "";
+            m_nPipettySpeedSel = 0;
+            m_nPipettySpeedPps = 0;
+
+            int MaxWidth;
+            int MaxHeight;
+            Size ClientSz;
+            Size FormSize;
+            int FrameSize;
+
+            // 画面に表示可能な最大幅と最大高さ取得
+            System.Drawing.Rectangle bounds;
+            bounds = System.Windows.Forms.Screen.GetBounds(this);
+            MaxHeight = bounds.Height;
+            MaxWidth = System.Windows.Forms.Screen.GetBounds(this).Width;
+
+            // クライアント領域の現在のサイズ
+            ClientSz = this.ClientSize;
+
+            // フォームの現在のサイズ
+            FormSize = this.Size;
+
+            // 現在フォームサイズが最大幅、最大高さを超えているか判定
+            if ((FormSize.Width > MaxWidth) || (FormSize.Height > MaxHeight))
+            {
+                // クライアント領域と現在サイズの差分(フレーム部分)取得
+                FrameSize = FormSize.Width - ClientSz.Width;
+
+                if (FormSize.Width > MaxWidth)
                 {
-                    nRecvNum = 0;
-                }
-            }
-
-            return bRet;
-        }
-
-        private bool CheckXoffReceive()
-        {
-            bool bRet = false;
-            int nRecvNum = 0;
-
-            byte[] bufSend = new byte[4];
-            try
-            {
-                nRecvNum = m_SerialPort.BytesToRead;
-            }
-            catch (InvalidOperationException)
-            {
-                nRecvNum = 0;
-            }
-            while (nRecvNum > 0)
-            {
-                m_SerialPort.Read(bufSend, 0, 1);
-                if (bufSend[0] == (byte)0x13)
-                {
-                    bRet = true;
-                    break;
-                }
-                try
-                {
-                    nRecvNum = m_SerialPort.BytesToRead;
-                }
-                catch (InvalidOperationException)
-                {
-                    nRecvNum = 0;
-                }
-            }
-
-            return bRet;
-        }
-
-        /***
-        * 関数名：GetSerialSTXPacket
-        * 機能　：STX～ETXの1パケット(nLengthバイト)をbuffに受信する。
-        *　　　　 先頭にXON/XOFFを受信した場合はbuff[0]に格納してfalseを返す。
-        * 戻り値：true:受信完了　false:タイムアウト(buffはクリア)/XON/XOFF
-        ***/
-        public bool GetSerialSTXPacket(ref SerialPort SerialPort, ref byte[] buff, int nLength, int nTime)
-        {
-            int nCount = 0;
-            int nTimeOld = System.Environment.TickCount & Int32.MaxValue;
-
-            try
-            {
-                while (nCount < nLength)
-                {
-                    int nRecvNum = SerialPort.BytesToRead;
-                    if (nRecvNum == 0)
-                    {
-                        if ((System.Environment.TickCount & Int32.MaxValue) - nTimeOld >= nTime)
-                        {
-                            Array.Clear(buff, 0, nLength);      // 前回の応答で処理しないように
-                            return false;
-                        }
-                        System.Threading.Thread.Sleep(1);
-                        continue;
-                    }
-                    if (nCount == 0)
-                    {
-                        SerialPort.Read(buff, 0, 1);
-                        if (buff[0] == STX)
-                        {
-                            nCount = 1;
-                        }
-                        else if ((buff[0] == XON) || (buff[0] == XOFF))
-                        {
-                            return false;
-                        }
-                        continue;
-                    }
-                    nCount += SerialPort.Read(buff, nCount, Math.Min(nRecvNum, nLength - nCount));
-                }
-                return (buff[nLength - 1] == ETX);
-            }
-            catch (TimeoutException)
-            {
-            }
-            catch (InvalidOperationException)
-            {
-            }
-            catch (IOException)
-            {
-            }
-            return false;
-        }
-
-        /***
-        * 関数名：ClearSerialBuffermsec
-        * 機能　：nMsecの間、受信バッファを空にする。
-        * 戻り値：true:正常　false:ポート使用不可
-        ***/
-        public bool ClearSerialBuffermsec(ref SerialPort SerialPort, int nMsec)
-        {
-            try
-            {
-                int nTimeOld = System.Environment.TickCount & Int32.MaxValue;
-                SerialPort.DiscardOutBuffer();
-                SerialPort.DiscardInBuffer();
-                while ((System.Environment.TickCount & Int32.MaxValue) - nTimeOld < nMsec)
-                {
-                    System.Threading.Thread.Sleep(10);
-                    SerialPort.DiscardInBuffer();
-                }
-            }
-            catch (InvalidOperationException)
-            {
-                return false;
-            }
-            catch (IOException)
-            {
-                return false;
-            }
-            return true;
-        }
-
-        void MakeLogFileCsv()
-        {
-            StreamWriter sw = null;
-
-            int i;
-            string strBuf;
-
-            int nNum = 1;
-
-            DateTime now = System.DateTime.Now;
-            string strDate = now.ToString("yyyyMMdd_HHmmss");
-
-            double val;
-
-            int nWork;
-
-            string strPath = m_DataPathList.GetData(1);
-            strPath += "\\";
-			string strFile;
-			if (m_dwFunctionMode == 0x00000000)
-			{
-				strFile = "SM_";
-				strFile += strDate;
-				strFile += ".csv";
-			}
-			else
-			{
-				strFile = "SF_";
-				strFile += strDate;
-				strFile += ".csv";
-			}
-
-			strPath += strFile;
-
-            try
-            {
-                sw = new StreamWriter(strPath, false, Encoding.GetEncoding("Shift_Jis"));
-
-				//ヘッダ部開始
-				strBuf = "Header_start,";
-				sw.WriteLine(strBuf);
-
-                //検査情報ヘッダ
-                //タイトル（キャプションに登録する文字列。文字列を変更すると正しく取込まれません）
-                strBuf = "Title,";
-				if (m_dwFunctionMode == 0x00000000)
-				{
-					strBuf += Properties.Resources.ids_LogTitleSuperMultiMode;
-				}
-				else
-				{
-					strBuf += Properties.Resources.ids_LogTitleSingleFowardMode;
-				}
-                sw.WriteLine(strBuf);
-
-                strBuf = Properties.Resources.ids_LogTitleValue;
-                strBuf += ",";
-                switch (m_SuperMultiData.InspectionHeader.nPipettyType)
-                {
-                    case 0:
-                        strBuf += "20";
-                        break;
-                    case 1:
-                        strBuf += "250";
-                        break;
-                    case 2:
-                        strBuf += "1000";
-                        break;
-                    default:
-                        strBuf += m_SuperMultiData.InspectionHeader.nPipettyType.ToString();
-                        break;
-                }
-                sw.WriteLine(strBuf);
-
-                strBuf = Properties.Resources.ids_LogTitleWorker;
-                strBuf += ",";
-                strBuf += m_SuperMultiData.InspectionHeader.strWorkerName;
-                sw.WriteLine(strBuf);
-
-                strBuf = Properties.Resources.ids_LogTitleDate;
-                strBuf += ",";
-                strBuf += m_SuperMultiData.InspectionHeader.strDate;
-                sw.WriteLine(strBuf);
-
-                m_SuperMultiData.InspectionHeader.strTemperative = textTemperature.Text;
-                m_SuperMultiData.InspectionHeader.strHumidity = textHumidity.Text;
-
-                strBuf = Properties.Resources.ids_LogTitleTemperature;
-                strBuf += ",";
-                strBuf += m_SuperMultiData.InspectionHeader.strTemperative;
-                sw.WriteLine(strBuf);
-
-                strBuf = Properties.Resources.ids_LogTitleHumidity;
-                strBuf += ",";
-                strBuf += m_SuperMultiData.InspectionHeader.strHumidity;
-                sw.WriteLine(strBuf);
-
-                strBuf = Properties.Resources.ids_LogTitlePipettyNo;
-                strBuf += ",";
-                strBuf += m_SuperMultiData.InspectionHeader.strPipettyNo;
-                sw.WriteLine(strBuf);
-
-                strBuf = Properties.Resources.ids_LogTitleTip;
-                strBuf += ",";
-                strBuf += m_SuperMultiData.InspectionHeader.strUsedChip;
-                sw.WriteLine(strBuf);
-
-                strBuf = Properties.Resources.ids_LogTitleReagent;
-                strBuf += ",";
-                strBuf += m_SuperMultiData.InspectionHeader.strReagent;
-                sw.WriteLine(strBuf);
-
-				//備考
-				// \r\nが混じっていたら\nに修正
-				string cStr = textBikou.Text;
-				cStr = cStr.Replace("\r\n", "\n");
-				cStr = cStr.Replace('\r', '\n');
-				cStr = cStr.TrimEnd(new char[] { '\n' });
-
-				//文字列を\nを区切り文字にして配列化
-				string[] strSubStr1 = cStr.Split(new char[] { '\n' });
-				
-				strBuf = Properties.Resources.ids_LogTitleRemarks;
-				strBuf += ",";
-				strBuf += strSubStr1[0];
-				sw.WriteLine(strBuf);
-
-				//２行目以降では行頭を','で始める
-				int max = strSubStr1.Length;
-				for (i = 1; i < max; i++)
-				{
-					strBuf = ",";
-					strBuf += strSubStr1[i];
-					sw.WriteLine(strBuf);
-				}
-
-				//ヘッダ部終了
-				strBuf = "Header_end,";
-				sw.WriteLine(strBuf);
-
-                if (m_dwFunctionMode == 0x00010000)
-                {
-                    strBuf = "No,in/out,address(Y),(X),volume,mixing,speed,time,,,";
+                    ClientSz.Width = MaxWidth - FrameSize;
                 }
                 else
                 {
-                    strBuf = "No,in/out,address(Y),(X),volume,speed,time,,,";
+                    ClientSz.Width = FormSize.Width;
                 }
-                sw.WriteLine(strBuf);
 
-                for (i = 0; i < m_SuperMultiData.InspectionHeader.nRegistNumber; i++)
+                // クライアント領域と現在サイズの差分(フレーム部分)取得
+                FrameSize = FormSize.Height - ClientSz.Height;
+
+                if (FormSize.Height > MaxHeight)
                 {
-					strBuf = m_SuperMultiData.InspectionData[i].strTime;
-					if (string.IsNullOrEmpty(strBuf))
-                        break;
+                    ClientSz.Height = MaxHeight - FrameSize;
+                }
+                else
+                {
+                    ClientSz.Height = FormSize.Height;
+                }
 
-					strBuf = nNum.ToString();
-
-					strBuf += ",";
-                    switch (m_SuperMultiData.InspectionData[i].nMode)
-					{
-						case 0:
-							strBuf += Properties.Resources.ids_LogDispense;
-							break;
-						case 1:
-							strBuf += Properties.Resources.ids_LogAbsorb;
-							break;
-						case 0xF0:
-							strBuf += "";
-							break;
-						default:
-							strBuf += m_SuperMultiData.InspectionData[i].nMode.ToString();
-							break;
-					}
-
-					strBuf += ",";
-
-					if (m_SuperMultiData.InspectionData[i].nMode == 0)
-					{
-						if (m_nPaletteSel == 7)
-						{
-							strBuf += "**";
-						}
-						else
-						{
-							switch (m_SuperMultiData.InspectionData[i].nAddressY)
-							{
-								case 0x00:
-									strBuf += "A";
-									break;
-								case 0x01:
-									strBuf += "B";
-									break;
-								case 0x02:
-									strBuf += "C";
-									break;
-								case 0x03:
-									strBuf += "D";
-									break;
-								case 0x04:
-									strBuf += "E";
-									break;
-								case 0x05:
-									strBuf += "F";
-									break;
-								case 0x06:
-									strBuf += "G";
-									break;
-								case 0x07:
-									strBuf += "H";
-									break;
-								case 0x08: case 0x09: case 0x0a: case 0x0b:
-								case 0x0c: case 0x0d: case 0x0e: case 0x0f:
-									strBuf += GetAddressYString(m_SuperMultiData.InspectionData[i].nAddressY);
-									break;
-								default:
-									strBuf += m_SuperMultiData.InspectionData[i].nAddressY.ToString();
-									break;
-							}
-						}
-
-						strBuf += ",";
-						if (m_nPaletteSel == 7)
-						{
-							strBuf += "**";
-						}
-						else
-						{
-							nWork = m_SuperMultiData.InspectionData[i].nAddressX + 1;
-							strBuf += nWork.ToString();
-						}
-
-						strBuf += ",";
-					}
-					else
-					{
-						strBuf += ",";
-						strBuf += ",";
-					}
-
-					val = m_SuperMultiData.InspectionData[i].nValue;
-					val /= 10.0;
-					strBuf += val.ToString("###0.0");
-
-					strBuf += ",";
-
-					if (m_dwFunctionMode == 0x00010000)
-					{
-						val = m_SuperMultiData.InspectionData[i].nMixingVal;
-						val /= 10.0;
-						strBuf += val.ToString("###0.0");
-						strBuf += ",";
-					}
-
-					switch (m_SuperMultiData.InspectionData[i].nSpeed)
-					{
-						case 0:
-							strBuf += "Lo";
-							break;
-						case 1:
-							strBuf += "2";
-							break;
-						case 2:
-							strBuf += "3";
-							break;
-						case 3:
-							strBuf += "4";
-							break;
-						case 4:
-							strBuf += "Hi";
-							break;
-						default:
-							strBuf += m_SuperMultiData.InspectionData[i].nSpeed.ToString();
-							break;
-					}
-
-					strBuf += ",";
-
-					strBuf += m_SuperMultiData.InspectionData[i].strTime;
-
-					strBuf += ",";
-
-					strBuf += ",";
-
-					strBuf += ",";
-
-					sw.WriteLine(strBuf);
-
-                    nNum += 1;
-				}
-
-                sw.Close();
-
-            }
-            catch (System.Exception exc)
-            {
-                if (sw != null) sw.Close();
-                strBuf = "Fail to save file.[" + strFile + "] (";
-                strBuf += exc.ToString();
-                strBuf += ")";
-                MessageBox.Show(strBuf, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
+                // 新たなクライアントサイズでフォームを設定
+                this.SetDesktopBounds(0, 0, ClientSz.Width, ClientSz.Height);
             }
         }
-
-	}
+    }
 }
