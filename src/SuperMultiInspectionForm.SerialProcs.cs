@@ -10,73 +10,73 @@ namespace SuperMultiMode
     {
         private bool SMAbsorbProc()
         {
-            byte[] target = new byte[0x20];
-            byte[] buffer = new byte[0x20];
-            bool flag = true;
+            byte[] sbuff = new byte[32];
+            byte[] rbuff = new byte[32];
+            bool bRet = true;
             ushort nValue = (ushort) this.m_SuperMultiData.InspectionData[this.m_nExeNum].nValue;
-            ushort readCount = (ushort) this.m_SuperMultiData.InspectionData[this.m_nExeNum].nAddressX;
-            int num3 = 0;
-            target[num3++] = 2;
-            target[num3++] = 5;
-            target[num3++] = 0;
-            target[num3++] = 0x11;
-            target[num3++] = (byte) (nValue & 0xff);
-            target[num3++] = (byte) ((nValue >> 8) & 0xff);
-            target[num3++] = (byte) (readCount & 0xff);
-            target[num3++] = 3;
+            ushort nDispNum = (ushort) this.m_SuperMultiData.InspectionData[this.m_nExeNum].nAddressX;
+            int nCounter = 0;
+            sbuff[nCounter++] = STX;
+            sbuff[nCounter++] = 5;
+            sbuff[nCounter++] = 0;
+            sbuff[nCounter++] = 0x11;
+            sbuff[nCounter++] = (byte) (nValue & 0xff);
+            sbuff[nCounter++] = (byte) ((nValue >> 8) & 0xff);
+            sbuff[nCounter++] = (byte) (nDispNum & 0xff);
+            sbuff[nCounter++] = ETX;
             try
             {
                 this.m_SMMutex.WaitOne();
                 try
                 {
                     this.ClearSerialBuffermsec(ref this.m_SerialPort, CLEAR_R_BUFF_TIME3);
-                    this.m_SerialPort.Write(target, 0, num3);
+                    this.m_SerialPort.Write(sbuff, 0, nCounter);
                     while (true)
                     {
-                        this.GetSerialSTXPacket(ref this.m_SerialPort, ref buffer, 6, 0x1f4);
-                        if (((buffer[0] == 2) && (buffer[3] == 0x11)) && ((buffer[4] == 6) && (buffer[5] == 3)))
+                        this.GetSerialSTXPacket(ref this.m_SerialPort, ref rbuff, 6, 500);
+                        if (((rbuff[0] == STX) && (rbuff[3] == 0x11)) && ((rbuff[4] == ACK) && (rbuff[5] == ETX)))
                         {
-                            int num4;
-                            if ((this.m_nExeNum > 0) && (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == 0))
+                            int i;
+                            if ((this.m_nExeNum > 0) && (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == MODE_EXHAUST))
                             {
                                 int nAddressX = this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nAddressX;
                                 int nAddressY = this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nAddressY;
                                 if (this.CheckPaletteAddress(nAddressX, nAddressY))
                                 {
-                                    this.m_nInspect[nAddressX, nAddressY] = 0x110;
+                                    this.m_nInspect[nAddressX, nAddressY] = EXE_END;
                                 }
                                 this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nSpeed = this.m_nPipettySpeedSel;
                                 this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].strTime = this.GetCurrentTime();
                             }
                             int rowIndex = this.m_nExeNum + 1;
-                            for (num4 = 0; num4 < readCount; num4++)
+                            for (i = 0; i < nDispNum; i++)
                             {
-                                if (this.m_SuperMultiData.InspectionData[rowIndex + num4].nMode != 0)
+                                if (this.m_SuperMultiData.InspectionData[rowIndex + i].nMode != MODE_EXHAUST)
                                 {
                                     break;
                                 }
-                                int nAddressX = this.m_SuperMultiData.InspectionData[rowIndex + num4].nAddressX;
-                                int nAddressY = this.m_SuperMultiData.InspectionData[rowIndex + num4].nAddressY;
+                                int nAddressX = this.m_SuperMultiData.InspectionData[rowIndex + i].nAddressX;
+                                int nAddressY = this.m_SuperMultiData.InspectionData[rowIndex + i].nAddressY;
                                 if (!this.CheckPaletteAddress(nAddressX, nAddressY))
                                 {
                                     break;
                                 }
-                                this.m_nInspect[nAddressX, nAddressY] = 0x108;
+                                this.m_nInspect[nAddressX, nAddressY] = EXE_ABSORBED;
                             }
                             if ((this.m_nExeNum > 0) && ((this.m_nAbsorbStart >= 0) && (this.m_nAbsorbEnd >= 0)))
                             {
-                                for (num4 = this.m_nAbsorbStart; num4 < this.m_nAbsorbEnd; num4++)
+                                for (i = this.m_nAbsorbStart; i < this.m_nAbsorbEnd; i++)
                                 {
-                                    DataGridViewRow row = this.dataGridViewRegist.Rows[num4];
+                                    DataGridViewRow row = this.dataGridViewRegist.Rows[i];
                                     row.DefaultCellStyle.BackColor = this.m_defaultCellStyle.BackColor;
                                 }
                             }
                             rowIndex = this.m_nExeDispNum;
                             this.m_nAbsorbStart = rowIndex;
-                            this.m_nAbsorbEnd = this.m_nAbsorbStart + readCount;
-                            for (num4 = 0; num4 < readCount; num4++)
+                            this.m_nAbsorbEnd = this.m_nAbsorbStart + nDispNum;
+                            for (i = 0; i < nDispNum; i++)
                             {
-                                DataGridViewRow row = this.dataGridViewRegist.Rows[rowIndex + num4];
+                                DataGridViewRow row = this.dataGridViewRegist.Rows[rowIndex + i];
                                 row.DefaultCellStyle.BackColor = this.m_absorbeCellStyle.BackColor;
                             }
                             this.m_nExeDispNum++;
@@ -97,50 +97,50 @@ namespace SuperMultiMode
                         }
                         if (0 == bytesToRead)
                         {
-                            this.m_uPptSMStatus = uint.MaxValue;
-                            flag = false;
+                            this.m_uPptSMStatus = P_SM_INVALID;
+                            bRet = false;
                             break;
                         }
                     }
                 }
                 catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is InvalidOperationException)
                 {
-                    this.m_uPptSMStatus = uint.MaxValue;
-                    flag = false;
+                    this.m_uPptSMStatus = P_SM_INVALID;
+                    bRet = false;
                 }
                 this.m_SMMutex.ReleaseMutex();
             }
             catch (AbandonedMutexException)
             {
                 this.m_SMMutex.ReleaseMutex();
-                flag = false;
+                bRet = false;
             }
-            return flag;
+            return bRet;
         }
 
         private bool CheckMultiAbsorbValue(int nValue)
         {
-            byte[] target = new byte[0x20];
-            byte[] buffer = new byte[0x20];
-            bool flag = false;
-            int num3 = 0;
-            target[num3++] = 2;
-            target[num3++] = 4;
-            target[num3++] = 0;
-            target[num3++] = 0x17;
-            target[num3++] = (byte) (nValue & 0xff);
-            target[num3++] = (byte) ((nValue >> 8) & 0xff);
-            target[num3++] = 3;
+            byte[] sbuff = new byte[32];
+            byte[] rbuff = new byte[32];
+            bool bRet = false;
+            int nCounter = 0;
+            sbuff[nCounter++] = STX;
+            sbuff[nCounter++] = 4;
+            sbuff[nCounter++] = 0;
+            sbuff[nCounter++] = 0x17;
+            sbuff[nCounter++] = (byte) (nValue & 0xff);
+            sbuff[nCounter++] = (byte) ((nValue >> 8) & 0xff);
+            sbuff[nCounter++] = ETX;
             try
             {
                 this.m_SMMutex.WaitOne();
                 try
                 {
                     this.ClearSerialBuffermsec(ref this.m_SerialPort, CLEAR_R_BUFF_TIME3);
-                    this.m_SerialPort.Write(target, 0, num3);
-                    if (this.GetSerialSTXPacket(ref this.m_SerialPort, ref buffer, 6, 0x1f4) && (buffer[3] == 0x17) && (buffer[4] == ACK))
+                    this.m_SerialPort.Write(sbuff, 0, nCounter);
+                    if (this.GetSerialSTXPacket(ref this.m_SerialPort, ref rbuff, 6, 500) && (rbuff[3] == 0x17) && (rbuff[4] == ACK))
                     {
-                        flag = true;
+                        bRet = true;
                     }
                 }
                 catch (TimeoutException)
@@ -158,14 +158,14 @@ namespace SuperMultiMode
             {
                 this.m_SMMutex.ReleaseMutex();
             }
-            return flag;
+            return bRet;
         }
 
         private bool SMExhaustProc()
         {
-            byte[] target = new byte[0x20];
-            byte[] buffer = new byte[0x20];
-            bool flag = false;
+            byte[] sbuff = new byte[32];
+            byte[] rbuff = new byte[32];
+            bool bRet = false;
             if (this.m_bMessageFlag)
             {
                 this.m_MessageFrm.m_strMessage = "";
@@ -173,60 +173,60 @@ namespace SuperMultiMode
                 this.m_MessageFrm.Dispose();
                 this.m_bMessageFlag = false;
             }
-            if (this.m_SuperMultiData.InspectionData[this.m_nExeNum].nMode == 0)
+            if (this.m_SuperMultiData.InspectionData[this.m_nExeNum].nMode == MODE_EXHAUST)
             {
                 this.m_strToolStrip1Text = Properties.Resources.ids_WaitDispenseCommand;
                 ushort nValue = (ushort) this.m_SuperMultiData.InspectionData[this.m_nExeNum].nValue;
-                ushort num2;
-                if ((this.m_nExeNum > 0) && (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == 0))
+                ushort nDispNo;
+                if ((this.m_nExeNum > 0) && (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == MODE_EXHAUST))
                 {
-                    num2 = (ushort) ((this.m_nStartOffs + this.m_nExeDispNum) + 1);
+                    nDispNo = (ushort) ((this.m_nStartOffs + this.m_nExeDispNum) + 1);
                 }
                 else
                 {
-                    num2 = (ushort) (this.m_nStartOffs + this.m_nExeDispNum);
+                    nDispNo = (ushort) (this.m_nStartOffs + this.m_nExeDispNum);
                 }
-                int num3 = 0;
-                target[num3++] = 2;
-                target[num3++] = 5;
-                target[num3++] = 0;
-                target[num3++] = 0x12;
-                target[num3++] = (byte) (nValue & 0xff);
-                target[num3++] = (byte) ((nValue >> 8) & 0xff);
-                target[num3++] = (byte) (num2 & 0xff);
-                target[num3++] = 3;
+                int nCounter = 0;
+                sbuff[nCounter++] = STX;
+                sbuff[nCounter++] = 5;
+                sbuff[nCounter++] = 0;
+                sbuff[nCounter++] = 0x12;
+                sbuff[nCounter++] = (byte) (nValue & 0xff);
+                sbuff[nCounter++] = (byte) ((nValue >> 8) & 0xff);
+                sbuff[nCounter++] = (byte) (nDispNo & 0xff);
+                sbuff[nCounter++] = ETX;
                 try
                 {
                     this.m_SMMutex.WaitOne();
                     try
                     {
                         this.ClearSerialBuffermsec(ref this.m_SerialPort, CLEAR_R_BUFF_TIME3);
-                        this.m_SerialPort.Write(target, 0, num3);
+                        this.m_SerialPort.Write(sbuff, 0, nCounter);
                         while (true)
                         {
-                            this.GetSerialSTXPacket(ref this.m_SerialPort, ref buffer, 6, 0x1f4);
-                            if (((buffer[0] == 2) && (buffer[3] == 0x12)) && ((buffer[4] == 6) && (buffer[5] == 3)))
+                            this.GetSerialSTXPacket(ref this.m_SerialPort, ref rbuff, 6, 500);
+                            if (((rbuff[0] == STX) && (rbuff[3] == 0x12)) && ((rbuff[4] == ACK) && (rbuff[5] == ETX)))
                             {
                                 int nAddressX = this.m_SuperMultiData.InspectionData[this.m_nExeNum].nAddressX;
                                 int nAddressY = this.m_SuperMultiData.InspectionData[this.m_nExeNum].nAddressY;
                                 if (this.CheckPaletteAddress(nAddressX, nAddressY))
                                 {
-                                    this.m_nInspect[nAddressX, nAddressY] = 0x10c;
+                                    this.m_nInspect[nAddressX, nAddressY] = EXE_EXHAUST;
                                 }
                                 if (this.m_nExeNum > 0)
                                 {
-                                    if (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == 0)
+                                    if (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == MODE_EXHAUST)
                                     {
                                         nAddressX = this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nAddressX;
                                         nAddressY = this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nAddressY;
                                         if (this.CheckPaletteAddress(nAddressX, nAddressY))
                                         {
-                                            this.m_nInspect[nAddressX, nAddressY] = 0x110;
+                                            this.m_nInspect[nAddressX, nAddressY] = EXE_END;
                                         }
                                         this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nSpeed = this.m_nPipettySpeedSel;
                                         this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].strTime = this.GetCurrentTime();
                                     }
-                                    if (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == 1)
+                                    if (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == MODE_ABSORB)
                                     {
                                         this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nSpeed = this.m_nPipettySpeedSel;
                                         this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].strTime = this.GetCurrentTime();
@@ -234,13 +234,13 @@ namespace SuperMultiMode
                                     }
                                 }
                                 this.dGV96PatInspect.Invalidate();
-                                if ((this.m_nExeNum > 0) && (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == 0))
+                                if ((this.m_nExeNum > 0) && (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == MODE_EXHAUST))
                                 {
                                     this.m_nExeDispNum++;
                                 }
                                 this.dataGridViewRegist.Invalidate();
                                 this.m_nExeNum++;
-                                flag = true;
+                                bRet = true;
                                 break;
                             }
                             int bytesToRead = 0;
@@ -254,38 +254,38 @@ namespace SuperMultiMode
                             }
                             if (0 == bytesToRead)
                             {
-                                this.m_uPptSMStatus = uint.MaxValue;
+                                this.m_uPptSMStatus = P_SM_INVALID;
                                 break;
                             }
                         }
                     }
                     catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is InvalidOperationException)
                     {
-                        this.m_uPptSMStatus = uint.MaxValue;
+                        this.m_uPptSMStatus = P_SM_INVALID;
                     }
                     this.m_SMMutex.ReleaseMutex();
                 }
                 catch (AbandonedMutexException)
                 {
                     this.m_SMMutex.ReleaseMutex();
-                    this.m_uPptSMStatus = uint.MaxValue;
+                    this.m_uPptSMStatus = P_SM_INVALID;
                 }
             }
             else
             {
-                this.m_uPptSMStatus = uint.MaxValue;
+                this.m_uPptSMStatus = P_SM_INVALID;
             }
             if (this.m_bAbsorbWait)
             {
                 this.m_nAbsorbExeNum++;
                 this.m_bAbsorbWait = false;
             }
-            return flag;
+            return bRet;
         }
 
         private bool SMStartProc()
         {
-            bool flag = true;
+            bool bRet = true;
             if (this.m_bMessageFlag)
             {
                 this.m_MessageFrm.m_strMessage = "";
@@ -293,24 +293,24 @@ namespace SuperMultiMode
                 this.m_MessageFrm.Dispose();
                 this.m_bMessageFlag = false;
             }
-            if (this.m_SuperMultiData.InspectionData[this.m_nExeNum].nMode == 0)
+            if (this.m_SuperMultiData.InspectionData[this.m_nExeNum].nMode == MODE_EXHAUST)
             {
                 this.m_strToolStrip1Text = Properties.Resources.ids_WaitAbsorbValue;
-                return flag;
+                return bRet;
             }
-            if (this.m_SuperMultiData.InspectionData[this.m_nExeNum].nMode == 1)
+            if (this.m_SuperMultiData.InspectionData[this.m_nExeNum].nMode == MODE_ABSORB)
             {
                 this.m_strToolStrip1Text = Properties.Resources.ids_WaitAbsorbValue;
-                flag = this.SMAbsorbProc();
-                return flag;
+                bRet = this.SMAbsorbProc();
+                return bRet;
             }
             this.m_strToolStrip1Text = Properties.Resources.ids_WaitAbsorbValue;
-            return flag;
+            return bRet;
         }
 
         private bool SMReStartProc()
         {
-            bool flag = true;
+            bool bRet = true;
             if (this.m_bMessageFlag)
             {
                 this.m_MessageFrm.m_strMessage = "";
@@ -323,13 +323,13 @@ namespace SuperMultiMode
                 this.m_strToolStrip1Text = Properties.Resources.ids_Finish_Start;
                 if (0 != this.m_nExeNum)
                 {
-                    if (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == 0)
+                    if (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == MODE_EXHAUST)
                     {
                         int nAddressX = this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nAddressX;
                         int nAddressY = this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nAddressY;
                         if (this.CheckPaletteAddress(nAddressX, nAddressY))
                         {
-                            this.m_nInspect[nAddressX, nAddressY] = 0x110;
+                            this.m_nInspect[nAddressX, nAddressY] = EXE_END;
                         }
                         this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nSpeed = this.m_nPipettySpeedSel;
                         this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].strTime = this.GetCurrentTime();
@@ -341,24 +341,24 @@ namespace SuperMultiMode
                     this.dataGridViewRegist.Invalidate();
                 }
                 this.m_bAbortFlag = false;
-                return flag;
+                return bRet;
             }
-            if (this.m_SuperMultiData.InspectionData[this.m_nExeNum].nMode == 1)
+            if (this.m_SuperMultiData.InspectionData[this.m_nExeNum].nMode == MODE_ABSORB)
             {
                 this.m_strToolStrip1Text = Properties.Resources.ids_WaitAbsorbValue2;
-                flag = this.SMAbsorbProc();
-                return flag;
+                bRet = this.SMAbsorbProc();
+                return bRet;
             }
             this.m_strToolStrip1Text = Properties.Resources.ids_Finish_Start;
             if (0 != this.m_nExeNum)
             {
-                if (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == 0)
+                if (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == MODE_EXHAUST)
                 {
                     int nAddressX = this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nAddressX;
                     int nAddressY = this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nAddressY;
                     if (this.CheckPaletteAddress(nAddressX, nAddressY))
                     {
-                        this.m_nInspect[nAddressX, nAddressY] = 0x110;
+                        this.m_nInspect[nAddressX, nAddressY] = EXE_END;
                     }
                     this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nSpeed = this.m_nPipettySpeedSel;
                     this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].strTime = this.GetCurrentTime();
@@ -369,27 +369,27 @@ namespace SuperMultiMode
                 this.m_bPrepareMakeLogFile = true;
             }
             this.dataGridViewRegist.Invalidate();
-            return flag;
+            return bRet;
         }
 
         private bool SFStartFunc()
         {
-            byte[] target = new byte[0x20];
-            byte[] buffer = new byte[0x20];
-            bool flag = true;
-            if (this.m_SuperMultiData.InspectionData[this.m_nExeNum].nMode == 0)
+            byte[] sbuff = new byte[32];
+            byte[] rbuff = new byte[32];
+            bool bRet = true;
+            if (this.m_SuperMultiData.InspectionData[this.m_nExeNum].nMode == MODE_EXHAUST)
             {
                 this.m_strToolStrip1Text = Properties.Resources.ids_WaitAbsorbValue;
-                return flag;
+                return bRet;
             }
-            if (this.m_SuperMultiData.InspectionData[this.m_nExeNum].nMode != 1)
+            if (this.m_SuperMultiData.InspectionData[this.m_nExeNum].nMode != MODE_ABSORB)
             {
                 if (this.m_nExeNum >= this.m_SuperMultiData.InspectionHeader.nRegistNumber)
                 {
                     this.m_strToolStrip1Text = Properties.Resources.ids_Finish_Start;
                     this.m_bSFThreadLoop = false;
                     this.m_bSFExeThreadLoop = false;
-                    if (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == 0)
+                    if (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == MODE_EXHAUST)
                     {
                         int nAddressX = this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nAddressX;
                         int nAddressY = this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nAddressY;
@@ -405,51 +405,51 @@ namespace SuperMultiMode
                     Application.DoEvents();
                     this.m_bPrepareMakeLogFile = true;
                 }
-                return flag;
+                return bRet;
             }
             this.m_strToolStrip1Text = Properties.Resources.ids_WaitAbsorbValue;
             ushort nValue = (ushort) this.m_SuperMultiData.InspectionData[this.m_nExeNum].nValue;
-            int num2 = 0;
-            target[num2++] = 2;
-            target[num2++] = 5;
-            target[num2++] = 0;
-            target[num2++] = 0x21;
-            target[num2++] = (byte) (nValue & 0xff);
-            target[num2++] = (byte) ((nValue >> 8) & 0xff);
-            target[num2++] = (byte) (this.m_nSFIdCount & 0xff);
-            target[num2++] = 3;
+            int nCounter = 0;
+            sbuff[nCounter++] = STX;
+            sbuff[nCounter++] = 5;
+            sbuff[nCounter++] = 0;
+            sbuff[nCounter++] = 0x21;
+            sbuff[nCounter++] = (byte) (nValue & 0xff);
+            sbuff[nCounter++] = (byte) ((nValue >> 8) & 0xff);
+            sbuff[nCounter++] = (byte) (this.m_nSFIdCount & 0xff);
+            sbuff[nCounter++] = ETX;
             try
             {
                 this.m_SMMutex.WaitOne();
                 try
                 {
                     this.ClearSerialBuffermsec(ref this.m_SerialPort, CLEAR_R_BUFF_TIME3);
-                    this.m_SerialPort.Write(target, 0, num2);
+                    this.m_SerialPort.Write(sbuff, 0, nCounter);
                     while (true)
                     {
-                        this.GetSerialSTXPacket(ref this.m_SerialPort, ref buffer, 7, 0x1f4);
-                        if ((((buffer[0] == 2) && (buffer[3] == 0x21)) && (buffer[5] == 6)) && (buffer[6] == 3))
+                        this.GetSerialSTXPacket(ref this.m_SerialPort, ref rbuff, 7, 500);
+                        if ((((rbuff[0] == STX) && (rbuff[3] == 0x21)) && (rbuff[5] == ACK)) && (rbuff[6] == ETX))
                         {
                             int nAddressX;
                             int nAddressY;
-                            if ((this.m_nExeNum > 0) && (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == 0))
+                            if ((this.m_nExeNum > 0) && (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == MODE_EXHAUST))
                             {
                                 nAddressX = this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nAddressX;
                                 nAddressY = this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nAddressY;
                                 if (this.CheckPaletteAddress(nAddressX, nAddressY))
                                 {
-                                    this.m_nInspect[nAddressX, nAddressY] = 0x110;
+                                    this.m_nInspect[nAddressX, nAddressY] = EXE_END;
                                 }
                                 this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nSpeed = this.m_nPipettySpeedSel;
                                 this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].strTime = this.GetCurrentTime();
                             }
-                            if ((this.m_nPaletteSel != 7) && (this.m_SuperMultiData.InspectionData[this.m_nExeNum].nMode == 1))
+                            if ((this.m_nPaletteSel != PALETTE_NONE) && (this.m_SuperMultiData.InspectionData[this.m_nExeNum].nMode == MODE_ABSORB))
                             {
                                 nAddressX = this.m_SuperMultiData.InspectionData[this.m_nExeNum].nAddressX;
                                 nAddressY = this.m_SuperMultiData.InspectionData[this.m_nExeNum].nAddressY;
                                 if (this.CheckPaletteAddress(nAddressX, nAddressY))
                                 {
-                                    this.m_nInspect[nAddressX, nAddressY] = 0x108;
+                                    this.m_nInspect[nAddressX, nAddressY] = EXE_ABSORBED;
                                 }
                             }
                             this.dGV96PatInspect.Invalidate();
@@ -459,26 +459,26 @@ namespace SuperMultiMode
                             Application.DoEvents();
                             break;
                         }
-                        if ((((buffer[0] == 2) && (buffer[3] == 0x21)) && ((buffer[4] == ((byte) (this.m_nSFIdCount & 0xff))) && (buffer[5] == 0x16))) && (buffer[6] == 3))
+                        if ((((rbuff[0] == STX) && (rbuff[3] == 0x21)) && ((rbuff[4] == ((byte) (this.m_nSFIdCount & 0xff))) && (rbuff[5] == 0x16))) && (rbuff[6] == ETX))
                         {
-                            if ((this.m_nExeNum > 0) && (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == 0))
+                            if ((this.m_nExeNum > 0) && (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == MODE_EXHAUST))
                             {
                                 int nAddressX = this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nAddressX;
                                 int nAddressY = this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nAddressY;
                                 if (this.CheckPaletteAddress(nAddressX, nAddressY))
                                 {
-                                    this.m_nInspect[nAddressX, nAddressY] = 0x110;
+                                    this.m_nInspect[nAddressX, nAddressY] = EXE_END;
                                 }
                                 this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nSpeed = this.m_nPipettySpeedSel;
                                 this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].strTime = this.GetCurrentTime();
                             }
                             MessageBox.Show(Properties.Resources.ids_FailAbsorbValue, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                            flag = false;
+                            bRet = false;
                             this.m_nExeDispNum++;
                             this.m_SuperMultiData.InspectionData[this.m_nExeNum].strTime = this.GetCurrentTime();
-                            this.m_SuperMultiData.InspectionData[this.m_nExeNum++].nMode = 240;
+                            this.m_SuperMultiData.InspectionData[this.m_nExeNum++].nMode = MODE_SKIP;
                             this.m_SuperMultiData.InspectionData[this.m_nExeNum].strTime = this.GetCurrentTime();
-                            this.m_SuperMultiData.InspectionData[this.m_nExeNum++].nMode = 240;
+                            this.m_SuperMultiData.InspectionData[this.m_nExeNum++].nMode = MODE_SKIP;
                             if (this.m_nExeNum >= this.m_SuperMultiData.InspectionHeader.nRegistNumber)
                             {
                                 this.m_strToolStrip1Text = Properties.Resources.ids_Finish_Start;
@@ -488,33 +488,33 @@ namespace SuperMultiMode
                                 this.dataGridViewRegist.Invalidate();
                                 Application.DoEvents();
                                 this.m_bPrepareMakeLogFile = true;
-                                flag = true;
+                                bRet = true;
                             }
                             this.dGV96PatInspect.Invalidate();
                             this.dataGridViewRegist.Invalidate();
                             Application.DoEvents();
                             break;
                         }
-                        if ((((buffer[0] == 2) && (buffer[3] == 0x21)) && ((buffer[4] == ((byte) (this.m_nSFIdCount & 0xff))) && (buffer[5] == 0x15))) && (buffer[6] == 3))
+                        if ((((rbuff[0] == STX) && (rbuff[3] == 0x21)) && ((rbuff[4] == ((byte) (this.m_nSFIdCount & 0xff))) && (rbuff[5] == NACK))) && (rbuff[6] == ETX))
                         {
-                            if ((this.m_nExeNum > 0) && (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == 0))
+                            if ((this.m_nExeNum > 0) && (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == MODE_EXHAUST))
                             {
                                 int nAddressX = this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nAddressX;
                                 int nAddressY = this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nAddressY;
                                 if (this.CheckPaletteAddress(nAddressX, nAddressY))
                                 {
-                                    this.m_nInspect[nAddressX, nAddressY] = 0x110;
+                                    this.m_nInspect[nAddressX, nAddressY] = EXE_END;
                                 }
                                 this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nSpeed = this.m_nPipettySpeedSel;
                                 this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].strTime = this.GetCurrentTime();
                             }
                             MessageBox.Show(Properties.Resources.ids_InvalidDispenseValue, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                            flag = false;
+                            bRet = false;
                             this.m_nExeDispNum++;
                             this.m_SuperMultiData.InspectionData[this.m_nExeNum].strTime = this.GetCurrentTime();
-                            this.m_SuperMultiData.InspectionData[this.m_nExeNum++].nMode = 240;
+                            this.m_SuperMultiData.InspectionData[this.m_nExeNum++].nMode = MODE_SKIP;
                             this.m_SuperMultiData.InspectionData[this.m_nExeNum].strTime = this.GetCurrentTime();
-                            this.m_SuperMultiData.InspectionData[this.m_nExeNum++].nMode = 240;
+                            this.m_SuperMultiData.InspectionData[this.m_nExeNum++].nMode = MODE_SKIP;
                             if (this.m_nExeNum >= this.m_SuperMultiData.InspectionHeader.nRegistNumber)
                             {
                                 this.m_strToolStrip1Text = Properties.Resources.ids_Finish_Start;
@@ -524,7 +524,7 @@ namespace SuperMultiMode
                                 this.dataGridViewRegist.Invalidate();
                                 Application.DoEvents();
                                 this.m_bPrepareMakeLogFile = true;
-                                flag = true;
+                                bRet = true;
                             }
                             this.dGV96PatInspect.Invalidate();
                             this.dataGridViewRegist.Invalidate();
@@ -542,74 +542,74 @@ namespace SuperMultiMode
                         }
                         if (0 == bytesToRead)
                         {
-                            this.m_uPptSMStatus = uint.MaxValue;
-                            flag = false;
+                            this.m_uPptSMStatus = P_SM_INVALID;
+                            bRet = false;
                             break;
                         }
                     }
                 }
                 catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is InvalidOperationException)
                 {
-                    this.m_uPptSMStatus = uint.MaxValue;
-                    flag = false;
+                    this.m_uPptSMStatus = P_SM_INVALID;
+                    bRet = false;
                 }
                 this.m_SMMutex.ReleaseMutex();
             }
             catch (AbandonedMutexException)
             {
                 this.m_SMMutex.ReleaseMutex();
-                this.m_uPptSMStatus = uint.MaxValue;
-                flag = false;
+                this.m_uPptSMStatus = P_SM_INVALID;
+                bRet = false;
             }
-            return flag;
+            return bRet;
         }
 
         private bool SFExhaustPermitProc()
         {
-            byte[] target = new byte[0x20];
-            byte[] buffer = new byte[0x20];
-            bool flag = true;
-            int num = 0;
-            target[num++] = 2;
-            target[num++] = 3;
-            target[num++] = 0;
-            target[num++] = 0x22;
-            target[num++] = (byte) (this.m_nSFIdCount & 0xff);
-            target[num++] = 3;
+            byte[] sbuff = new byte[32];
+            byte[] rbuff = new byte[32];
+            bool bRet = true;
+            int nCounter = 0;
+            sbuff[nCounter++] = STX;
+            sbuff[nCounter++] = 3;
+            sbuff[nCounter++] = 0;
+            sbuff[nCounter++] = 0x22;
+            sbuff[nCounter++] = (byte) (this.m_nSFIdCount & 0xff);
+            sbuff[nCounter++] = ETX;
             try
             {
                 this.m_SMMutex.WaitOne();
                 try
                 {
                     this.ClearSerialBuffermsec(ref this.m_SerialPort, CLEAR_R_BUFF_TIME3);
-                    this.m_SerialPort.Write(target, 0, num);
+                    this.m_SerialPort.Write(sbuff, 0, nCounter);
                     while (true)
                     {
-                        this.GetSerialSTXPacket(ref this.m_SerialPort, ref buffer, 7, 0x1f4);
-                        if ((((buffer[0] == 2) && (buffer[3] == 0x22)) && ((buffer[4] == ((byte) (this.m_nSFIdCount & 0xff))) && (buffer[5] == 6))) && (buffer[6] == 3))
+                        this.GetSerialSTXPacket(ref this.m_SerialPort, ref rbuff, 7, 500);
+                        if ((((rbuff[0] == STX) && (rbuff[3] == 0x22)) && ((rbuff[4] == ((byte) (this.m_nSFIdCount & 0xff))) && (rbuff[5] == ACK))) && (rbuff[6] == ETX))
                         {
                             this.m_nSFIdCount++;
-                            flag = true;
+                            bRet = true;
                             int nAddressX = this.m_SuperMultiData.InspectionData[this.m_nExeNum].nAddressX;
                             int nAddressY = this.m_SuperMultiData.InspectionData[this.m_nExeNum].nAddressY;
                             if (this.CheckPaletteAddress(nAddressX, nAddressY))
                             {
-                                this.m_nInspect[nAddressX, nAddressY] = 0x10c;
+                                this.m_nInspect[nAddressX, nAddressY] = EXE_EXHAUST;
                             }
                             if (this.m_nExeNum > 0)
                             {
-                                if (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == 0)
+                                if (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == MODE_EXHAUST)
                                 {
                                     nAddressX = this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nAddressX;
                                     nAddressY = this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nAddressY;
                                     if (this.CheckPaletteAddress(nAddressX, nAddressY))
                                     {
-                                        this.m_nInspect[nAddressX, nAddressY] = 0x110;
+                                        this.m_nInspect[nAddressX, nAddressY] = EXE_END;
                                     }
                                     this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nSpeed = this.m_nPipettySpeedSel;
                                     this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].strTime = this.GetCurrentTime();
                                 }
-                                if (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == 1)
+                                if (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMode == MODE_ABSORB)
                                 {
                                     this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nSpeed = this.m_nPipettySpeedSel;
                                     this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].strTime = this.GetCurrentTime();
@@ -630,32 +630,32 @@ namespace SuperMultiMode
                         }
                         if (0 == bytesToRead)
                         {
-                            this.m_uPptSMStatus = uint.MaxValue;
-                            flag = false;
+                            this.m_uPptSMStatus = P_SM_INVALID;
+                            bRet = false;
                             break;
                         }
                     }
                 }
                 catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is InvalidOperationException)
                 {
-                    this.m_uPptSMStatus = uint.MaxValue;
-                    flag = false;
+                    this.m_uPptSMStatus = P_SM_INVALID;
+                    bRet = false;
                 }
                 this.m_SMMutex.ReleaseMutex();
             }
             catch (AbandonedMutexException)
             {
                 this.m_SMMutex.ReleaseMutex();
-                this.m_uPptSMStatus = uint.MaxValue;
-                flag = false;
+                this.m_uPptSMStatus = P_SM_INVALID;
+                bRet = false;
             }
-            return flag;
+            return bRet;
         }
 
         private bool SFExhaustProc()
         {
-            bool flag = true;
-            if (this.m_SuperMultiData.InspectionData[this.m_nExeNum].nMode == 0)
+            bool bRet = true;
+            if (this.m_SuperMultiData.InspectionData[this.m_nExeNum].nMode == MODE_EXHAUST)
             {
                 this.m_strToolStrip1Text = Properties.Resources.ids_WaitDispense;
             }
@@ -663,49 +663,49 @@ namespace SuperMultiMode
             {
                 this.m_strToolStrip1Text = Properties.Resources.ids_WaitDispense;
             }
-            return flag;
+            return bRet;
         }
 
         private bool SFMixingProc()
         {
-            byte[] target = new byte[0x20];
-            byte[] buffer = new byte[0x20];
+            byte[] sbuff = new byte[32];
+            byte[] rbuff = new byte[32];
             ushort nValue = 0;
-            bool flag = true;
+            bool bRet = true;
             if ((this.m_nExeNum > 0) && (this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMixingVal > 0))
             {
                 nValue = (ushort) this.m_SuperMultiData.InspectionData[this.m_nExeNum - 1].nMixingVal;
             }
-            int num2 = 0;
-            target[num2++] = 2;
-            target[num2++] = 4;
-            target[num2++] = 0;
-            target[num2++] = 0x23;
-            target[num2++] = (byte) (nValue & 0xff);
-            target[num2++] = (byte) ((nValue >> 8) & 0xff);
-            target[num2++] = 3;
+            int nCounter = 0;
+            sbuff[nCounter++] = STX;
+            sbuff[nCounter++] = 4;
+            sbuff[nCounter++] = 0;
+            sbuff[nCounter++] = 0x23;
+            sbuff[nCounter++] = (byte) (nValue & 0xff);
+            sbuff[nCounter++] = (byte) ((nValue >> 8) & 0xff);
+            sbuff[nCounter++] = ETX;
             try
             {
                 this.m_SMMutex.WaitOne();
                 try
                 {
                     this.ClearSerialBuffermsec(ref this.m_SerialPort, CLEAR_R_BUFF_TIME3);
-                    this.m_SerialPort.Write(target, 0, num2);
+                    this.m_SerialPort.Write(sbuff, 0, nCounter);
                     while (true)
                     {
-                        this.GetSerialSTXPacket(ref this.m_SerialPort, ref buffer, 6, 0x1f4);
-                        if (((buffer[0] == 2) && (buffer[3] == 0x23)) && ((buffer[4] == 6) && (buffer[5] == 3)))
+                        this.GetSerialSTXPacket(ref this.m_SerialPort, ref rbuff, 6, 500);
+                        if (((rbuff[0] == STX) && (rbuff[3] == 0x23)) && ((rbuff[4] == ACK) && (rbuff[5] == ETX)))
                         {
-                            flag = true;
+                            bRet = true;
                             break;
                         }
-                        if (((buffer[0] == 2) && (buffer[3] == 0x23)) && ((buffer[4] == 0x16) && (buffer[5] == 3)))
+                        if (((rbuff[0] == STX) && (rbuff[3] == 0x23)) && ((rbuff[4] == 0x16) && (rbuff[5] == ETX)))
                         {
                             MessageBox.Show(Properties.Resources.ids_FailAbsorbValue, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                            target[4] = 0;
-                            target[5] = 0;
+                            sbuff[4] = 0;
+                            sbuff[5] = 0;
                             this.ClearSerialBuffermsec(ref this.m_SerialPort, CLEAR_R_BUFF_TIME3);
-                            this.m_SerialPort.Write(target, 0, num2);
+                            this.m_SerialPort.Write(sbuff, 0, nCounter);
                         }
                         else
                         {
@@ -720,8 +720,8 @@ namespace SuperMultiMode
                             }
                             if (0 == bytesToRead)
                             {
-                                this.m_uPptSMStatus = uint.MaxValue;
-                                flag = false;
+                                this.m_uPptSMStatus = P_SM_INVALID;
+                                bRet = false;
                                 break;
                             }
                         }
@@ -729,18 +729,18 @@ namespace SuperMultiMode
                 }
                 catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is InvalidOperationException)
                 {
-                    this.m_uPptSMStatus = uint.MaxValue;
-                    flag = false;
+                    this.m_uPptSMStatus = P_SM_INVALID;
+                    bRet = false;
                 }
                 this.m_SMMutex.ReleaseMutex();
             }
             catch (AbandonedMutexException)
             {
                 this.m_SMMutex.ReleaseMutex();
-                this.m_uPptSMStatus = uint.MaxValue;
-                flag = false;
+                this.m_uPptSMStatus = P_SM_INVALID;
+                bRet = false;
             }
-            return flag;
+            return bRet;
         }
 
         private void SFAbortProc()
@@ -758,146 +758,146 @@ namespace SuperMultiMode
 
         private bool CheckSerialPort(ref bool bCancel)
         {
-            bool flag = true;
+            bool bRet = true;
             bCancel = false;
             if (!this.m_SerialPort.IsOpen)
             {
                 this.m_strToolStrip1Text = Properties.Resources.ids_PipettyBusy;
-                this.m_uPptSMStatus = 0x3f000;
+                this.m_uPptSMStatus = P_SM_BUSY;
                 DialogResult result = MessageBox.Show(Properties.Resources.ids_ClosePort_r, Properties.Resources.ids_AplTitle, MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
                 if (result == DialogResult.Retry)
                 {
                     this.m_bXoffMode = false;
                     this.m_bCtsOff = false;
-                    flag = this.ReConnectionBT(ref this.m_SerialPort, true);
-                    if (flag && !this.m_SerialPort.IsOpen)
+                    bRet = this.ReConnectionBT(ref this.m_SerialPort, true);
+                    if (bRet && !this.m_SerialPort.IsOpen)
                     {
-                        flag = false;
+                        bRet = false;
                     }
-                    return flag;
+                    return bRet;
                 }
                 bCancel = true;
-                flag = false;
+                bRet = false;
             }
-            return flag;
+            return bRet;
         }
 
         private bool CheckXonXoffStatus()
         {
-            bool flag = true;
+            bool bRet = true;
             if (this.m_bXoffMode)
             {
                 if (this.CheckXonReceive())
                 {
                     this.m_bXoffMode = false;
-                    flag = true;
-                    return flag;
+                    bRet = true;
+                    return bRet;
                 }
-                flag = false;
-                int num = Environment.TickCount & 0x7fffffff;
-                if ((num - this.m_nXoffStartTime) <= 10000)
+                bRet = false;
+                int nTimeNow = Environment.TickCount & Int32.MaxValue;
+                if ((nTimeNow - this.m_nXoffStartTime) <= XOFF_TIMEOUT)
                 {
-                    return flag;
+                    return bRet;
                 }
                 this.m_bXoffMode = false;
-                flag = true;
-                return flag;
+                bRet = true;
+                return bRet;
             }
             if (this.CheckXoffReceive())
             {
                 this.m_bXoffMode = true;
-                flag = false;
-                this.m_nXoffStartTime = Environment.TickCount & 0x7fffffff;
-                return flag;
+                bRet = false;
+                this.m_nXoffStartTime = Environment.TickCount & Int32.MaxValue;
+                return bRet;
             }
-            flag = true;
-            return flag;
+            bRet = true;
+            return bRet;
         }
 
         private bool CheckSerialCts(ref bool bCancel)
         {
-            bool flag = true;
+            bool bRet = true;
             try
             {
                 if (this.m_SerialPort.CtsHolding)
                 {
-                    flag = true;
+                    bRet = true;
                 }
                 else
                 {
-                    flag = false;
+                    bRet = false;
                 }
                 if (this.m_bCtsOff)
                 {
-                    if (flag)
+                    if (bRet)
                     {
                         this.m_bCtsOff = false;
                     }
                     else
                     {
-                        int num = Environment.TickCount & 0x7fffffff;
-                        if ((num - this.m_nCtsOffStartTime) > 10000)
+                        int nTimeNow = Environment.TickCount & Int32.MaxValue;
+                        if ((nTimeNow - this.m_nCtsOffStartTime) > CTSOFF_TIMEOUT)
                         {
                             this.m_strToolStrip1Text = Properties.Resources.ids_PipettyBusy;
-                            this.m_uPptSMStatus = 0x3f000;
+                            this.m_uPptSMStatus = P_SM_BUSY;
                             DialogResult result = MessageBox.Show(Properties.Resources.ids_ClosePort_r, Properties.Resources.ids_AplTitle, MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
                             if (result == DialogResult.Retry)
                             {
                                 this.m_bXoffMode = false;
                                 this.m_bCtsOff = false;
-                                flag = this.ReConnectionBT(ref this.m_SerialPort, true);
-                                if (flag && !this.m_SerialPort.IsOpen)
+                                bRet = this.ReConnectionBT(ref this.m_SerialPort, true);
+                                if (bRet && !this.m_SerialPort.IsOpen)
                                 {
-                                    flag = false;
+                                    bRet = false;
                                 }
                             }
                             else
                             {
                                 bCancel = true;
-                                flag = false;
+                                bRet = false;
                             }
                         }
                     }
                 }
-                else if (!flag)
+                else if (!bRet)
                 {
                     this.m_bCtsOff = true;
-                    flag = false;
-                    this.m_nCtsOffStartTime = Environment.TickCount & 0x7fffffff;
+                    bRet = false;
+                    this.m_nCtsOffStartTime = Environment.TickCount & Int32.MaxValue;
                 }
-                return flag;
+                return bRet;
             }
             catch (IOException)
             {
                 this.m_strToolStrip1Text = Properties.Resources.ids_PipettyBusy;
-                this.m_uPptSMStatus = 0x3f000;
+                this.m_uPptSMStatus = P_SM_BUSY;
                 DialogResult result = MessageBox.Show(Properties.Resources.ids_InvalidPort_r, Properties.Resources.ids_AplTitle, MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
                 if (result == DialogResult.Retry)
                 {
-                    flag = this.ReConnectionBT(ref this.m_SerialPort, true);
+                    bRet = this.ReConnectionBT(ref this.m_SerialPort, true);
                 }
                 else
                 {
-                    flag = false;
+                    bRet = false;
                     bCancel = true;
                 }
             }
             catch (InvalidOperationException)
             {
                 this.m_strToolStrip1Text = Properties.Resources.ids_PipettyBusy;
-                this.m_uPptSMStatus = 0x3f000;
+                this.m_uPptSMStatus = P_SM_BUSY;
                 DialogResult result = MessageBox.Show(Properties.Resources.ids_ClosePort_r, Properties.Resources.ids_AplTitle, MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
                 if (result == DialogResult.Retry)
                 {
-                    flag = this.ReConnectionBT(ref this.m_SerialPort, true);
+                    bRet = this.ReConnectionBT(ref this.m_SerialPort, true);
                 }
                 else
                 {
                     bCancel = true;
-                    flag = false;
+                    bRet = false;
                 }
             }
-            return flag;
+            return bRet;
         }
     }
 }
