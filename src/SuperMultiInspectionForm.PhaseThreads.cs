@@ -21,10 +21,10 @@ namespace SuperMultiMode
             Byte[] writebuff = new Byte[32];
             Byte[] readbuff = new Byte[32];
             Int32 i = 0;
-            Boolean iRet = false;
+            Boolean bRet = false;
             UInt16 uiFunc = 0x0000;
             UInt16 uiPptFunc = 0xffff;
-            Boolean iCts = false;
+            Boolean bCancel = false;
 
             this.m_nExeNum = 0;
             this.m_nExeDispNum = 0;
@@ -33,20 +33,20 @@ namespace SuperMultiMode
 
             while (this.m_bSMThreadLoop)
             {
-                iRet = false;
-                iCts = false;
-                iRet = this.CheckSerialPort(ref iCts);
+                bRet = false;
+                bCancel = false;
+                bRet = this.CheckSerialPort(ref bCancel);
 
-                if (iCts)
+                if (bCancel)
                 {
                     this.m_bPrepareMakeLogFile = true;
                     this.m_bDisconnct = true; // Disconnectボタンの押下でスレッド終了させたくない
                     this.m_bSMExeThreadLoop = false;  // 排出関連の待ちを終わらせるため
-                    iRet = false;
+                    bRet = false;
                     return;
                 }
 
-                if (!iRet)
+                if (!bRet)
                 {
                     if (this.m_strToolStrip1Text != "")
                     {
@@ -57,23 +57,23 @@ namespace SuperMultiMode
                 }
                 else
                 {
-                    if(iRet){
-                        iRet = this.CheckXonXoffStatus();
+                    if(bRet){
+                        bRet = this.CheckXonXoffStatus();
                     }
                     // CTSがFALSE(OFF)の間、CTSがTRUE(ON)になるまで待つ
-                    if (iRet)
+                    if (bRet)
                     {
-                        iCts = false;
-                        iRet = this.CheckSerialCts(ref iCts);
-                        if (iCts)
+                        bCancel = false;
+                        bRet = this.CheckSerialCts(ref bCancel);
+                        if (bCancel)
                         {
-                            iRet = false;
+                            bRet = false;
                             this.m_bPrepareMakeLogFile = true;
                             this.m_bDisconnct = true; // Disconnectボタンの押下でスレッド終了させたくない
                             this.m_bSMExeThreadLoop = false;  // 排出関連の待ちを終わらせるため
                             return;
                         }
-                        if (!iRet)
+                        if (!bRet)
                         {
                             if (this.m_strToolStrip1Text != "")
                             {
@@ -84,14 +84,14 @@ namespace SuperMultiMode
                             continue;
                         }
                     }
-                    if (iRet)
+                    if (bRet)
                     {
                         i = 0;
-                        writebuff[i++] = 0x02;  // STX
+                        writebuff[i++] = STX;
                         writebuff[i++] = 0x02;  // Address
                         writebuff[i++] = 0x00;  // CmdLenH
                         writebuff[i++] = 0x46;  // 0x46
-                        writebuff[i++] = 0x03;  // ETX
+                        writebuff[i++] = ETX;
                         try
                         {
                             this.m_SMMutex.WaitOne(); //第2引数が省略されているとき、System.Threading.Timeout.Infiniteとなり、タイムアウトが発生しない
@@ -104,7 +104,7 @@ namespace SuperMultiMode
                             {
                                 if (ex is TimeoutException || ex is IOException)
                                 {
-                                    this.m_uPptSMStatus = 0x0003F000;
+                                    this.m_uPptSMStatus = P_SM_BUSY;
                                     uiPptFunc = 0x0AFF;
                                     this.m_bPrepareMakeLogFile = true;
                                     this.m_strToolStrip1Text = Resources.ids_PipettyBusy;
@@ -121,7 +121,7 @@ namespace SuperMultiMode
                                         this.m_bAbsorbWait = false;
                                     }
                                     this.Invalidate();
-                                    iRet = false;
+                                    bRet = false;
                                     DialogResult btnRes = MessageBox.Show(Resources.ids_DisconnectPort_r, Resources.ids_AplTitle, MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand,
                                                                             MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
                                     if (btnRes == DialogResult.Retry)
@@ -140,26 +140,26 @@ namespace SuperMultiMode
                                 }
                             }
 
-                            iRet = false;
-                            Int32 i32RecvSize = 0;
+                            bRet = false;
+                            Int32 nRecvSize = 0;
                             do
                             {
                                 GetSerialSTXPacket(ref m_SerialPort, ref readbuff, 8, 500);
-                                if (readbuff[0] == 0x02 && readbuff[3] == 0x46 && readbuff[7] == 0x03)
+                                if (readbuff[0] == STX && readbuff[3] == 0x46 && readbuff[7] == ETX)
                                 {
-                                    iRet = true;
+                                    bRet = true;
                                     uiFunc = readbuff[4];
                                     uiFunc = (UInt16)(uiFunc + (readbuff[5] << 8));
                                     this.m_uPptFunction = uiFunc;
                                     switch (this.m_uPptSMStatus)
                                     {
-                                        case 0x00000000:
-                                        case 0x00010000:
-                                        case 0x00020000:
-                                        case 0x00030000:
+                                        case P_SM_IDLE:
+                                        case P_SM_START:
+                                        case P_SM_ABSORB_WAIT:
+                                        case P_SM_EXHAUST_WAIT:
                                         case P_SM_REST_EXHAUST_WAIT:
                                         case P_SM_RE_START:
-                                        case 0x00100000:
+                                        case P_NOT_SM_MODE:
                                             this.m_nBatLevel = readbuff[6];
                                             break;
                                         default:
@@ -167,62 +167,62 @@ namespace SuperMultiMode
                                     }
                                     break;
                                 }
-                                else if (readbuff[0] == 0x13)
+                                else if (readbuff[0] == XOFF)
                                 {
                                     this.m_bXoffMode = true;
-                                    iRet = false;
+                                    bRet = false;
 
                                     this.m_nXoffStartTime = System.Environment.TickCount & Int32.MaxValue;
                                     break;
                                 }
-                                i32RecvSize = 0;
+                                nRecvSize = 0;
                                 try
                                 {
-                                    i32RecvSize = this.m_SerialPort.BytesToRead;
+                                    nRecvSize = this.m_SerialPort.BytesToRead;
                                 }
                                 catch(InvalidOperationException){
-                                    i32RecvSize = 0;
+                                    nRecvSize = 0;
                                 }
-                            } while (i32RecvSize != 0);
+                            } while (nRecvSize != 0);
                             try
                             {
                                 this.m_SMMutex.ReleaseMutex();
                             }
                             catch (ApplicationException)
                             {
-                                iRet = false;
+                                bRet = false;
                             }
                         }
                         catch (AbandonedMutexException)
                         {
                             this.m_SMMutex.ReleaseMutex();
-                            iRet = false;
+                            bRet = false;
                         }
                     }
-                    if (iRet)
+                    if (bRet)
                     {
                         switch (uiFunc)
                         {
                             case 0x0A00:        // Function成功
                             case 0x0A10:        // Function成功
-                                if (this.m_uPptSMStatus != 0x00010000)
+                                if (this.m_uPptSMStatus != P_SM_START)
                                 {
                                     if (this.SMStartProc())
                                     {
-                                        this.m_uPptSMStatus = 0x00010000;
-                                        this.StartAnimation(1);
+                                        this.m_uPptSMStatus = P_SM_START;
+                                        this.StartAnimation(ANIME_ABSORB);
                                     }
                                 }
                                 uiPptFunc = uiFunc;
                                 break;
                             case 0x0A14:                   // Function成功
                                 if (m_nAbsorbExeNum < m_SuperMultiData.InspectionHeader.nAbsorbNumber && !m_bAbortFlag) {
-                                    if (this.m_uPptSMStatus != 0x00010000)
+                                    if (this.m_uPptSMStatus != P_SM_START)
                                     {
                                         if (this.SMStartProc())
                                         {
-                                            this.m_uPptSMStatus = 0x00010000;
-                                            this.StartAnimation(1);
+                                            this.m_uPptSMStatus = P_SM_START;
+                                            this.StartAnimation(ANIME_ABSORB);
                                         }
                                     }
                                 }
@@ -235,7 +235,7 @@ namespace SuperMultiMode
                                 uiPptFunc = uiFunc;
                                 break;
                             case 0x0A20:    // Function成功
-                                if (this.m_uPptSMStatus != 0x00020000)
+                                if (this.m_uPptSMStatus != P_SM_ABSORB_WAIT)
                                 {
                                     this.m_strToolStrip1Text = Resources.ids_WaitAbsorb;
                                     if (!this.m_bMessageFlag)
@@ -254,7 +254,7 @@ namespace SuperMultiMode
                                         m_MessageFrm.m_strMessage = Resources.ids_AbsorbPlease;
                                         m_MessageFrm.Invalidate();
                                     }
-                                    this.m_uPptSMStatus = 0x00020000;
+                                    this.m_uPptSMStatus = P_SM_ABSORB_WAIT;
                                 }
                                 else
                                 {
@@ -265,7 +265,7 @@ namespace SuperMultiMode
                             case 0x0A24:
                             case 0x0A28:
                             case 0x0A2C:
-                                if (this.m_uPptSMStatus != 0x00020010)
+                                if (this.m_uPptSMStatus != P_SM_ABSORB_BUSY)
                                 {
                                     this.m_strToolStrip1Text = Resources.ids_Absorb;
                                     if (this.m_bMessageFlag)
@@ -280,20 +280,20 @@ namespace SuperMultiMode
                                         this.m_nAbsorbExeNum++;
                                         this.m_bAbsorbWait = false;
                                     }
-                                    this.m_uPptSMStatus = 0x00020010;
+                                    this.m_uPptSMStatus = P_SM_ABSORB_BUSY;
                                 }
                                 uiPptFunc = uiFunc;
                                 break;
                             case 0x0A30:              // Function成功
                                 if (this.SMExhaustProc())
                                 {
-                                    this.m_uPptSMStatus = 0x00070000;
-                                    this.StartAnimation(2);
+                                    this.m_uPptSMStatus = P_SM_EXHAUST_CMD_WAIT;
+                                    this.StartAnimation(ANIME_EXHAUST);
                                 }
                                 uiPptFunc = uiFunc;
                                 break;
                             case 0x0A34:          // Function成功
-                                if (this.m_uPptSMStatus != 0x00030000)
+                                if (this.m_uPptSMStatus != P_SM_EXHAUST_WAIT)
                                 {
                                     this.m_strToolStrip1Text = Resources.ids_WaitDispense;
                                     if (this.m_bMessageFlag)
@@ -308,12 +308,12 @@ namespace SuperMultiMode
                                         this.m_nAbsorbExeNum++;
                                         this.m_bAbsorbWait = false;
                                     }
-                                    this.m_uPptSMStatus = 0x00030000;
+                                    this.m_uPptSMStatus = P_SM_EXHAUST_WAIT;
                                 }
                                 uiPptFunc = uiFunc;
                                 break;
                             case 0x0A38:        // Function成功
-                                if (this.m_uPptSMStatus != 0x00030010)
+                                if (this.m_uPptSMStatus != P_SM_EXHAUST_BUSY)
                                 {
                                     this.m_strToolStrip1Text = Resources.ids_Dispense;
                                     if (this.m_bMessageFlag)
@@ -328,15 +328,15 @@ namespace SuperMultiMode
                                         this.m_nAbsorbExeNum++;
                                         this.m_bAbsorbWait = false;
                                     }
-                                    this.m_uPptSMStatus = 0x00030010;
+                                    this.m_uPptSMStatus = P_SM_EXHAUST_BUSY;
                                 }
                                 uiPptFunc = uiFunc;
                                 break;
                             case 0x0A40:    // Function成功
-                                if (this.m_uPptSMStatus != 0x00010000)
+                                if (this.m_uPptSMStatus != P_SM_START)
                                 {
-                                    this.m_uPptSMStatus = 0x00010000;
-                                    this.StartAnimation(1);
+                                    this.m_uPptSMStatus = P_SM_START;
+                                    this.StartAnimation(ANIME_ABSORB);
                                 }
                                 uiPptFunc = uiFunc;
                                 break;
@@ -366,7 +366,7 @@ namespace SuperMultiMode
                                         this.m_bAbsorbWait = false;
                                     }
                                     this.m_uPptSMStatus = P_SM_REST_EXHAUST_WAIT;
-                                    this.StartAnimation(3);
+                                    this.StartAnimation(ANIME_ALL_EXHAUST);
                                 }
                                 else
                                 {
@@ -388,7 +388,7 @@ namespace SuperMultiMode
                                 // PipettyのErrorによる中断
                                 if ((uiFunc & 0xff00) == 0x0A00)
                                 {
-                                    this.m_uPptSMStatus = 0x00000000;
+                                    this.m_uPptSMStatus = P_SM_IDLE;
                                 }
                                 else if ((uiFunc & 0xff00) == 0x0100)
                                 {
@@ -405,7 +405,7 @@ namespace SuperMultiMode
                                         this.m_bSMThreadLoop = false;
                                         this.m_bSMExeThreadLoop = false;
                                         this.m_bPrepareMakeLogFile = true;
-                                        this.m_uPptSMStatus = 0x00100000;
+                                        this.m_uPptSMStatus = P_NOT_SM_MODE;
                                         this.EndAnimation();
                                     }
                                 }
@@ -442,30 +442,30 @@ namespace SuperMultiMode
             Byte[] writebuff = new Byte[32];
             Byte[] readbuff = new Byte[32];
             Int32 i = 0;
-            Boolean iRet = false;
+            Boolean bRet = false;
             UInt16 uiFunc = 0x0000;
             UInt16 uiPptFunc = 0xffff;
-            Boolean iCts = false;
+            Boolean bCancel = false;
 
             this.m_nExeNum = 0;
             this.m_nExeDispNum = 0;
 
             while (this.m_bSFThreadLoop)
             {
-                iRet = false;
-                iCts = false;
-                iRet = this.CheckSerialPort(ref iCts);
+                bRet = false;
+                bCancel = false;
+                bRet = this.CheckSerialPort(ref bCancel);
 
-                if (iCts)
+                if (bCancel)
                 {
                     this.m_bPrepareMakeLogFile = true;
                     this.m_bDisconnct = true; // Disconnectボタンの押下でスレッド終了させたくない
                     this.m_bSFExeThreadLoop = false;  // 排出関連の待ちを終わらせるため
-                    iRet = false;
+                    bRet = false;
                     return;
                 }
 
-                if (!iRet)
+                if (!bRet)
                 {
                     if (this.m_strToolStrip1Text != "")
                     {
@@ -476,24 +476,24 @@ namespace SuperMultiMode
                 }
                 else
                 {
-                    if (iRet)
+                    if (bRet)
                     {
-                        iRet = this.CheckXonXoffStatus();
+                        bRet = this.CheckXonXoffStatus();
                     }
                     // CTSがFALSE(OFF)の間、CTSがTRUE(ON)になるまで待つ
-                    if (iRet)
+                    if (bRet)
                     {
-                        iCts = false;
-                        iRet = this.CheckSerialCts(ref iCts);
-                        if (iCts)
+                        bCancel = false;
+                        bRet = this.CheckSerialCts(ref bCancel);
+                        if (bCancel)
                         {
-                            iRet = false;
+                            bRet = false;
                             this.m_bPrepareMakeLogFile = true;
                             this.m_bDisconnct = true; // Disconnectボタンの押下でスレッド終了させたくない
                             this.m_bSFExeThreadLoop = false;  // 排出関連の待ちを終わらせるため
                             return;
                         }
-                        if (!iRet)
+                        if (!bRet)
                         {
                             if (this.m_strToolStrip1Text != "")
                             {
@@ -504,14 +504,14 @@ namespace SuperMultiMode
                             continue;
                         }
                     }
-                    if (iRet)
+                    if (bRet)
                     {
                         i = 0;
-                        writebuff[i++] = 0x02;  // STX
+                        writebuff[i++] = STX;
                         writebuff[i++] = 0x02;  // Address
                         writebuff[i++] = 0x00;  // CmdLenH
                         writebuff[i++] = 0x46;  // 0x46
-                        writebuff[i++] = 0x03;  // ETX
+                        writebuff[i++] = ETX;
                         try
                         {
                             this.m_SMMutex.WaitOne(); //第2引数が省略されているとき、System.Threading.Timeout.Infiniteとなり、タイムアウトが発生しない
@@ -522,7 +522,7 @@ namespace SuperMultiMode
                             catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is InvalidOperationException)
                             {
                                 this.m_strToolStrip1Text = Resources.ids_PipettyBusy;
-                                this.m_uPptSMStatus = 0x0003F000;
+                                this.m_uPptSMStatus = P_SM_BUSY;
                                 this.m_bPrepareMakeLogFile = true;
                                 DialogResult btnRes = MessageBox.Show(Resources.ids_DisconnectPort_r, Resources.ids_AplTitle, MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand,
                                                                         MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
@@ -534,30 +534,30 @@ namespace SuperMultiMode
                                 {
                                     this.m_bDisconnct = true; // Disconnectボタンの押下でスレッド終了させたくない
                                     this.m_bSFExeThreadLoop = false;
-                                    iRet = false;
+                                    bRet = false;
                                     this.m_SMMutex.ReleaseMutex();
                                     return;
                                 }
                             }
 
-                            iRet = false;
-                            Int32 i32RecvSize = 0;
+                            bRet = false;
+                            Int32 nRecvSize = 0;
                             do
                             {
                                 GetSerialSTXPacket(ref m_SerialPort, ref readbuff, 8, 500);
-                                if (readbuff[0] == 0x02 && readbuff[3] == 0x46 && readbuff[7] == 0x03)
+                                if (readbuff[0] == STX && readbuff[3] == 0x46 && readbuff[7] == ETX)
                                 {
-                                    iRet = true;
+                                    bRet = true;
                                     uiFunc = readbuff[4];
                                     uiFunc = (UInt16)(uiFunc + (readbuff[5] << 8));
                                     this.m_uPptFunction = uiFunc;
                                     switch (this.m_uPptSFStatus)
                                     {
-                                        case 0x00000000:
-                                        case 0x00010000:
-                                        case 0x00020010:
-                                        case 0x00030000:
-                                        case 0x00100000:
+                                        case P_SF_IDLE:
+                                        case P_SF_START:
+                                        case P_SF_ABSORB_WAIT:
+                                        case P_SF_EXHAUST_WAIT:
+                                        case P_NOT_SF_MODE:
                                             this.m_nBatLevel = readbuff[6];
                                             break;
                                         default:
@@ -565,47 +565,47 @@ namespace SuperMultiMode
                                     }
                                     break;
                                 }
-                                else if (readbuff[0] == 0x13)    //1回目のCtsにはない
+                                else if (readbuff[0] == XOFF)    //1回目のCtsにはない
                                 {
                                     //XOFF受信
                                     this.m_bXoffMode = true;
-                                    iRet = false;
+                                    bRet = false;
                                     this.m_nXoffStartTime = System.Environment.TickCount & Int32.MaxValue;
                                     break;
                                 }
-                                else if (readbuff[0] == 0x11)    //1回目のCtsにはない
+                                else if (readbuff[0] == XON)    //1回目のCtsにはない
                                 {
                                     //XON受信
                                     this.m_bXoffMode = false;
-                                    iRet = false;
+                                    bRet = false;
                                     break;
                                 }
-                                i32RecvSize = 0;
+                                nRecvSize = 0;
                                 try
                                 {
-                                    i32RecvSize = this.m_SerialPort.BytesToRead;
+                                    nRecvSize = this.m_SerialPort.BytesToRead;
                                 }
                                 catch (InvalidOperationException)
                                 {
-                                    i32RecvSize = 0;
+                                    nRecvSize = 0;
                                 }
-                            } while (i32RecvSize != 0);
+                            } while (nRecvSize != 0);
                             try
                             {
                                 this.m_SMMutex.ReleaseMutex();
                             }
                             catch (ApplicationException)
                             {
-                                iRet = false;
+                                bRet = false;
                             }
                         }
                         catch (AbandonedMutexException)
                         {
                             this.m_SMMutex.ReleaseMutex();
-                            iRet = false;
+                            bRet = false;
                         }
                     }
-                    if (iRet)
+                    if (bRet)
                     {
                         switch (uiFunc)
                         {
@@ -622,12 +622,12 @@ namespace SuperMultiMode
                                 }
                                 else
                                 {
-                                    if (this.m_uPptSFStatus != 0x00010000)
+                                    if (this.m_uPptSFStatus != P_SF_START)
                                     {
                                         if (this.SFStartFunc())
                                         {
-                                            this.m_uPptSFStatus = 0x00010000;
-                                            this.StartAnimation(1);
+                                            this.m_uPptSFStatus = P_SF_START;
+                                            this.StartAnimation(ANIME_ABSORB);
                                         }
                                     }
                                 }
@@ -646,17 +646,17 @@ namespace SuperMultiMode
                                     {
                                         if(this.SFStartFunc())
                                         {
-                                            this.m_uPptSFStatus = 0x00020000;
-                                            this.StartAnimation(1);
+                                            this.m_uPptSFStatus = P_SF_ABSORB_CMD_WAIT;
+                                            this.StartAnimation(ANIME_ABSORB);
                                         }
                                     }
                                 uiPptFunc = uiFunc;
                                 break;
                             case 0x0B24:             // Function成功
-                                if (this.m_uPptSFStatus != 0x00020010)
+                                if (this.m_uPptSFStatus != P_SF_ABSORB_WAIT)
                                 {
                                     this.m_strToolStrip1Text = Resources.ids_WaitAbsorb;
-                                    this.m_uPptSFStatus = 0x00020010;
+                                    this.m_uPptSFStatus = P_SF_ABSORB_WAIT;
                                 }
                                 uiPptFunc = uiFunc;
                                 break;
@@ -688,12 +688,12 @@ namespace SuperMultiMode
                                 uiPptFunc = uiFunc;
                                 break;
                             case 0x0B40:         // Function成功
-                                if (this.m_uPptSFStatus != 0x00030000)
+                                if (this.m_uPptSFStatus != P_SF_EXHAUST_WAIT)
                                 {
                                     if (this.SFExhaustProc())
                                     {
-                                        this.m_uPptSFStatus = 0x00030000;
-                                        this.StartAnimation(2);
+                                        this.m_uPptSFStatus = P_SF_EXHAUST_WAIT;
+                                        this.StartAnimation(ANIME_EXHAUST);
                                     }
                                 }
                                 uiPptFunc = uiFunc;
@@ -701,27 +701,27 @@ namespace SuperMultiMode
                             case 0x0B44:            // Function成功
                             case 0x0B48:
                             case 0x0B80:
-                                if (this.m_uPptSFStatus != 0x00030010)
+                                if (this.m_uPptSFStatus != P_SF_EXHAUST_BUSY)
                                 {
                                     this.m_strToolStrip1Text = Resources.ids_Dispense;
-                                    this.m_uPptSFStatus = 0x00030010;
+                                    this.m_uPptSFStatus = P_SF_EXHAUST_BUSY;
                                 }
                                 uiPptFunc = uiFunc;
                                 break;
                             case 0x0B84:          // Function成功
-                                if (this.m_uPptSFStatus != 0x00050000)
+                                if (this.m_uPptSFStatus != P_SF_HOME)
                                 {
                                     this.m_strToolStrip1Text = Resources.ids_Homing;
-                                    this.m_uPptSFStatus = 0x00050000;
+                                    this.m_uPptSFStatus = P_SF_HOME;
                                 }
                                 uiPptFunc = uiFunc;
                                 break;
                             case 0x0B90:
-                                if (this.m_uPptSFStatus != 0x00070000)
+                                if (this.m_uPptSFStatus != P_SF_PRE_ABORT)
                                 {
                                     this.m_strToolStrip1Text = Resources.ids_WaitDispenseRest;
-                                    this.m_uPptSFStatus = 0x00070000;
-                                    this.StartAnimation(3);
+                                    this.m_uPptSFStatus = P_SF_PRE_ABORT;
+                                    this.StartAnimation(ANIME_ALL_EXHAUST);
                                 }
                                 uiPptFunc = uiFunc;
                                 break;
@@ -738,10 +738,10 @@ namespace SuperMultiMode
                             case 0x0BC0:
                             case 0x0BC4:
                             case 0x0BC8:
-                                if (this.m_uPptSFStatus != 0x00000000)
+                                if (this.m_uPptSFStatus != P_SF_IDLE)
                                 {
                                     this.m_strToolStrip1Text = "********";
-                                    this.m_uPptSFStatus = 0x00000000;
+                                    this.m_uPptSFStatus = P_SF_IDLE;
                                     this.EndAnimation();
                                 }
                                 uiPptFunc = uiFunc;
@@ -762,7 +762,7 @@ namespace SuperMultiMode
                                 {
                                     this.m_strToolStrip1Text = Resources.ids_WaitMixingStart;
                                     this.m_uPptSFStatus = P_SF_MIXING_WAIT;
-                                    this.StartAnimation(5);
+                                    this.StartAnimation(ANIME_MIXING);
                                 }
                                 uiPptFunc = uiFunc;
                                 break;
@@ -781,7 +781,7 @@ namespace SuperMultiMode
                                 if (uiFunc == 0x0630)
                                 {
                                     EndAnimation();
-                                    StartAnimation(3);
+                                    StartAnimation(ANIME_ALL_EXHAUST);
                                 }
                                 else if (uiFunc == 0x0634 ||
                                     uiFunc == 0x0638 ||
@@ -794,13 +794,13 @@ namespace SuperMultiMode
                                 // PipettyのErrorによる中断
                                 if ((uiFunc & 0xff00) == 0x0B00)
                                 {
-                                    this.m_uPptSFStatus = 0x00000000;
+                                    this.m_uPptSFStatus = P_SF_IDLE;
                                 }
                                 else if ((uiFunc & 0xff00) == 0x0100)
                                 {
                                     if (uiPptFunc == uiFunc)
                                     {
-                                        this.m_uPptSFStatus = 0x00100000;
+                                        this.m_uPptSFStatus = P_NOT_SF_MODE;
                                         this.m_strToolStrip1Text = Resources.ids_EndSFModeByPipetty;
                                         this.m_bSFThreadLoop = false;
                                         this.m_bSFExeThreadLoop = false;
@@ -841,11 +841,11 @@ namespace SuperMultiMode
         {
             Thread.CurrentThread.CurrentUICulture = new CultureInfo(m_strCulture, false);
 
-            if (this.m_dwFunctionMode == 0x00000000)
+            if (this.m_dwFunctionMode == SM_INSPECTION_MODE)
             {
                 this.SuperMultiPhaseCheckThread();
             }
-            else if (this.m_dwFunctionMode == 0x00010000)
+            else if (this.m_dwFunctionMode == SF_INSPECTION_MODE)
             {
                 this.SingleForwardPhaseCheckThread();
             }
