@@ -369,11 +369,11 @@ namespace SuperMultiMode
             {
                 if (m_dwFunctionMode == 0x00000000)
                 {
-                    m_uPptSMStatus = 0;
+                    m_uPptSMStatus = P_SM_IDLE;
                 }
                 else if (m_dwFunctionMode == 0x00010000)
                 {
-                    m_uPptSFStatus = 0;
+                    m_uPptSFStatus = P_SF_IDLE;
                 }
                 else
                 {
@@ -484,14 +484,14 @@ namespace SuperMultiMode
             byte[] sbuff = new byte[32];
             byte[] rbuff = new byte[32];
             int nCounter;
-            bool bments;
+            bool bResult;
 
-            bments = false;
+            bResult = false;
 
             m_bReconnectResLoop = false;
             m_bReconnectReqLoop = false;
 
-            if ((m_dwFunctionMode == 0x00000000) && (m_uPptSMStatus == 0x00100000))
+            if ((m_dwFunctionMode == 0x00000000) && (m_uPptSMStatus == P_NOT_SM_MODE))
             {
                 nCounter = 0;
                 sbuff[nCounter++] = STX;
@@ -513,26 +513,26 @@ namespace SuperMultiMode
                              (rbuff[4] == ACK) &&
                              (rbuff[5] == ETX))
                         {
-                            bments = true;
+                            bResult = true;
                         }
                     }
                     catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is InvalidOperationException)
                     {
-                        bments = false;
+                        bResult = false;
                     }
                     m_SMMutex.ReleaseMutex();
                 }
                 catch (AbandonedMutexException)
                 {
                     m_SMMutex.ReleaseMutex();
-                    bments = false;
+                    bResult = false;
                 }
-                if (bments == false)
+                if (bResult == false)
                 {
                     MessageBox.Show(Properties.Resources.ids_FailOffSuperMulti, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
-            else if ((m_dwFunctionMode == 0x00010000) && (m_uPptSFStatus == 0x00100000))
+            else if ((m_dwFunctionMode == 0x00010000) && (m_uPptSFStatus == P_NOT_SF_MODE))
             {
                 nCounter = 0;
                 sbuff[nCounter++] = STX;
@@ -554,21 +554,21 @@ namespace SuperMultiMode
                              (rbuff[4] == ACK) &&
                              (rbuff[5] == ETX))
                         {
-                            bments = true;
+                            bResult = true;
                         }
                     }
                     catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is InvalidOperationException)
                     {
-                        bments = false;
+                        bResult = false;
                     }
                     m_SMMutex.ReleaseMutex();
                 }
                 catch (AbandonedMutexException)
                 {
                     m_SMMutex.ReleaseMutex();
-                    bments = false;
+                    bResult = false;
                 }
-                if (bments == false)
+                if (bResult == false)
                 {
                     MessageBox.Show(Properties.Resources.ids_FailOffSuperSingle, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
@@ -593,23 +593,23 @@ namespace SuperMultiMode
             byte[] sbuff = new byte[32];
             byte[] rbuff = new byte[32];
             int nCounter;
-            bool bments;
+            bool bResult;
 
-            bments = false;
+            bResult = false;
 
             m_bReconnectResLoop = false;
             m_bReconnectReqLoop = false;
 
             if (m_dwFunctionMode == 0x00000000)
             {
-                if (m_uPptSMStatus == 0x00100000)
+                if (m_uPptSMStatus == P_NOT_SM_MODE)
                 {
                     return;
                 }
                 if (m_bDisconnct == true)
                 {
-                    bments = true;
-                    m_uPptSMStatus = 0;
+                    bResult = true;
+                    m_uPptSMStatus = P_SM_IDLE;
                     m_bAbortFlag = true;
                     return;
                 }
@@ -634,8 +634,8 @@ namespace SuperMultiMode
                              (rbuff[4] == ACK) &&
                              (rbuff[5] == ETX))
                         {
-                            bments = true;
-                            m_uPptSMStatus = 0;
+                            bResult = true;
+                            m_uPptSMStatus = P_SM_IDLE;
                             m_bAbortFlag = true;
                         }
                         else if ((rbuff[0] == STX) &&
@@ -644,15 +644,15 @@ namespace SuperMultiMode
                                  (rbuff[5] == ETX) &&
                                  (m_bAbortFlag == true))
                         {
-                            bments = true;
-                            m_uPptSMStatus = 0;
+                            bResult = true;
+                            m_uPptSMStatus = P_SM_IDLE;
                         }
                     }
                     catch (Exception ee)
                     {
                         if (ee is TimeoutException || ee is IOException)
                         {
-                            bments = false;
+                            bResult = false;
                         }
                     }
                     m_SMMutex.ReleaseMutex();
@@ -660,9 +660,9 @@ namespace SuperMultiMode
                 catch (AbandonedMutexException)
                 {
                     m_SMMutex.ReleaseMutex();
-                    bments = false;
+                    bResult = false;
                 }
-                if (bments == false)
+                if (bResult == false)
                 {
                     MessageBox.Show(Properties.Resources.ids_FailOffSuperMulti, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
@@ -670,14 +670,14 @@ namespace SuperMultiMode
             }
             else if (m_dwFunctionMode == 0x00010000)        // SuperSingle
             {
-                if (m_uPptSFStatus == 0x00100000)
+                if (m_uPptSFStatus == P_NOT_SF_MODE)
                 {
                     return;
                 }
                 if (m_bDisconnct == true)
                 {
-                    bments = true;
-                    m_uPptSFStatus = 0;
+                    bResult = true;
+                    m_uPptSFStatus = P_SF_IDLE;
                     m_bAbortFlag = true;
                     return;
                 }
@@ -702,8 +702,8 @@ namespace SuperMultiMode
                              (rbuff[4] == ACK) &&
                              (rbuff[5] == ETX))
                         {
-                            bments = true;
-                            m_uPptSFStatus = 0;
+                            bResult = true;
+                            m_uPptSFStatus = P_SF_IDLE;
                             m_bAbortFlag = true;
                         }
                         else if ((rbuff[0] == STX) &&
@@ -712,22 +712,22 @@ namespace SuperMultiMode
                                  (rbuff[5] == ETX) &&
                                  (m_bAbortFlag == true))
                         {
-                            bments = true;
-                            m_uPptSFStatus = 0;
+                            bResult = true;
+                            m_uPptSFStatus = P_SF_IDLE;
                         }
                     }
                     catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is InvalidOperationException)
                     {
-                        bments = false;
+                        bResult = false;
                     }
                     m_SMMutex.ReleaseMutex();
                 }
                 catch (AbandonedMutexException)
                 {
                     m_SMMutex.ReleaseMutex();
-                    bments = false;
+                    bResult = false;
                 }
-                if (bments == false)
+                if (bResult == false)
                 {
                     MessageBox.Show(Properties.Resources.ids_FailOffSuperSingle, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
@@ -739,7 +739,7 @@ namespace SuperMultiMode
 
         }
 
-        private void cmbPipetty_SelectedIndexChanged(object sender, EventArgs e)        // Magic number
+        private void cmbPipetty_SelectedIndexChanged(object sender, EventArgs e)
         {
             if ((m_dwFunctionMode == SF_REGISTRATION_MODE) || (m_dwFunctionMode == SM_REGISTRATION_MODE))
             {

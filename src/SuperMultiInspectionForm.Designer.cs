@@ -1252,9 +1252,9 @@ namespace SuperMultiMode
             this.Controls.Add(this.groupTestInput1);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
             this.Name = "SuperMultiInspectionForm";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.SuperMultiInspectionForn_FormClosing);
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.SuperMultiInspectionForn_FormClosed);
-            this.Load += new System.EventHandler(this.SuperMultiInspectionForn_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.SuperMultiInspectionForm_FormClosing);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.SuperMultiInspectionForm_FormClosed);
+            this.Load += new System.EventHandler(this.SuperMultiInspectionForm_Load);
             this.Shown += new System.EventHandler(this.SuperMultiInspectionForm_Shown);
             this.Paint += new System.Windows.Forms.PaintEventHandler(this.SuperMultiInspectionForm_Paint);
             ((System.ComponentModel.ISupportInitialize)(this.dGV96PatInspect)).EndInit();

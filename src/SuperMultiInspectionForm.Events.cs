@@ -201,7 +201,7 @@ namespace SuperMultiMode
             }
         }
 
-        private void SuperMultiInspectionForn_FormClosed(object sender, FormClosedEventArgs e)
+        private void SuperMultiInspectionForm_FormClosed(object sender, FormClosedEventArgs e)
         {
             byte[] snd_data = new byte[32];
             byte[] rcv_data = new byte[32];
@@ -228,7 +228,7 @@ namespace SuperMultiMode
 
             if (m_dwFunctionMode == 0x00000000)
             {
-                if( m_uPptSMStatus == 0x00100000 )
+                if( m_uPptSMStatus == P_NOT_SM_MODE )
                 {
                     return;
                 }
@@ -251,7 +251,7 @@ namespace SuperMultiMode
                         if (rcv_data[0] == 0x02 && rcv_data[3] == 0x1F && rcv_data[4] == 0x06 && rcv_data[5] == 0x03)
                         {
                             bflg = true;
-                            m_uPptSMStatus = 0;
+                            m_uPptSMStatus = P_SM_IDLE;
                         }
                     }
                     catch (Exception ex)
@@ -276,7 +276,7 @@ namespace SuperMultiMode
             }
             else if (m_dwFunctionMode == 0x00010000)
             {
-                if (m_uPptSFStatus == 0x00100000)
+                if (m_uPptSFStatus == P_NOT_SF_MODE)
                 {
                     return;
                 }
@@ -299,7 +299,7 @@ namespace SuperMultiMode
                         if (rcv_data[0] == 0x02 && rcv_data[3] == 0x2F && rcv_data[4] == 0x06 && rcv_data[5] == 0x03)
                         {
                             bflg = true;
-                            m_uPptSFStatus = 0;
+                            m_uPptSFStatus = P_SF_IDLE;
                         }
                     }
                     catch (Exception ex)
@@ -324,7 +324,7 @@ namespace SuperMultiMode
             }
         }
 
-        private void SuperMultiInspectionForn_FormClosing(object sender, FormClosingEventArgs e)
+        private void SuperMultiInspectionForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (m_bSMThreadLoop)
             {
@@ -963,13 +963,13 @@ namespace SuperMultiMode
                 bool bLabelDisp = false;
                 Point ptPos = new Point(-1, -1);
 
-                int nMaxMax = GetPaletteMaxNumber();
+                int nMax = GetPaletteMaxNumber();
 
 
 
                 ptPos = m_ptSelected;
 
-                if (m_nOldSelectRow >= 0 && m_nOldSelectRow < nMaxMax)
+                if (m_nOldSelectRow >= 0 && m_nOldSelectRow < nMax)
                 {
                     nX = m_DispData[m_nOldSelectRow].nAddressX;
                     nY = m_DispData[m_nOldSelectRow].nAddressY;
@@ -981,7 +981,7 @@ namespace SuperMultiMode
                         bLabelDisp = true;
                     }
                 }
-                if (nRow >= 0 && nRow < nMaxMax)
+                if (nRow >= 0 && nRow < nMax)
                 {
                     nX = m_DispData[nRow].nAddressX;
                     nY = m_DispData[nRow].nAddressY;

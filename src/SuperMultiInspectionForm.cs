@@ -402,7 +402,7 @@ namespace SuperMultiMode
             m_nPaletteY = nPaletteY;
         }
 
-        private void SuperMultiInspectionForn_Load(object sender, EventArgs e)
+        private void SuperMultiInspectionForm_Load(object sender, EventArgs e)
         {
             int     row,    line;
             string  strId;
