@@ -38,15 +38,15 @@ namespace SuperMultiMode
             m_SuperMultiData.InspectionHeader.strReagent = (string)cmbReagent.SelectedItem;
 
             // 初期設定
-            int dVal;
-            int countPipette = 0;
+            int nMaxVal;
+            int nAbsorbVal = 0;
             int nRegistCount;
             int nCount = 1;
             int nAbsorbCount = 0;
             int nInspectionCount = 0;
-            int nClap = 0;
-            int mixValue = 0;
-            int dispVal;
+            int nDispCount = 0;
+            int nMixValue = 0;
+            int nDispVal;
             int iAddX, iAddY;
             double dDispVal;
             double dMixValue;
@@ -56,7 +56,7 @@ namespace SuperMultiMode
             string strMixValue;
             int startIdx = 0;
             int endIdx = GetPaletteMaxNumber() - 1;
-            int mixedclapCount = 0;
+            int nCheckedAbsorbVal = 0;
 
             #region SuperMulti動作時の Start/End 番号設定
             if (!bRegist)
@@ -116,7 +116,7 @@ namespace SuperMultiMode
                 return false;
             }
 
-            dVal = (int)(m_dPipettyMaxVal * 10);
+            nMaxVal = (int)(m_dPipettyMaxVal * 10);
 
             m_SuperMultiData.InspectionHeader.nPaletteSel = m_nPaletteSel;
 
@@ -138,7 +138,7 @@ namespace SuperMultiMode
                     strDispVal = (string)(dataGridViewRegist.Rows[nRegistCount]).Cells[3].Value;
                     if (!double.TryParse(strDispVal, out dDispVal))
                     {
-                        if ((nClap != 0) && (countPipette != 0))
+                        if ((nDispCount != 0) && (nAbsorbVal != 0))
                         {
                             break;
                         }
@@ -156,7 +156,7 @@ namespace SuperMultiMode
                         return false;
                     }
 
-                    dispVal = (int)(dDispVal * 10);
+                    nDispVal = (int)(dDispVal * 10);
                     bool bCheckDisp = false;
                     strX = "**";
                     strY = "**";
@@ -186,7 +186,7 @@ namespace SuperMultiMode
                     bool bCheckMultiAbs = false;
                     if ((m_dwFunctionMode == SM_REGISTRATION_MODE) || (bCheckAbsorb == false))
                     {
-                        if ((countPipette + dispVal) > dVal)
+                        if ((nAbsorbVal + nDispVal) > nMaxVal)
                         {
                             bCheckMultiAbs = true;
                         }
@@ -195,9 +195,9 @@ namespace SuperMultiMode
                     {						// マルチ動作
                         if (m_dwFunctionMode == 0x00000000)
                         {
-                            if (mixedclapCount < dispVal)
+                            if (nCheckedAbsorbVal < nDispVal)
                             {
-                                if (!CheckMultiAbsorbValue(dispVal))
+                                if (!CheckMultiAbsorbValue(nDispVal))
                                 {
                                     Int32 nPipetteNo = nRegistCount + 1;
                                     string strErrDesc = Properties.Resources.ids_FailAbsorbValueSM;
@@ -210,32 +210,32 @@ namespace SuperMultiMode
                                     strTemp = Properties.Resources.ids_AddressX + "=" + strX;
                                     strErrDesc += strTemp + ")";
                                     MessageBox.Show(strErrDesc, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
-                                    m_SuperMultiData.InspectionHeader.nRegistNumber = (int)0;
-                                    m_SuperMultiData.InspectionHeader.nAbsorbNumber = (int)0;
+                                    m_SuperMultiData.InspectionHeader.nRegistNumber = 0;
+                                    m_SuperMultiData.InspectionHeader.nAbsorbNumber = 0;
                                     textAbsorbNum.Text = nAbsorbCount.ToString();
                                     return false;
                                 }
                                 else
                                 {
-                                    if (mixedclapCount < dispVal)
+                                    if (nCheckedAbsorbVal < nDispVal)
                                     {
-                                        mixedclapCount = dispVal;
+                                        nCheckedAbsorbVal = nDispVal;
                                     }
                                 }
                             }
-                            if ((countPipette + dispVal) > dVal)
+                            if ((nAbsorbVal + nDispVal) > nMaxVal)
                             {
                                 bCheckMultiAbs = true;
                             }
-                            else if (mixedclapCount < (countPipette + dispVal))
+                            else if (nCheckedAbsorbVal < (nAbsorbVal + nDispVal))
                             {
-                                if (!CheckMultiAbsorbValue((countPipette + dispVal)))
+                                if (!CheckMultiAbsorbValue((nAbsorbVal + nDispVal)))
                                 {
                                     bCheckMultiAbs = true;
                                 }
-                                else if (mixedclapCount < (countPipette + dispVal))
+                                else if (nCheckedAbsorbVal < (nAbsorbVal + nDispVal))
                                 {
-                                    mixedclapCount = (countPipette + dispVal);
+                                    nCheckedAbsorbVal = (nAbsorbVal + nDispVal);
                                 }
                             }
                         }
@@ -247,40 +247,40 @@ namespace SuperMultiMode
                         nAbsorbCount++;
 
                         m_SuperMultiData.InspectionData[nInspectionCount].nMode = 1;
-                        m_SuperMultiData.InspectionData[nInspectionCount].nValue = countPipette;
-                        m_SuperMultiData.InspectionData[nInspectionCount].nAddressX = nClap;
+                        m_SuperMultiData.InspectionData[nInspectionCount].nValue = nAbsorbVal;
+                        m_SuperMultiData.InspectionData[nInspectionCount].nAddressX = nDispCount;
                         m_SuperMultiData.InspectionData[nInspectionCount].nAddressY = -1;
                         m_SuperMultiData.InspectionData[nInspectionCount].nMixingVal = -1;
                         m_SuperMultiData.InspectionData[nInspectionCount].nSpeed = m_nPipettySpeedSel;
 
-                        countPipette = 0;
-                        nClap = 0;
+                        nAbsorbVal = 0;
+                        nDispCount = 0;
                         nInspectionCount = nCount;
                         nCount++;
                     }
-                    countPipette = countPipette + dispVal;
-                    nClap++;
+                    nAbsorbVal = nAbsorbVal + nDispVal;
+                    nDispCount++;
 
                     m_SuperMultiData.InspectionData[nCount].nMode = 0;
-                    m_SuperMultiData.InspectionData[nCount].nValue = dispVal;
+                    m_SuperMultiData.InspectionData[nCount].nValue = nDispVal;
                     m_SuperMultiData.InspectionData[nCount].nAddressX = iAddX;
                     m_SuperMultiData.InspectionData[nCount].nAddressY = iAddY;
                     m_SuperMultiData.InspectionData[nCount].nSpeed = m_nPipettySpeedSel;
                     nCount++;
                 }
-                if (countPipette > 0)
+                if (nAbsorbVal > 0)
                 {
                     // ターン数をアップ
                     nAbsorbCount++;
 
                     m_SuperMultiData.InspectionData[nInspectionCount].nMode = 1;
-                    m_SuperMultiData.InspectionData[nInspectionCount].nValue = countPipette;
-                    m_SuperMultiData.InspectionData[nInspectionCount].nAddressX = nClap;
+                    m_SuperMultiData.InspectionData[nInspectionCount].nValue = nAbsorbVal;
+                    m_SuperMultiData.InspectionData[nInspectionCount].nAddressX = nDispCount;
                     m_SuperMultiData.InspectionData[nInspectionCount].nAddressY = -1;
                     m_SuperMultiData.InspectionData[nInspectionCount].nSpeed = m_nPipettySpeedSel;
 
-                    countPipette = 0;
-                    nClap = 0;
+                    nAbsorbVal = 0;
+                    nDispCount = 0;
                 }
             }
             else if ((m_dwFunctionMode == 0x00010000) || (m_dwFunctionMode == SF_REGISTRATION_MODE))
@@ -316,7 +316,7 @@ namespace SuperMultiMode
                         return false;
                     }
 
-                    dispVal = (int)(dDispVal * 10);
+                    nDispVal = (int)(dDispVal * 10);
                     bool bCheckDisp = false;
 
                     if (m_nPaletteSel == 7)
@@ -338,7 +338,7 @@ namespace SuperMultiMode
                     }
                     if (!double.TryParse(strMixValue, out dMixValue))
                     {
-                        mixValue = 0; // ミキシングOFF
+                        nMixValue = 0; // ミキシングOFF
                     }
                     if (dMixValue > m_dPipettyMaxVal)
                     {
@@ -350,36 +350,36 @@ namespace SuperMultiMode
                         MessageBox.Show(Properties.Resources.ids_InvalidMixingValue, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
                         return false;
                     }
-                    mixValue = (int)(dMixValue * 10);
-                    if (mixValue < 0)
+                    nMixValue = (int)(dMixValue * 10);
+                    if (nMixValue < 0)
                     {
-                        mixValue = 0;
+                        nMixValue = 0;
                     }
                     if ((bCheckDisp == true) && (dDispVal >= m_dPipettyMinVal) && (dDispVal <= m_dPipettyMaxVal))
                     {
                         // 吸引
                         nAbsorbCount++;
                         m_SuperMultiData.InspectionData[nCount].nMode = 1;
-                        m_SuperMultiData.InspectionData[nCount].nValue = dispVal;
+                        m_SuperMultiData.InspectionData[nCount].nValue = nDispVal;
                         m_SuperMultiData.InspectionData[nCount].nAddressX = iAddX;
                         m_SuperMultiData.InspectionData[nCount].nAddressY = iAddY;
                         m_SuperMultiData.InspectionData[nCount].nSpeed = this.m_nPipettySpeedSel;
-                        m_SuperMultiData.InspectionData[nCount].nMixingVal = mixValue;
+                        m_SuperMultiData.InspectionData[nCount].nMixingVal = nMixValue;
                         nCount++;
 
                         // 吐出
                         m_SuperMultiData.InspectionData[nCount].nMode = 0;
-                        m_SuperMultiData.InspectionData[nCount].nValue = dispVal;
+                        m_SuperMultiData.InspectionData[nCount].nValue = nDispVal;
                         m_SuperMultiData.InspectionData[nCount].nAddressX = iAddX;
                         m_SuperMultiData.InspectionData[nCount].nAddressY = iAddY;
                         m_SuperMultiData.InspectionData[nCount].nSpeed = this.m_nPipettySpeedSel;
-                        m_SuperMultiData.InspectionData[nCount].nMixingVal = mixValue;
+                        m_SuperMultiData.InspectionData[nCount].nMixingVal = nMixValue;
                         nCount++;
                     }
                 }
             }
-            m_SuperMultiData.InspectionHeader.nRegistNumber = (int)nCount;
-            m_SuperMultiData.InspectionHeader.nAbsorbNumber = (int)nAbsorbCount;
+            m_SuperMultiData.InspectionHeader.nRegistNumber = nCount;
+            m_SuperMultiData.InspectionHeader.nAbsorbNumber = nAbsorbCount;
             textAbsorbNum.Text = nAbsorbCount.ToString();
 
             return true;
@@ -438,7 +438,7 @@ namespace SuperMultiMode
                             GetAddressXString(m_SuperMultiData.InspectionData[nCount].nAddressX);
                         dataGridViewRegist.Rows[nRegistCount].Cells[1].Value =
                             GetAddressYString(m_SuperMultiData.InspectionData[nCount].nAddressY);
-                        dDispVal = (double)((double)m_SuperMultiData.InspectionData[nCount].nValue / 10.0);
+                        dDispVal = m_SuperMultiData.InspectionData[nCount].nValue / 10.0;
                         dataGridViewRegist.Rows[nRegistCount].Cells[3].Value =
                             (dDispVal).ToString("#.#");
                         var row = dataGridViewRegist.Rows[nRegistCount];
@@ -470,7 +470,7 @@ namespace SuperMultiMode
                 {
                     dataGridViewRegist.Rows[nRegistCount].Cells[2].Value = GetAddressXString(m_SuperMultiData.InspectionData[nCount].nAddressX);
                     dataGridViewRegist.Rows[nRegistCount].Cells[1].Value = GetAddressYString(m_SuperMultiData.InspectionData[nCount].nAddressY);
-                    dDispVal = (double)((double)m_SuperMultiData.InspectionData[nCount].nValue / 10.0);
+                    dDispVal = m_SuperMultiData.InspectionData[nCount].nValue / 10.0;
                     if (dDispVal >= 20)
                     {
 						dataGridViewRegist.Rows[nRegistCount].Cells[3].Value = (dDispVal).ToString("####");
@@ -481,7 +481,7 @@ namespace SuperMultiMode
 					}
                     if (m_SuperMultiData.InspectionData[nCount].nMixingVal > 0)
                     {
-                        dMixValue = (double)((double)m_SuperMultiData.InspectionData[nCount].nMixingVal / 10.0);
+                        dMixValue = m_SuperMultiData.InspectionData[nCount].nMixingVal / 10.0;
                         if (dMixValue >= 20)
                         {
 							dataGridViewRegist.Rows[nRegistCount].Cells[4].Value = (dMixValue).ToString("####");
@@ -820,8 +820,8 @@ namespace SuperMultiMode
             // 初期設定
             int nCount, nAddX, nAddY;
             double dDispVal;
-            DataGridViewTextBoxCell cell;
-            DataGridViewTextBoxCell retCell;
+            DataGridViewTextBoxCell cellX;
+            DataGridViewTextBoxCell cellY;
             string strAddX;
             string strAddY;
             string strDispVal;
@@ -830,12 +830,12 @@ namespace SuperMultiMode
 
             for (nCount = 0; nCount < maxCount; nCount++)
             {
-                cell = ((DataGridViewTextBoxCell)dataGridViewRegist.Rows[nCount].Cells[2]);
-                retCell = ((DataGridViewTextBoxCell)dataGridViewRegist.Rows[nCount].Cells[1]);
+                cellX = ((DataGridViewTextBoxCell)dataGridViewRegist.Rows[nCount].Cells[2]);
+                cellY = ((DataGridViewTextBoxCell)dataGridViewRegist.Rows[nCount].Cells[1]);
                 strDispVal = (string)dataGridViewRegist.Rows[nCount].Cells[3].Value;
 
-                strAddX = (string)cell.Value;
-                strAddY = (string)retCell.Value;
+                strAddX = (string)cellX.Value;
+                strAddY = (string)cellY.Value;
                 nAddX = GetAddressXNumber(strAddX);
                 nAddY = GetAddressYNumber(strAddY);
                 if (!double.TryParse(strDispVal, out dDispVal))
@@ -845,10 +845,10 @@ namespace SuperMultiMode
                         break;
                     }
 
-                    var selctCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[2];
-                    var selretCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[1];
+                    var selCellX = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[2];
+                    var selCellY = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[1];
 
-                    if ((cell != selctCell) || (retCell != selretCell))
+                    if ((cellX != selCellX) || (cellY != selCellY))
                     {
                         break;
                     }
@@ -861,9 +861,9 @@ namespace SuperMultiMode
                     {
                         if (m_nInspect[nAddX, nAddY] == (int)PATTERN_STATE.STATE_UNINSPECT)
                         {
-                            var selctCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[2];
-                            var selretCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[1];
-                            if ((cell == selctCell) && (retCell == selretCell))
+                            var selCellX = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[2];
+                            var selCellY = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[1];
+                            if ((cellX == selCellX) && (cellY == selCellY))
                             {
                                 m_nInspect[nAddX, nAddY] = (int)PATTERN_STATE.STATE_SELECT_WAIT;
                             }
@@ -882,8 +882,8 @@ namespace SuperMultiMode
             // 初期設定
             int nCount, nAddX, nAddY;
             double dDispVal;
-            DataGridViewTextBoxCell cell;
-            DataGridViewTextBoxCell retCell;
+            DataGridViewTextBoxCell cellX;
+            DataGridViewTextBoxCell cellY;
             string strAddX;
             string strAddY;
             string strDispVal;
@@ -894,12 +894,12 @@ namespace SuperMultiMode
 
             for (nCount = 0; nCount < maxCount; nCount++)
             {
-                cell = ((DataGridViewTextBoxCell)dataGridViewRegist.Rows[nCount].Cells[2]);
-                retCell = ((DataGridViewTextBoxCell)dataGridViewRegist.Rows[nCount].Cells[1]);
+                cellX = ((DataGridViewTextBoxCell)dataGridViewRegist.Rows[nCount].Cells[2]);
+                cellY = ((DataGridViewTextBoxCell)dataGridViewRegist.Rows[nCount].Cells[1]);
                 strDispVal = (string)dataGridViewRegist.Rows[nCount].Cells[3].Value;
 
-                strAddX = (string)cell.Value;
-                strAddY = (string)retCell.Value;
+                strAddX = (string)cellX.Value;
+                strAddY = (string)cellY.Value;
                 nAddX = GetAddressXNumber(strAddX);
                 nAddY = GetAddressYNumber(strAddY);
                 if (!double.TryParse(strDispVal, out dDispVal))
@@ -909,8 +909,8 @@ namespace SuperMultiMode
                         break;
                     }
 
-                    var selctCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[2];
-                    var selretCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[1];
+                    var selCellX = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[2];
+                    var selCellY = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[1];
 
                     break;
                 }
@@ -920,9 +920,9 @@ namespace SuperMultiMode
                     {
                         if (m_nInspect[nAddX, nAddY] == (int)PATTERN_STATE.STATE_UNINSPECT)
                         {
-                            var selctCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[2];
-                            var selretCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[1];
-                            if ((cell == selctCell) && (retCell == selretCell))
+                            var selCellX = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[2];
+                            var selCellY = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[1];
+                            if ((cellX == selCellX) && (cellY == selCellY))
                             {
                                 m_nInspect[nAddX, nAddY] = (int)PATTERN_STATE.STATE_SELECT_WAIT;
                                 m_ptSelected.X = nAddX;
@@ -942,30 +942,30 @@ namespace SuperMultiMode
             // 初期設定
             int nCount, nAddX, nAddY;
             double dDispVal;
-            DataGridViewTextBoxCell cell;
-            DataGridViewTextBoxCell retCell;
+            DataGridViewTextBoxCell cellX;
+            DataGridViewTextBoxCell cellY;
             string strAddX;
             string strAddY;
             string strDispVal;
 
             int maxCount = GetPaletteMaxNumber();
-            var selctCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[2];
-            var selretCell = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[1];
+            var selCellX = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[2];
+            var selCellY = (DataGridViewTextBoxCell)dataGridViewRegist.CurrentRow.Cells[1];
             for (nCount = 0; nCount < maxCount; nCount++)
             {
-                cell = ((DataGridViewTextBoxCell)dataGridViewRegist.Rows[nCount].Cells[2]);
-                retCell = ((DataGridViewTextBoxCell)dataGridViewRegist.Rows[nCount].Cells[1]);
+                cellX = ((DataGridViewTextBoxCell)dataGridViewRegist.Rows[nCount].Cells[2]);
+                cellY = ((DataGridViewTextBoxCell)dataGridViewRegist.Rows[nCount].Cells[1]);
                 strDispVal = (string)dataGridViewRegist.Rows[nCount].Cells[3].Value;
 
-                strAddX = (string)cell.Value;
-                strAddY = (string)retCell.Value;
+                strAddX = (string)cellX.Value;
+                strAddY = (string)cellY.Value;
                 nAddX = GetAddressXNumber(strAddX);
                 nAddY = GetAddressYNumber(strAddY);
                 if (!double.TryParse(strDispVal, out dDispVal))
                 {
                     if (CheckPaletteAddress(nAddX, nAddY))
                     {
-                        if ((cell == selctCell) && (retCell == selretCell))
+                        if ((cellX == selCellX) && (cellY == selCellY))
                         {
                             m_nInspect[nAddX, nAddY] = (int)PATTERN_STATE.STATE_SELECT_WAIT;
                         }
@@ -982,7 +982,7 @@ namespace SuperMultiMode
                     {
                         if (m_nInspect[nAddX, nAddY] == (int)PATTERN_STATE.STATE_UNINSPECT)
                         {
-                            if ((cell == selctCell) && (retCell == selretCell))
+                            if ((cellX == selCellX) && (cellY == selCellY))
                             {
                                 m_nInspect[nAddX, nAddY] = (int)PATTERN_STATE.STATE_SELECT_WAIT;
                             }
