@@ -556,11 +556,11 @@ namespace SuperMultiMode
                 return;
             }
 
-            sendData[nSndCount++] = (byte)0x02;
-            sendData[nSndCount++] = (byte)0x02;
-            sendData[nSndCount++] = (byte)0x00;
-            sendData[nSndCount++] = (byte)0x4c;
-            sendData[nSndCount++] = (byte)0x03;
+            sendData[nSndCount++] = STX;
+            sendData[nSndCount++] = 0x02;
+            sendData[nSndCount++] = 0x00;
+            sendData[nSndCount++] = 0x4c;
+            sendData[nSndCount++] = ETX;
 
             try
             {
@@ -578,7 +578,7 @@ namespace SuperMultiMode
 
                 GetSerialSTXPacket(ref m_SerialPort, ref recvData, 7, CLEAR_R_BUFF_TIME2);
 
-                if (recvData[0] == 0x02 && recvData[3] == 0x4c && recvData[6] == 0x03)
+                if (recvData[0] == STX && recvData[3] == 0x4c && recvData[6] == ETX)
                 {
                     m_nBatLevel = recvData[5];
                 }
@@ -623,15 +623,15 @@ namespace SuperMultiMode
                 return;
             }
 
-            string getdata = Clipboard.GetText();
+            string strClipboard = Clipboard.GetText();
 
-            if (string.IsNullOrEmpty(getdata))
+            if (string.IsNullOrEmpty(strClipboard))
             {
                 return;
             }
-            getdata = getdata.Replace("\r\n", "\n");
-            getdata = getdata.Replace('\r', '\n');
-            var lines = getdata.TrimEnd('\n').Split('\n');
+            strClipboard = strClipboard.Replace("\r\n", "\n");
+            strClipboard = strClipboard.Replace('\r', '\n');
+            var lines = strClipboard.TrimEnd('\n').Split('\n');
 
             if (lines.Length + nRow > dataGridViewRegist.RowCount)
             {
@@ -639,11 +639,11 @@ namespace SuperMultiMode
                 return;
             }
 
-            foreach (var yourstr in lines)
+            foreach (var strLine in lines)
             {
-                var Varsplit_yourstr = yourstr.Split('\t');
+                var strCells = strLine.Split('\t');
 
-                if (Varsplit_yourstr.Length + nCol > dataGridViewRegist.ColumnCount)
+                if (strCells.Length + nCol > dataGridViewRegist.ColumnCount)
                 {
                     MessageBox.Show(SuperMultiMode.Properties.Resources.ids_InvalidCopyArea, SuperMultiMode.Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
@@ -652,9 +652,9 @@ namespace SuperMultiMode
                 DataGridViewRow currentRow = dataGridViewRegist.Rows[nRow];
 
                 int nCurCol = nCol;
-                for (int j = 0; j < Varsplit_yourstr.Length; j++)
+                for (int j = 0; j < strCells.Length; j++)
                 {
-                    currentRow.Cells[nCurCol++].Value = Varsplit_yourstr[j];
+                    currentRow.Cells[nCurCol++].Value = strCells[j];
                 }
 
                 int nXIndex = GetAddressXNumber((string)currentRow.Cells[2].Value);
@@ -1017,7 +1017,7 @@ namespace SuperMultiMode
             bool bRetVal = false;
             int nCount = 0;
 
-            sendData[nCount++] = (byte)0x05;                // <ENQ>
+            sendData[nCount++] = ENQ;
         
             try
             {
@@ -1029,7 +1029,7 @@ namespace SuperMultiMode
                 WaitSerialReceiveSM(ref SerialPort, 1, 2000);
                 SerialPort.Read(recvData, 0, 1);
 
-                if (recvData[0] == 0x06)        // これでなければNG
+                if (recvData[0] == ACK)        // これでなければNG
                 {
                     bRetVal = true;
                 }
