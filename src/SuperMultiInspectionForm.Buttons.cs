@@ -367,11 +367,11 @@ namespace SuperMultiMode
 
             if (GetInspectionDispData(false) == true)
             {
-                if (m_dwFunctionMode == 0x00000000)
+                if (m_dwFunctionMode == SM_INSPECTION_MODE)
                 {
                     m_uPptSMStatus = P_SM_IDLE;
                 }
-                else if (m_dwFunctionMode == 0x00010000)
+                else if (m_dwFunctionMode == SF_INSPECTION_MODE)
                 {
                     m_uPptSFStatus = P_SF_IDLE;
                 }
@@ -398,7 +398,7 @@ namespace SuperMultiMode
                 dataGridViewRegist.Invalidate();	// 更新
                 Pattern96DataInit();
 
-                if (m_nPaletteSel != 7)
+                if (m_nPaletteSel != PALETTE_NONE)
                 {
                     for (jj = 0; jj < m_SuperMultiData.InspectionHeader.nRegistNumber; jj++)
                     {
@@ -426,13 +426,13 @@ namespace SuperMultiMode
 
                 m_strCulture = Thread.CurrentThread.CurrentUICulture.Name;
 
-                if (m_dwFunctionMode == 0x00000000)
+                if (m_dwFunctionMode == SM_INSPECTION_MODE)
                 {
                     m_bSMThreadLoop = true;
                     m_bSMExeThreadLoop = true;
                     backgroundSMWorker.RunWorkerAsync();
                 }
-                else if (m_dwFunctionMode == 0x00010000)
+                else if (m_dwFunctionMode == SF_INSPECTION_MODE)
                 {
                     m_bSFThreadLoop = true;
                     m_bSFExeThreadLoop = true;
@@ -491,7 +491,7 @@ namespace SuperMultiMode
             m_bReconnectResLoop = false;
             m_bReconnectReqLoop = false;
 
-            if ((m_dwFunctionMode == 0x00000000) && (m_uPptSMStatus == P_NOT_SM_MODE))
+            if ((m_dwFunctionMode == SM_INSPECTION_MODE) && (m_uPptSMStatus == P_NOT_SM_MODE))
             {
                 nCounter = 0;
                 sbuff[nCounter++] = STX;
@@ -532,7 +532,7 @@ namespace SuperMultiMode
                     MessageBox.Show(Properties.Resources.ids_FailOffSuperMulti, Properties.Resources.ids_AplTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
-            else if ((m_dwFunctionMode == 0x00010000) && (m_uPptSFStatus == P_NOT_SF_MODE))
+            else if ((m_dwFunctionMode == SF_INSPECTION_MODE) && (m_uPptSFStatus == P_NOT_SF_MODE))
             {
                 nCounter = 0;
                 sbuff[nCounter++] = STX;
@@ -600,7 +600,7 @@ namespace SuperMultiMode
             m_bReconnectResLoop = false;
             m_bReconnectReqLoop = false;
 
-            if (m_dwFunctionMode == 0x00000000)
+            if (m_dwFunctionMode == SM_INSPECTION_MODE)
             {
                 if (m_uPptSMStatus == P_NOT_SM_MODE)
                 {
@@ -668,7 +668,7 @@ namespace SuperMultiMode
                     return;
                 }
             }
-            else if (m_dwFunctionMode == 0x00010000)        // SuperSingle
+            else if (m_dwFunctionMode == SF_INSPECTION_MODE) // SuperSingle
             {
                 if (m_uPptSFStatus == P_NOT_SF_MODE)
                 {
@@ -774,7 +774,7 @@ namespace SuperMultiMode
 
                 textAbsorbNum.Text = "";
 
-                if (m_dwFunctionMode == 0x00000000)
+                if (m_dwFunctionMode == SM_INSPECTION_MODE)
                 {
                     labelStatus.Text = Properties.Resources.ids_Run;
                 }

@@ -31,7 +31,7 @@ namespace SuperMultiMode
             }
             else
             {
-                if (m_dwFunctionMode == SM_REGISTRATION_MODE || m_dwFunctionMode == 0x0000)
+                if (m_dwFunctionMode == SM_REGISTRATION_MODE || m_dwFunctionMode == SM_INSPECTION_MODE)
                 {
                     if (m_bSMThreadLoop)
                     {
@@ -107,7 +107,7 @@ namespace SuperMultiMode
                         }
                     }
                 }
-                else if (m_dwFunctionMode == SF_REGISTRATION_MODE || m_dwFunctionMode == 0x10000)
+                else if (m_dwFunctionMode == SF_REGISTRATION_MODE || m_dwFunctionMode == SF_INSPECTION_MODE)
                 {
                     if (m_bSFThreadLoop)
                     {
@@ -271,7 +271,7 @@ namespace SuperMultiMode
         /// </summary>
         private void timerChecker_Tick(object sender, System.EventArgs e)
         {
-            if (m_dwFunctionMode == 0x0000) // 分析テーブル動作の時
+            if (m_dwFunctionMode == SM_INSPECTION_MODE) // 分析テーブル動作の時
             {
                 if ((m_bSMExeThreadLoop == false) && (btnExecute.Enabled == false)) // 分析テーブル動作が終了した時
                 {
@@ -284,36 +284,36 @@ namespace SuperMultiMode
                         btnStop.Enabled = false;                            // ストップボタンを押下不可に
 
                         int nCXnum, nCYnum;                                 // パレットサイズ
-                        if (m_nPaletteSel != 7)                             // 特定パレット未選択時
+                        if (m_nPaletteSel != PALETTE_NONE)                  // 特定パレット未選択時
                         {
                             nCXnum = 12;                                    // Ｘ方向12
                             nCYnum = 8;                                     // Ｙ方向 8 ウェルで画面を表示
-                            if (m_nPaletteSel == 1)                         // 標準スライド選択の時
+                            if (m_nPaletteSel == PALETTE12_12_1)            // 標準スライド選択の時
                             {
                                 nCXnum = 12;                                // Ｘ方向12
                                 nCYnum = 1;                                 // Ｙ方向 1 ウェルで画面を表示
                             }
-                            else if (m_nPaletteSel == 2)                    // 横一列8本スライド選択の時
+                            else if (m_nPaletteSel == PALETTE8_8_1)         // 横一列8本スライド選択の時
                             {
                                 nCXnum = 8;                                 // Ｘ方向 8
                                 nCYnum = 1;                                 // Ｙ方向 1 ウェルで画面を表示
                             }
-                            else if (m_nPaletteSel == 3)                    // 384ウェルプレート選択の時
+                            else if (m_nPaletteSel == PALETTE384_24_16)     // 384ウェルプレート選択の時
                             {
                                 nCXnum = 24;                                // X 方向24
                                 nCYnum = 16;                                // y 方向16 ウェルで画面を表示
                             }
-                            else if (m_nPaletteSel == 4)                    // 24ウェルプレート選択の時
+                            else if (m_nPaletteSel == PALETTE24_6_4)        // 24ウェルプレート選択の時
                             {
                                 nCXnum = 6;                                 // X 方向 6 
                                 nCYnum = 4;                                 // y 方向 4 ウェルで画面を表示
                             }
-                            else if (m_nPaletteSel == 5)                    // 特殊スライド選択の時
+                            else if (m_nPaletteSel == PALETTE6_3_2)         // 特殊スライド選択の時
                             {
                                 nCXnum = 3;                                 // X 方向 3 
                                 nCYnum = 2;                                 // y 方向 2 ウェルで画面を表示
                             }
-                            else if (m_nPaletteSel == 6)
+                            else if (m_nPaletteSel == PALETTE_FREE)
                             {
                                 nCXnum = m_nPaletteX;
                                 nCYnum = m_nPaletteY;
@@ -357,7 +357,7 @@ namespace SuperMultiMode
 
                 }
             }
-            else if (m_dwFunctionMode == 0x10000) // 実験機能分析テーブル動作の時
+            else if (m_dwFunctionMode == SF_INSPECTION_MODE) // 実験機能分析テーブル動作の時
             {
                 if ((m_bSFExeThreadLoop == false) && (btnExecute.Enabled == false)) // 実験機能分析テーブル動作が終了した時
                 {
@@ -370,36 +370,36 @@ namespace SuperMultiMode
                     btnStop.Enabled = false;                            // ストップボタンを押下不可に
 
                     int nCXnum, nCYnum;                                 // パレットサイズ
-                    if (m_nPaletteSel != 7)                             // 特定パレット未選択時
+                    if (m_nPaletteSel != PALETTE_NONE)                  // 特定パレット未選択時
                     {
                         nCXnum = 12;                                    // Ｘ方向12
                         nCYnum = 8;                                     // Ｙ方向 8 ウェルで画面を表示
-                        if (m_nPaletteSel == 1)                         // 標準スライド選択の時
+                        if (m_nPaletteSel == PALETTE12_12_1)            // 標準スライド選択の時
                         {
                             nCXnum = 12;                                // Ｘ方向12
                             nCYnum = 1;                                 // Ｙ方向 1 ウェルで画面を表示
                         }
-                        else if (m_nPaletteSel == 2)                    // 横一列8本スライド選択の時
+                        else if (m_nPaletteSel == PALETTE8_8_1)         // 横一列8本スライド選択の時
                         {
                             nCXnum = 8;                                 // Ｘ方向 8
                             nCYnum = 1;                                 // Ｙ方向 1 ウェルで画面を表示
                         }
-                        else if (m_nPaletteSel == 3)                    // 384ウェルプレート選択の時
+                        else if (m_nPaletteSel == PALETTE384_24_16)     // 384ウェルプレート選択の時
                         {
                             nCXnum = 24;                                // X 方向24
                             nCYnum = 16;                                // y 方向16 ウェルで画面を表示
                         }
-                        else if (m_nPaletteSel == 4)                    // 24ウェルプレート選択の時
+                        else if (m_nPaletteSel == PALETTE24_6_4)        // 24ウェルプレート選択の時
                         {
                             nCXnum = 6;                                 // X 方向 6 
                             nCYnum = 4;                                 // y 方向 4 ウェルで画面を表示
                         }
-                        else if (m_nPaletteSel == 5)                    // 特殊スライド選択の時
+                        else if (m_nPaletteSel == PALETTE6_3_2)         // 特殊スライド選択の時
                         {
                             nCXnum = 3;                                 // X 方向 3 
                             nCYnum = 2;                                 // y 方向 2 ウェルで画面を表示
                         }
-                        else if (m_nPaletteSel == 6)
+                        else if (m_nPaletteSel == PALETTE_FREE)
                         {
                             nCXnum = m_nPaletteX;
                             nCYnum = m_nPaletteY;
@@ -487,37 +487,37 @@ namespace SuperMultiMode
             int nMaxX, nMaxY;
 
             nMaxX = 11; nMaxY = 7;
-            if (m_nPaletteSel == 1)                     // 標準スライド選択の時
+            if (m_nPaletteSel == PALETTE12_12_1)        // 標準スライド選択の時
             {
                 nMaxX = 11;                             // Ｘ方向モード設定値
                 nMaxY = 0;                              // Ｙ方向モード設定値 
             }
-            else if (m_nPaletteSel == 2)                // 横一列8本スライド選択の時
+            else if (m_nPaletteSel == PALETTE8_8_1)     // 横一列8本スライド選択の時
             {
                 nMaxX = 7;                              // Ｘ方向モード設定値
                 nMaxY = 0;                              // Ｙ方向モード設定値
             }
-            else if (m_nPaletteSel == 3)                // 384ウェルプレート選択の時
+            else if (m_nPaletteSel == PALETTE384_24_16) // 384ウェルプレート選択の時
             {
                 nMaxX = 23;                             // X 方向モード設定値
                 nMaxY = 15;                             // y 方向モード設定値
             }
-            else if (m_nPaletteSel == 4)                // 24ウェルプレート選択の時
+            else if (m_nPaletteSel == PALETTE24_6_4)    // 24ウェルプレート選択の時
             {
                 nMaxX = 5;                              // X 方向モード設定値
                 nMaxY = 3;                              // y 方向モード設定値
             }
-            else if (m_nPaletteSel == 5)                // 特殊スライド選択の時
+            else if (m_nPaletteSel == PALETTE6_3_2)     // 特殊スライド選択の時
             {
                 nMaxX = 2;                              // X 方向モード設定値
                 nMaxY = 1;                              // y 方向モード設定値
             }
-            else if(m_nPaletteSel == 7)
+            else if(m_nPaletteSel == PALETTE_NONE)
             {
                 nMaxX = -1;
                 nMaxY = -1;
             }
-            else if (m_nPaletteSel == 6)
+            else if (m_nPaletteSel == PALETTE_FREE)
             {
                 nMaxX = m_nPaletteX - 1;
                 nMaxY = m_nPaletteY - 1;
@@ -913,7 +913,7 @@ namespace SuperMultiMode
 
             if (bThreadCall == false)
             {
-                if (m_dwFunctionMode == 0x0000 || m_dwFunctionMode == 0x10000) // 装置動作の時
+                if (m_dwFunctionMode == SM_INSPECTION_MODE || m_dwFunctionMode == SF_INSPECTION_MODE) // 装置動作の時
                 {
                     // 装置動作用スレッドの処理を停止させる。
                     while ((m_bReconnectReqLoop == true) && backgroundSMWorker.IsBusy)
@@ -1083,20 +1083,20 @@ namespace SuperMultiMode
         private int GetPaletteMaxNumber()
         {
             int nMax=96;
-            if (m_nPaletteSel == 1) // 標準スライド選択の時
+            if (m_nPaletteSel == PALETTE12_12_1) // 標準スライド選択の時
             {
                 nMax = 12;
-            } else if(m_nPaletteSel == 2) { // 横一列8本スライド選択の時
+            } else if(m_nPaletteSel == PALETTE8_8_1) { // 横一列8本スライド選択の時
                 nMax = 8;
-            } else if (m_nPaletteSel == 3) { // 384ウェルプレート選択の時
+            } else if (m_nPaletteSel == PALETTE384_24_16) { // 384ウェルプレート選択の時
                 nMax = 384;
-            } else if (m_nPaletteSel == 4) { // 24ウェルプレート選択の時
+            } else if (m_nPaletteSel == PALETTE24_6_4) { // 24ウェルプレート選択の時
                 nMax = 24;
-            } else if (m_nPaletteSel == 5) { // 特殊スライド選択の時
+            } else if (m_nPaletteSel == PALETTE6_3_2) { // 特殊スライド選択の時
                 nMax = 6;
-            } else if (m_nPaletteSel == 7) {
+            } else if (m_nPaletteSel == PALETTE_NONE) {
                 nMax = -1;
-            } else if(m_nPaletteSel == 6) {
+            } else if(m_nPaletteSel == PALETTE_FREE) {
                 nMax = (m_nPaletteX * m_nPaletteY);
             }
             
@@ -1106,26 +1106,26 @@ namespace SuperMultiMode
         private int GetPaletteMaxXSize()
         {
             int nMax = 12;
-            if (m_nPaletteSel == 1) // 標準スライド選択の時
+            if (m_nPaletteSel == PALETTE12_12_1) // 標準スライド選択の時
             {
                 nMax = 12;
             }
-            else if (m_nPaletteSel == 2) { // 横一列8本スライド選択の時
+            else if (m_nPaletteSel == PALETTE8_8_1) { // 横一列8本スライド選択の時
                 nMax = 8;
             }
-            else if (m_nPaletteSel == 3) { // 384ウェルプレート選択の時
+            else if (m_nPaletteSel == PALETTE384_24_16) { // 384ウェルプレート選択の時
                 nMax = 24;
             }
-            else if (m_nPaletteSel == 4) { // 24ウェルプレート選択の時
+            else if (m_nPaletteSel == PALETTE24_6_4) { // 24ウェルプレート選択の時
                 nMax = 6;
             }
-            else if (m_nPaletteSel == 5) { // 特殊スライド選択の時
+            else if (m_nPaletteSel == PALETTE6_3_2) { // 特殊スライド選択の時
                 nMax = 3;
             }
-            else if (m_nPaletteSel == 7) {
+            else if (m_nPaletteSel == PALETTE_NONE) {
                 nMax = -1;
             }
-            else if (m_nPaletteSel == 6) {
+            else if (m_nPaletteSel == PALETTE_FREE) {
                 nMax = (m_nPaletteX);
             }
 
@@ -1135,26 +1135,26 @@ namespace SuperMultiMode
         private int GetPaletteMaxYSize()
         {
             int nMax = 8;
-            if (m_nPaletteSel == 1) // 標準スライド選択の時
+            if (m_nPaletteSel == PALETTE12_12_1) // 標準スライド選択の時
             {
                 nMax = 1;
             }
-            else if (m_nPaletteSel == 2) { // 横一列8本スライド選択の時
+            else if (m_nPaletteSel == PALETTE8_8_1) { // 横一列8本スライド選択の時
                 nMax = 1;
             }
-            else if (m_nPaletteSel == 3) { // 384ウェルプレート選択の時
+            else if (m_nPaletteSel == PALETTE384_24_16) { // 384ウェルプレート選択の時
                 nMax = 16;
             }
-            else if (m_nPaletteSel == 4) { // 24ウェルプレート選択の時
+            else if (m_nPaletteSel == PALETTE24_6_4) { // 24ウェルプレート選択の時
                 nMax = 4;
             }
-            else if (m_nPaletteSel == 5) { // 特殊スライド選択の時
+            else if (m_nPaletteSel == PALETTE6_3_2) { // 特殊スライド選択の時
                 nMax = 2;
             }
-            else if (m_nPaletteSel == 7) {
+            else if (m_nPaletteSel == PALETTE_NONE) {
                 nMax = -1;
             }
-            else if (m_nPaletteSel == 6) {
+            else if (m_nPaletteSel == PALETTE_FREE) {
                 nMax = (m_nPaletteY);
             }
 

@@ -23,7 +23,7 @@ namespace SuperMultiMode
 			
             nPaletteMax = GetPaletteMaxNumber();
 
-            if( m_dwFunctionMode == SM_REGISTRATION_MODE || m_dwFunctionMode == 0 ) 
+            if( m_dwFunctionMode == SM_REGISTRATION_MODE || m_dwFunctionMode == SM_INSPECTION_MODE ) 
             {
                 bComboEditSel = true;
                 dataGridViewRegist.Columns[0].MinimumWidth = 98;
@@ -183,7 +183,7 @@ namespace SuperMultiMode
             dataGridViewRegist.ScrollBars = ScrollBars.Vertical;
 
 
-            if( m_nPaletteSel != 7 )
+            if( m_nPaletteSel != PALETTE_NONE )
             {
                 dGV96PatInspect.Enabled = true;
                 dataGridViewRegist.Columns[1].ReadOnly = false;
@@ -226,7 +226,7 @@ namespace SuperMultiMode
                 }
             }
 
-            if (m_dwFunctionMode == 0x00000000)
+            if (m_dwFunctionMode == SM_INSPECTION_MODE)
             {
                 if( m_uPptSMStatus == P_NOT_SM_MODE )
                 {
@@ -274,7 +274,7 @@ namespace SuperMultiMode
                 }
 
             }
-            else if (m_dwFunctionMode == 0x00010000)
+            else if (m_dwFunctionMode == SF_INSPECTION_MODE)
             {
                 if (m_uPptSFStatus == P_NOT_SF_MODE)
                 {
@@ -362,37 +362,37 @@ namespace SuperMultiMode
                 nMaxX = 11;
                 nMaxY = 7;
 
-                if (m_nPaletteSel == 1)
+                if (m_nPaletteSel == PALETTE12_12_1)
                 {
                     nMaxX = 11;
                     nMaxY = 0;
                 }
-                else if (m_nPaletteSel == 2)
+                else if (m_nPaletteSel == PALETTE8_8_1)
                 {
                     nMaxX = 7;
                     nMaxY = 0;
                 }
-                else if (m_nPaletteSel == 3)
+                else if (m_nPaletteSel == PALETTE384_24_16)
                 {
                     nMaxX = 23;
                     nMaxY = 15;
                 }
-                else if (m_nPaletteSel == 4)
+                else if (m_nPaletteSel == PALETTE24_6_4)
                 {
                     nMaxX = 5;
                     nMaxY = 3;
                 }
-                else if (m_nPaletteSel == 5)
+                else if (m_nPaletteSel == PALETTE6_3_2)
                 {
                     nMaxX = 2;
                     nMaxY = 1;
                 }
-                else if (m_nPaletteSel == 7)
+                else if (m_nPaletteSel == PALETTE_NONE)
                 {
                     nMaxX = -1;
                     nMaxY = -1;
                 }
-                else if (m_nPaletteSel == 6)
+                else if (m_nPaletteSel == PALETTE_FREE)
                 {
                     nMaxX = m_nPaletteX - 1;
                     nMaxY = m_nPaletteY - 1;
@@ -654,7 +654,7 @@ namespace SuperMultiMode
 
         private void dGV96PatInspect_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            if (m_dwFunctionMode == 0x00000000 || m_dwFunctionMode == SM_REGISTRATION_MODE || m_dwFunctionMode == 0x00010000 || m_dwFunctionMode == 0x00010100)
+            if (m_dwFunctionMode == SM_INSPECTION_MODE || m_dwFunctionMode == SM_REGISTRATION_MODE || m_dwFunctionMode == SF_INSPECTION_MODE || m_dwFunctionMode == SF_REGISTRATION_MODE)
             {
                 DataGridView dgv = (DataGridView)sender;
 
@@ -667,7 +667,7 @@ namespace SuperMultiMode
                 nMaxX = -1;
                 nMaxY = -1;
 
-                if (m_nPaletteSel == 6)
+                if (m_nPaletteSel == PALETTE_FREE)
                 {
                     nMaxX = m_nPaletteX;
                     nMaxY = m_nPaletteY;

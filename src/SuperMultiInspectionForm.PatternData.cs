@@ -20,13 +20,13 @@ namespace SuperMultiMode
                 return false;
             }
             m_SuperMultiData.InspectionHeader.nPipettyType = (int)m_dwPipettyClass;
-            if ((m_dwFunctionMode == SM_REGISTRATION_MODE) || (m_dwFunctionMode == 0x00000000))
+            if ((m_dwFunctionMode == SM_REGISTRATION_MODE) || (m_dwFunctionMode == SM_INSPECTION_MODE))
             {
-                m_SuperMultiData.InspectionHeader.nInspectionMode = 0;
+                m_SuperMultiData.InspectionHeader.nInspectionMode = INSPECT_SM;
             }
             else
             {
-                m_SuperMultiData.InspectionHeader.nInspectionMode = 1;
+                m_SuperMultiData.InspectionHeader.nInspectionMode = INSPECT_SF;
             }
 
             m_SuperMultiData.InspectionHeader.strWorkerName = (string)cmbWorker.SelectedItem;
@@ -75,7 +75,7 @@ namespace SuperMultiMode
                     endIdx = GetPaletteMaxNumber() - 1;
 
                     // ※SFパレットの場合は384番に固定
-                    if (m_nPaletteSel == 7) { endIdx = 384 - 1; }
+                    if (m_nPaletteSel == PALETTE_NONE) { endIdx = 384 - 1; }
                 }
                 else // 開始、終了のどちらも入力されている場合
                 {
@@ -99,7 +99,7 @@ namespace SuperMultiMode
                     endIdx = GetPaletteMaxNumber() - 1;
 
                     // ※SFパレットの場合は384番に固定
-                    if (m_nPaletteSel == 7) { endIdx = 384 - 1; }
+                    if (m_nPaletteSel == PALETTE_NONE) { endIdx = 384 - 1; }
                 }
                 else // インデックス番号から配列要素に換算し開始、終了の番号を設定
                 {
@@ -120,12 +120,12 @@ namespace SuperMultiMode
 
             m_SuperMultiData.InspectionHeader.nPaletteSel = m_nPaletteSel;
 
-            if ((m_dwFunctionMode == 0x00000000) || (m_dwFunctionMode == SM_REGISTRATION_MODE))
+            if ((m_dwFunctionMode == SM_INSPECTION_MODE) || (m_dwFunctionMode == SM_REGISTRATION_MODE))
             {
                 // マルチ登録・マルチ動作
                 bool bCheckAbsorb = false;
 
-                if ((m_dwFunctionMode == 0x00000000) && CheckMultiAbsorbValue(60))
+                if ((m_dwFunctionMode == SM_INSPECTION_MODE) && CheckMultiAbsorbValue(60))
                 {
                     bCheckAbsorb = true;
                 }
@@ -161,7 +161,7 @@ namespace SuperMultiMode
                     strX = "**";
                     strY = "**";
 
-                    if (m_nPaletteSel == 7)
+                    if (m_nPaletteSel == PALETTE_NONE)
                     {
                         iAddX = -1;
                         iAddY = -1;
@@ -193,7 +193,7 @@ namespace SuperMultiMode
                     }
                     else
                     {						// マルチ動作
-                        if (m_dwFunctionMode == 0x00000000)
+                        if (m_dwFunctionMode == SM_INSPECTION_MODE)
                         {
                             if (nCheckedAbsorbVal < nDispVal)
                             {
@@ -283,7 +283,7 @@ namespace SuperMultiMode
                     nDispCount = 0;
                 }
             }
-            else if ((m_dwFunctionMode == 0x00010000) || (m_dwFunctionMode == SF_REGISTRATION_MODE))
+            else if ((m_dwFunctionMode == SF_INSPECTION_MODE) || (m_dwFunctionMode == SF_REGISTRATION_MODE))
             {
                 // シングル
                 int xMaxSize = GetPaletteMaxXSize() - 1;
@@ -319,7 +319,7 @@ namespace SuperMultiMode
                     nDispVal = (int)(dDispVal * 10);
                     bool bCheckDisp = false;
 
-                    if (m_nPaletteSel == 7)
+                    if (m_nPaletteSel == PALETTE_NONE)
                     {
                         iAddX = -1;
                         iAddY = -1;
@@ -430,7 +430,7 @@ namespace SuperMultiMode
             #region 設定値の反映
             for (nCount = 0; nCount < m_SuperMultiData.InspectionHeader.nRegistNumber; nCount++)
             {
-                if ((m_dwFunctionMode == 0x00000000) || (m_dwFunctionMode == SM_REGISTRATION_MODE))
+                if ((m_dwFunctionMode == SM_INSPECTION_MODE) || (m_dwFunctionMode == SM_REGISTRATION_MODE))
                 {
                     if (m_SuperMultiData.InspectionData[nCount].nMode == 0)
                     {
@@ -466,7 +466,7 @@ namespace SuperMultiMode
                         nRegistCount++;
                     }
                 }
-                else if ((m_dwFunctionMode == 0x00010000) || (m_dwFunctionMode == SF_REGISTRATION_MODE))
+                else if ((m_dwFunctionMode == SF_INSPECTION_MODE) || (m_dwFunctionMode == SF_REGISTRATION_MODE))
                 {
                     dataGridViewRegist.Rows[nRegistCount].Cells[2].Value = GetAddressXString(m_SuperMultiData.InspectionData[nCount].nAddressX);
                     dataGridViewRegist.Rows[nRegistCount].Cells[1].Value = GetAddressYString(m_SuperMultiData.InspectionData[nCount].nAddressY);
@@ -773,37 +773,37 @@ namespace SuperMultiMode
 
             nXMax = 11;
             nYMax = 7;
-            if (m_nPaletteSel == 1)
+            if (m_nPaletteSel == PALETTE12_12_1)
             {
                 nXMax = 11;
                 nYMax = 0;
             }
-            else if (m_nPaletteSel == 2)
+            else if (m_nPaletteSel == PALETTE8_8_1)
             {
                 nXMax = 7;
                 nYMax = 0;
             }
-            else if (m_nPaletteSel == 3)
+            else if (m_nPaletteSel == PALETTE384_24_16)
             {
                 nXMax = 23;
                 nYMax = 15;
             }
-            else if (m_nPaletteSel == 4)
+            else if (m_nPaletteSel == PALETTE24_6_4)
             {
                 nXMax = 5;
                 nYMax = 3;
             }
-            else if (m_nPaletteSel == 5)
+            else if (m_nPaletteSel == PALETTE6_3_2)
             {
                 nXMax = 2;
                 nYMax = 1;
             }
-            else if (m_nPaletteSel == 7)
+            else if (m_nPaletteSel == PALETTE_NONE)
             {
                 nXMax = -1;
                 nYMax = -1;
             }
-            else if (m_nPaletteSel == 6)
+            else if (m_nPaletteSel == PALETTE_FREE)
             {
                 nXMax = m_nPaletteX - 1;
                 nYMax = m_nPaletteY - 1;

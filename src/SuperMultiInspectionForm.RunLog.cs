@@ -107,7 +107,7 @@ namespace SuperMultiMode
 
             strDataPath = m_DataPathList.GetData(1);
 
-            if (m_dwFunctionMode == 0x00000000)
+            if (m_dwFunctionMode == SM_INSPECTION_MODE)
             {
 				strFile = "SM_";
 				strFile += strDate;
@@ -155,7 +155,7 @@ namespace SuperMultiMode
                 table.BorderColor = new iTextSharp.text.BaseColor(0, 0, 0);
 
 				string strHead;
-				if (m_dwFunctionMode == 0x00000000)
+				if (m_dwFunctionMode == SM_INSPECTION_MODE)
 				{
 					strHead = Properties.Resources.ids_LogTitleSuperMultiMode;
 				}
@@ -259,7 +259,7 @@ namespace SuperMultiMode
 
 				Table table1;
 
-				if (m_dwFunctionMode == 0x00000000)
+				if (m_dwFunctionMode == SM_INSPECTION_MODE)
 				{
 					table1 = new Table(7);
 					table1.Width = 100f;									// テーブル全体の幅をdocampメンバの横幅に対して100％指定
@@ -296,7 +296,7 @@ namespace SuperMultiMode
 				cell = new Cell(new Phrase("Volume", font));
 				cell.GrayFill = 0.8f;
 				table1.AddCell(cell);
-				if (m_dwFunctionMode == 0x00010000)
+				if (m_dwFunctionMode == SF_INSPECTION_MODE)
 				{
 					cell = new Cell(new Phrase("Mixing", font));
 					cell.GrayFill = 0.8f;
@@ -344,7 +344,7 @@ namespace SuperMultiMode
 
 					if (m_SuperMultiData.InspectionData[i].nMode == 0)
 					{
-						if (m_nPaletteSel == 7)
+						if (m_nPaletteSel == PALETTE_NONE)
 						{
 							strTitle = "**";
 						}
@@ -409,7 +409,7 @@ namespace SuperMultiMode
                         cell = new Cell(new Phrase(strTitle, font));
                         table1.AddCell(cell);
 
-						if (m_nPaletteSel == 7)
+						if (m_nPaletteSel == PALETTE_NONE)
 						{
 							strTitle = "**";
 						}
@@ -440,7 +440,7 @@ namespace SuperMultiMode
                     cell = new Cell(new Phrase(strTitle, font));
                     table1.AddCell(cell);
 
-					if (m_dwFunctionMode == 0x00010000)
+					if (m_dwFunctionMode == SF_INSPECTION_MODE)
 					{
 						val = m_SuperMultiData.InspectionData[i].nMixingVal;
 						val /= 10.0;
@@ -505,7 +505,7 @@ namespace SuperMultiMode
 			Pattern96DataInit();
 
 			//Forwardモードではチェックしない
-			if (m_nPaletteSel == 7)
+			if (m_nPaletteSel == PALETTE_NONE)
 			{
 				return true;
 			}
@@ -764,7 +764,7 @@ namespace SuperMultiMode
             string strPath = m_DataPathList.GetData(1);
             strPath += "\\";
 			string strFile;
-			if (m_dwFunctionMode == 0x00000000)
+			if (m_dwFunctionMode == SM_INSPECTION_MODE)
 			{
 				strFile = "SM_";
 				strFile += strDate;
@@ -790,7 +790,7 @@ namespace SuperMultiMode
                 //検査情報ヘッダ
                 //タイトル（キャプションに登録する文字列。文字列を変更すると正しく取込まれません）
                 strBuf = "Title,";
-				if (m_dwFunctionMode == 0x00000000)
+				if (m_dwFunctionMode == SM_INSPECTION_MODE)
 				{
 					strBuf += Properties.Resources.ids_LogTitleSuperMultiMode;
 				}
@@ -885,7 +885,7 @@ namespace SuperMultiMode
 				strBuf = "Header_end,";
 				sw.WriteLine(strBuf);
 
-                if (m_dwFunctionMode == 0x00010000)
+                if (m_dwFunctionMode == SF_INSPECTION_MODE)
                 {
                     strBuf = "No,in/out,address(Y),(X),volume,mixing,speed,time,,,";
                 }
@@ -924,7 +924,7 @@ namespace SuperMultiMode
 
 					if (m_SuperMultiData.InspectionData[i].nMode == 0)
 					{
-						if (m_nPaletteSel == 7)
+						if (m_nPaletteSel == PALETTE_NONE)
 						{
 							strBuf += "**";
 						}
@@ -967,7 +967,7 @@ namespace SuperMultiMode
 						}
 
 						strBuf += ",";
-						if (m_nPaletteSel == 7)
+						if (m_nPaletteSel == PALETTE_NONE)
 						{
 							strBuf += "**";
 						}
@@ -991,7 +991,7 @@ namespace SuperMultiMode
 
 					strBuf += ",";
 
-					if (m_dwFunctionMode == 0x00010000)
+					if (m_dwFunctionMode == SF_INSPECTION_MODE)
 					{
 						val = m_SuperMultiData.InspectionData[i].nMixingVal;
 						val /= 10.0;
