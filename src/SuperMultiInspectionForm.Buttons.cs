@@ -60,11 +60,11 @@ namespace SuperMultiMode
                             {
                                 if (SearchDispData(ptBk.X, ptBk.Y, e.RowIndex) == false)
                                 {
-                                    m_nInspect[ptBk.X, ptBk.Y] = -1;  // fixed fail ng
+                                    m_nInspect[ptBk.X, ptBk.Y] = NONE_USED; // fixed fail ng
                                 }
                                 else
                                 {
-                                    m_nInspect[ptBk.X, ptBk.Y] = 4;
+                                    m_nInspect[ptBk.X, ptBk.Y] = REGI_SELECTED;
                                 }
                                 if (ptBk == m_ptSelected)
                                 {
@@ -74,10 +74,10 @@ namespace SuperMultiMode
                             }
                             if ((ptNw.X >= 0) && (ptNw.Y >= 0))
                             {
-                                m_nInspect[ptNw.X, ptNw.Y] = 0;
+                                m_nInspect[ptNw.X, ptNw.Y] = REGI_SELECTING;
                                 if ((m_ptSelected.X != -1) && (m_ptSelected.Y != -1) && (m_ptSelected != ptNw))
                                 {
-                                    m_nInspect[m_ptSelected.X, m_ptSelected.Y] = 4;
+                                    m_nInspect[m_ptSelected.X, m_ptSelected.Y] = REGI_SELECTED;
                                 }
                                 m_ptSelected = ptNw;
                             }
@@ -110,11 +110,11 @@ namespace SuperMultiMode
                             {
                                 if (SearchDispData(ptBk.X, ptBk.Y, e.RowIndex) == false)
                                 {
-                                    m_nInspect[ptBk.X, ptBk.Y] = -1;  // fixed fail ng
+                                    m_nInspect[ptBk.X, ptBk.Y] = NONE_USED; // fixed fail ng
                                 }
                                 else
                                 {
-                                    m_nInspect[ptBk.X, ptBk.Y] = 4;
+                                    m_nInspect[ptBk.X, ptBk.Y] = REGI_SELECTED;
                                 }
                                 if (ptBk == m_ptSelected)
                                 {
@@ -124,10 +124,10 @@ namespace SuperMultiMode
                             }
                             if ((ptNw.X >= 0) && (ptNw.Y >= 0))
                             {
-                                m_nInspect[ptNw.X, ptNw.Y] = 0;
+                                m_nInspect[ptNw.X, ptNw.Y] = REGI_SELECTING;
                                 if ((m_ptSelected.X >= 0) && (m_ptSelected.Y >= 0) && (m_ptSelected != ptNw))
                                 {
-                                    m_nInspect[m_ptSelected.X, m_ptSelected.Y] = 4;
+                                    m_nInspect[m_ptSelected.X, m_ptSelected.Y] = REGI_SELECTED;
                                 }
                                 m_ptSelected = ptNw;
                             }
@@ -402,7 +402,7 @@ namespace SuperMultiMode
                 {
                     for (jj = 0; jj < m_SuperMultiData.InspectionHeader.nRegistNumber; jj++)
                     {
-                        if (m_SuperMultiData.InspectionData[jj].nMode == 0)
+                        if (m_SuperMultiData.InspectionData[jj].nMode == MODE_EXHAUST)
                         {
                             nAxisX = m_SuperMultiData.InspectionData[jj].nAddressX;
                             nAxisY = m_SuperMultiData.InspectionData[jj].nAddressY;

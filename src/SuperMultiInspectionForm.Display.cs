@@ -325,7 +325,7 @@ namespace SuperMultiMode
                             {
                                 for (int j = 0; j < nCYnum; j++)                // y 方向エリア全体の繰り返し
                                 {
-                                    if (m_nInspect[i, j] != -1)                 // アイテムが存在する時
+                                    if (m_nInspect[i, j] != NONE_USED)          // アイテムが存在する時
                                     {
                                         if( m_nInspect[ i, j ] == EXE_END
                                               || m_nInspect[ i, j ] == EXE_EXHAUST
@@ -333,7 +333,7 @@ namespace SuperMultiMode
                                               || m_nInspect[ i, j ] == EXE_ABSORBED
                                               || m_nInspect[ i, j ] == 256 )
                                         {
-                                            m_nInspect[ i, j ] = 4 ;                // 未完了の色に
+                                            m_nInspect[ i, j ] = REGI_SELECTED ;    // 未完了の色に
                                         }
                                     }
                                 }
@@ -411,7 +411,7 @@ namespace SuperMultiMode
                         {
                             for (int j = 0; j < nCYnum; j++)                // y 方向エリア全体の繰り返し
                             {
-                                if (m_nInspect[i, j] != -1)                 // アイテムが存在する時
+                                if (m_nInspect[i, j] != NONE_USED)          // アイテムが存在する時
                                 {
                                     if( m_nInspect[ i, j ] == EXE_END
                                             || m_nInspect[ i, j ] == EXE_EXHAUST
@@ -419,7 +419,7 @@ namespace SuperMultiMode
                                             || m_nInspect[ i, j ] == EXE_ABSORBED
                                             || m_nInspect[ i, j ] == 256 )
                                     {
-                                        m_nInspect[ i, j ] = 4;             // 未完了の色に
+                                        m_nInspect[ i, j ] = REGI_SELECTED; // 未完了の色に
                                     }
                                 }
                             }
@@ -527,7 +527,7 @@ namespace SuperMultiMode
             {
                 for (j = 0; j < 16; ++j)
                 {
-                    m_nInspect[i, j] = -2;
+                    m_nInspect[i, j] = NONE_PALETTE;
                 }
             }
 
@@ -535,7 +535,7 @@ namespace SuperMultiMode
             {
                 for (j = 0; j <= nMaxY; j++)            // 非アクティブエリア以外はアイドル色に
                 {
-                    m_nInspect[i, j] = -1;
+                    m_nInspect[i, j] = NONE_USED;
                 }
             }
         }
@@ -663,11 +663,11 @@ namespace SuperMultiMode
                 {
                     if (nXIndex == nRow && nYIndex == nCol)
                     {
-                        m_nInspect[nXIndex, nYIndex] = 0;
+                        m_nInspect[nXIndex, nYIndex] = REGI_SELECTING;
                     }
                     else
                     {
-                        m_nInspect[nXIndex, nYIndex] = 4;
+                        m_nInspect[nXIndex, nYIndex] = REGI_SELECTED;
                     }
                 }
                 

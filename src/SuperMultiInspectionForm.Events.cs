@@ -603,15 +603,15 @@ namespace SuperMultiMode
 
                 if (bChk)
                 {
-                    if (m_nInspect[nPosX, nPosY] == -1)
+                    if (m_nInspect[nPosX, nPosY] == NONE_USED)
                     {
-                        m_nInspect[nPosX, nPosY] = 0;
+                        m_nInspect[nPosX, nPosY] = REGI_SELECTING;
                         m_ptSelected.X = nPosX;
                         m_ptSelected.Y = nPosY;
                     }
-                    else if (m_nInspect[nPosX, nPosY] == 4)
+                    else if (m_nInspect[nPosX, nPosY] == REGI_SELECTED)
                     {
-                        m_nInspect[nPosX, nPosY] = 0;
+                        m_nInspect[nPosX, nPosY] = REGI_SELECTING;
                         m_ptSelected.X = nPosX;
                         m_ptSelected.Y = nPosY;
                     }
@@ -630,7 +630,7 @@ namespace SuperMultiMode
                     {
                         if (nSelectX != nPosX || nSelectY != nPosY)
                         {
-                            m_nInspect[nSelectX, nSelectY] = -1;
+                            m_nInspect[nSelectX, nSelectY] = NONE_USED;
                             dgv.Invalidate();
                         }
                     }
@@ -898,34 +898,34 @@ namespace SuperMultiMode
                 {
                     switch (m_nInspect[nPosX,nPosY])
                     {
-                        case -2:
+                        case NONE_PALETTE:
                             e.Value = m_ImgWhite;
                             break;
-                        case -1:
+                        case NONE_USED:
                             e.Value = m_ImgGray;
                             break;
-                        case 0:
+                        case REGI_SELECTING:
                             e.Value = m_ImgOrange;
                             break;
-                        case 4:						
+                        case REGI_SELECTED:						
                             e.Value = m_ImgBlue;
                             break;
                         case 256:						
                             e.Value = m_ImgBlue;
                             break;
-                        case 260:
+                        case EXE_PREPARED:
                             e.Value = m_ImgGreen;
                             break;
-                        case 264:
+                        case EXE_ABSORBED:
                             e.Value = m_ImgYellow;
                             break;
-                        case 268:
+                        case EXE_EXHAUST:
                             e.Value = m_ImgBlue2;
                             break;
-                        case 272:
+                        case EXE_END:
                             e.Value = m_ImgOrange;
                             break;
-                        case 496:
+                        case EXE_ALERT:
                             e.Value = m_ImgRed;
                             break;
                     }
@@ -973,9 +973,9 @@ namespace SuperMultiMode
                 {
                     nX = m_DispData[m_nOldSelectRow].nAddressX;
                     nY = m_DispData[m_nOldSelectRow].nAddressY;
-                    if (nX >= 0 && nY >= 0 && m_nInspect[nX, nY] == 0 )
+                    if (nX >= 0 && nY >= 0 && m_nInspect[nX, nY] == REGI_SELECTING )
                     {
-                        m_nInspect[nX, nY] = 4;
+                        m_nInspect[nX, nY] = REGI_SELECTED;
                         m_ptSelected.X = -1;
                         m_ptSelected.Y = -1;
                         bLabelDisp = true;
@@ -987,13 +987,13 @@ namespace SuperMultiMode
                     nY = m_DispData[nRow].nAddressY;
                     if (nX >= 0 && nY >= 0)
                     {
-                        m_nInspect[nX, nY] = 0;
+                        m_nInspect[nX, nY] = REGI_SELECTING;
 
                         if (ptPos.X != -1 && ptPos.Y != -1)
                         {
                             if (ptPos.X != nX || ptPos.Y != nY)
                             {
-                                m_nInspect[ptPos.X, ptPos.Y] = 4;
+                                m_nInspect[ptPos.X, ptPos.Y] = REGI_SELECTED;
                             }
                         }
                         m_ptSelected.X = nX;

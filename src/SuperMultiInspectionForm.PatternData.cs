@@ -246,7 +246,7 @@ namespace SuperMultiMode
                         // 登録数アップ
                         nAbsorbCount++;
 
-                        m_SuperMultiData.InspectionData[nInspectionCount].nMode = 1;
+                        m_SuperMultiData.InspectionData[nInspectionCount].nMode = MODE_ABSORB;
                         m_SuperMultiData.InspectionData[nInspectionCount].nValue = nAbsorbVal;
                         m_SuperMultiData.InspectionData[nInspectionCount].nAddressX = nDispCount;
                         m_SuperMultiData.InspectionData[nInspectionCount].nAddressY = -1;
@@ -261,7 +261,7 @@ namespace SuperMultiMode
                     nAbsorbVal = nAbsorbVal + nDispVal;
                     nDispCount++;
 
-                    m_SuperMultiData.InspectionData[nCount].nMode = 0;
+                    m_SuperMultiData.InspectionData[nCount].nMode = MODE_EXHAUST;
                     m_SuperMultiData.InspectionData[nCount].nValue = nDispVal;
                     m_SuperMultiData.InspectionData[nCount].nAddressX = iAddX;
                     m_SuperMultiData.InspectionData[nCount].nAddressY = iAddY;
@@ -273,7 +273,7 @@ namespace SuperMultiMode
                     // ターン数をアップ
                     nAbsorbCount++;
 
-                    m_SuperMultiData.InspectionData[nInspectionCount].nMode = 1;
+                    m_SuperMultiData.InspectionData[nInspectionCount].nMode = MODE_ABSORB;
                     m_SuperMultiData.InspectionData[nInspectionCount].nValue = nAbsorbVal;
                     m_SuperMultiData.InspectionData[nInspectionCount].nAddressX = nDispCount;
                     m_SuperMultiData.InspectionData[nInspectionCount].nAddressY = -1;
@@ -359,7 +359,7 @@ namespace SuperMultiMode
                     {
                         // 吸引
                         nAbsorbCount++;
-                        m_SuperMultiData.InspectionData[nCount].nMode = 1;
+                        m_SuperMultiData.InspectionData[nCount].nMode = MODE_ABSORB;
                         m_SuperMultiData.InspectionData[nCount].nValue = nDispVal;
                         m_SuperMultiData.InspectionData[nCount].nAddressX = iAddX;
                         m_SuperMultiData.InspectionData[nCount].nAddressY = iAddY;
@@ -368,7 +368,7 @@ namespace SuperMultiMode
                         nCount++;
 
                         // 吐出
-                        m_SuperMultiData.InspectionData[nCount].nMode = 0;
+                        m_SuperMultiData.InspectionData[nCount].nMode = MODE_EXHAUST;
                         m_SuperMultiData.InspectionData[nCount].nValue = nDispVal;
                         m_SuperMultiData.InspectionData[nCount].nAddressX = iAddX;
                         m_SuperMultiData.InspectionData[nCount].nAddressY = iAddY;
@@ -432,7 +432,7 @@ namespace SuperMultiMode
             {
                 if ((m_dwFunctionMode == SM_INSPECTION_MODE) || (m_dwFunctionMode == SM_REGISTRATION_MODE))
                 {
-                    if (m_SuperMultiData.InspectionData[nCount].nMode == 0)
+                    if (m_SuperMultiData.InspectionData[nCount].nMode == MODE_EXHAUST)
                     {
                         dataGridViewRegist.Rows[nRegistCount].Cells[2].Value =
                             GetAddressXString(m_SuperMultiData.InspectionData[nCount].nAddressX);

@@ -342,7 +342,7 @@ namespace SuperMultiMode
                     cell = new Cell(new Phrase(strTitle, font));
                     table1.AddCell(cell);
 
-					if (m_SuperMultiData.InspectionData[i].nMode == 0)
+					if (m_SuperMultiData.InspectionData[i].nMode == MODE_EXHAUST)
 					{
 						if (m_nPaletteSel == PALETTE_NONE)
 						{
@@ -524,9 +524,9 @@ namespace SuperMultiMode
 					break;
 				}
 
-				if (m_nInspect[x, y] == -1)
+				if (m_nInspect[x, y] == NONE_USED)
 				{
-					m_nInspect[x, y] = 4;
+					m_nInspect[x, y] = REGI_SELECTED;
 				}
 				else
 				{
@@ -922,7 +922,7 @@ namespace SuperMultiMode
 
 					strBuf += ",";
 
-					if (m_SuperMultiData.InspectionData[i].nMode == 0)
+					if (m_SuperMultiData.InspectionData[i].nMode == MODE_EXHAUST)
 					{
 						if (m_nPaletteSel == PALETTE_NONE)
 						{
