@@ -234,11 +234,11 @@ namespace SuperMultiMode
                 }
                 bflg = false;
                 ptr = 0;
-                snd_data[ptr++] = 0x02;
+                snd_data[ptr++] = STX;
                 snd_data[ptr++] = 0x02;
                 snd_data[ptr++] = 0x00;
                 snd_data[ptr++] = 0x1F;
-                snd_data[ptr++] = 0x03;
+                snd_data[ptr++] = ETX;
 
                 try {
                     m_SMMutex.WaitOne();
@@ -248,7 +248,7 @@ namespace SuperMultiMode
                         m_SerialPort.Write(snd_data, 0, ptr);
                         GetSerialSTXPacket(ref m_SerialPort, ref rcv_data, 6, CLEAR_R_BUFF_TIME2);
 
-                        if (rcv_data[0] == 0x02 && rcv_data[3] == 0x1F && rcv_data[4] == 0x06 && rcv_data[5] == 0x03)
+                        if (rcv_data[0] == STX && rcv_data[3] == 0x1F && rcv_data[4] == ACK && rcv_data[5] == ETX)
                         {
                             bflg = true;
                             m_uPptSMStatus = P_SM_IDLE;
@@ -282,11 +282,11 @@ namespace SuperMultiMode
                 }
                 bflg = false;
                 ptr = 0;
-                snd_data[ptr++] = 0x02;
+                snd_data[ptr++] = STX;
                 snd_data[ptr++] = 0x02;
                 snd_data[ptr++] = 0x00;
                 snd_data[ptr++] = 0x2F;
-                snd_data[ptr++] = 0x03;
+                snd_data[ptr++] = ETX;
                 
                 try {
                     m_SMMutex.WaitOne();
@@ -296,7 +296,7 @@ namespace SuperMultiMode
                         m_SerialPort.Write(snd_data, 0, ptr);
                         GetSerialSTXPacket(ref m_SerialPort, ref rcv_data, 6, CLEAR_R_BUFF_TIME2);
 
-                        if (rcv_data[0] == 0x02 && rcv_data[3] == 0x2F && rcv_data[4] == 0x06 && rcv_data[5] == 0x03)
+                        if (rcv_data[0] == STX && rcv_data[3] == 0x2F && rcv_data[4] == ACK && rcv_data[5] == ETX)
                         {
                             bflg = true;
                             m_uPptSFStatus = P_SF_IDLE;

@@ -596,7 +596,7 @@ namespace SuperMultiMode
             bool bRet = false;
             int nRecvNum = 0;
 
-            byte[] bufSend = new byte[4];
+            byte[] bufRecv = new byte[4];
             try
             {
                 nRecvNum = m_SerialPort.BytesToRead;
@@ -607,8 +607,8 @@ namespace SuperMultiMode
             }
             while (nRecvNum > 0)
             {
-                m_SerialPort.Read(bufSend, 0, 1);
-                if (bufSend[0] == (byte)0x11)
+                m_SerialPort.Read(bufRecv, 0, 1);
+                if (bufRecv[0] == XON)
                 {
                     bRet = true;
                     break;
@@ -631,7 +631,7 @@ namespace SuperMultiMode
             bool bRet = false;
             int nRecvNum = 0;
 
-            byte[] bufSend = new byte[4];
+            byte[] bufRecv = new byte[4];
             try
             {
                 nRecvNum = m_SerialPort.BytesToRead;
@@ -642,8 +642,8 @@ namespace SuperMultiMode
             }
             while (nRecvNum > 0)
             {
-                m_SerialPort.Read(bufSend, 0, 1);
-                if (bufSend[0] == (byte)0x13)
+                m_SerialPort.Read(bufRecv, 0, 1);
+                if (bufRecv[0] == XOFF)
                 {
                     bRet = true;
                     break;
