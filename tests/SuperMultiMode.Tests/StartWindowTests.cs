@@ -23,6 +23,9 @@ namespace SuperMultiMode.Tests
                 Properties.Settings.Default.m_nLastPalette = 3;
                 var form = Open();
                 Assert.Contains("Version", form.Text);
+                // nothing is connected: what needs a pipette starts disabled
+                foreach (string strName in new[] { "btnClose", "btnVersion", "groupInspection", "groupLogMode" })
+                    Assert.False(Ui.Get<Control>(form, strName).Enabled, strName);
                 var cmbPalette = Ui.Get<ComboBox>(form, "cmbPalette");
                 Assert.Equal(3, cmbPalette.SelectedIndex);
                 Assert.False(Ui.Get<ComboBox>(form, "cmbPalXNum").Enabled);
